@@ -1,0 +1,9 @@
+namespace Zentato.Inspection.Repository
+{
+    public interface IRepositoryWrapper
+    {
+     
+
+        ITsysUserRepository TsysUserRepository { get; }
+    }
+}
