@@ -205,8 +205,8 @@ namespace Zentato.Inspection.Repository
         {
                                 
             var entities = isNoTracking ? DbContext.Set<T>().AsNoTracking().Where(whereLambda)
-                    .OrderByProperty(ordering) : DbContext.Set<T>().Where(whereLambda)
-                    .OrderByProperty(ordering);
+                    .OrderByBatch(ordering) : DbContext.Set<T>().Where(whereLambda)
+                    .OrderByBatch(ordering);
 
             var count = await entities.CountAsync();
             if (!IsPagination)

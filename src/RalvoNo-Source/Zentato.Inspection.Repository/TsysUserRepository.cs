@@ -1,7 +1,5 @@
 using Microsoft.EntityFrameworkCore;
 using Zentato.Inspection.Common;
-using Zentato.Inspection.Common.Exceptions;
-using Zentato.Inspection.Interface.Repository;
 using Zentato.Inspection.Model;
 using Zentato.Inspection.Model.Entities;
 using Zentato.Inspection.Model.SearchModel;
@@ -42,7 +40,7 @@ namespace Zentato.Inspection.Repository
                 DbContext.Set<TSYS_User>()
                 .SingleOrDefault(user =>
                     user.C_UserID == searchModel.C_UserID
-                    || user.C_WechatID == searchModel.WxOpenId
+                    || (searchModel.WxOpenId != null && user.C_WechatID == searchModel.WxOpenId)
                 );
         }
 

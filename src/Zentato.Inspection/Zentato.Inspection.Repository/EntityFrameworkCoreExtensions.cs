@@ -44,19 +44,13 @@ namespace Zentato.Inspection.Repository
         public static DataTable SqlQuery(this DatabaseFacade facade, string sql, params object[] parameters)
         {
             DataTable dt = new DataTable();
-            DbConnection conn;
+            DbConnection conn = null;
             
             try
             {
                 var command = CreateCommand(facade, sql,out conn, parameters);
 
-                using (DbDataReader reader = command.ExecuteReader())
-                {
-                    dt.Load(reader);
-                    reader.Close();
-                    conn.Close();
-
-                }
+                new MySqlDataAdapter((MySqlCommand)command).Fill(dt);
                 
             }
             catch(DataException ex)
@@ -87,7 +81,7 @@ namespace Zentato.Inspection.Repository
             }
             finally
             {
-                
+                conn?.Close();
             }
 
             return dt;

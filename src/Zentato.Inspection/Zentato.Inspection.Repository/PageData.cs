@@ -6,5 +6,15 @@ namespace Zentato.Inspection.Repository
     {
         public List<T> Rows { get; set; }
         public int Totals { get; set; }
+
+        public PageData()
+        {
+        }
+
+        public PageData(int totals, List<T> rows)
+        {
+            Totals = totals;
+            Rows = rows;
+        }
     }
 }

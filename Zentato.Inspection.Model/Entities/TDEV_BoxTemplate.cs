@@ -1,0 +1,11 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace Zentato.Inspection.Model.Entities
+{
+    public class TDEV_BoxTemplate
+    {
+        [Key]
+        public string C_ID { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace Zentato.Inspection.Model.Entities
+{
+    public class TDEV_MaintenancePlanContent
+    {
+        [Key]
+        public Guid C_ID { get; set; }
+    }
+}

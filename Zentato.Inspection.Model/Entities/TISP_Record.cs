@@ -1,0 +1,12 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace Zentato.Inspection.Model.Entities
+{
+    public class TISP_Record
+    {
+        [Key]
+        public Guid C_ID { get; set; }
+        public Guid C_SpotCode { get; set; }
+    }
+}

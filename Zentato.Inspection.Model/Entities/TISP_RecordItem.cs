@@ -1,0 +1,12 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace Zentato.Inspection.Model.Entities
+{
+    public class TISP_RecordItem
+    {
+        [Key]
+        public Guid C_ID { get; set; }
+        public Guid C_RecordCode { get; set; }
+    }
+}

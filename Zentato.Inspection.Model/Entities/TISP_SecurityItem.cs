@@ -1,0 +1,11 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace Zentato.Inspection.Model.Entities
+{
+    public class TISP_SecurityItem
+    {
+        [Key]
+        public Guid C_ID { get; set; }
+    }
+}

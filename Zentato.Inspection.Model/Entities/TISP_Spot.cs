@@ -1,0 +1,12 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace Zentato.Inspection.Model.Entities
+{
+    public class TISP_Spot
+    {
+        [Key]
+        public Guid C_Code { get; set; }
+        public string C_StoreCode { get; set; }
+    }
+}

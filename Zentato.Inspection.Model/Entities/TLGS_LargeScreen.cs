@@ -1,0 +1,11 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace Zentato.Inspection.Model.Entities
+{
+    public class TLGS_LargeScreen
+    {
+        [Key]
+        public string C_ID { get; set; }
+    }
+}

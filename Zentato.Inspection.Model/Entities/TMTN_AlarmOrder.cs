@@ -1,0 +1,11 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace Zentato.Inspection.Model.Entities
+{
+    public class TMTN_AlarmOrder
+    {
+        [Key]
+        public string C_ID { get; set; }
+    }
+}

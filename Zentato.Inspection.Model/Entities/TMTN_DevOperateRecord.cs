@@ -1,0 +1,11 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace Zentato.Inspection.Model.Entities
+{
+    public class TMTN_DevOperateRecord
+    {
+        [Key]
+        public Guid C_ID { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace Zentato.Inspection.Model.Entities
+{
+    public class TSYS_License
+    {
+        [Key]
+        public Guid C_ID { get; set; }
+        public string C_Code { get; set; }
+        public string C_TypeCode { get; set; }
+        public string C_Name { get; set; }
+        public string C_Status { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Zentato.Inspection.Model.ViewModel
+{
+    public class RoleDto
+    {
+        public Guid RoleId { get; set; }
+        public string RoleName { get; set; }
+    }
+}
