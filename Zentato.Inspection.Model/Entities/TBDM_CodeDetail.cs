@@ -7,5 +7,11 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public string C_Code { get; set; }
+        public string C_MainCode { get; set; }
+        public string C_Name { get; set; }
+        public string C_Value { get; set; }
+        public string C_Status { get; set; }
+        public string C_Remark { get; set; }
+        public string C_IsSys { get; set; }
     }
 }

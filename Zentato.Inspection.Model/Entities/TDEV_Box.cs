@@ -7,5 +7,11 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public string C_ID { get; set; }
+        public string C_Name { get; set; }
+        public string C_BoxNo { get; set; }
+        public string C_Status { get; set; }
+        public string C_StoreCode { get; set; }
+        public string C_BoxTempCode { get; set; }
+        public int I_Sort { get; set; }
     }
 }

@@ -8,5 +8,7 @@ namespace Zentato.Inspection.Model.Entities
         [Key]
         public Guid C_Code { get; set; }
         public string C_StoreCode { get; set; }
+        public string C_QRCode { get; set; }
+        public string C_Name { get; set; }
     }
 }

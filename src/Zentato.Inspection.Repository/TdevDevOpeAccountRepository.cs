@@ -31,7 +31,7 @@ namespace Zentato.Inspection.Repository
 				{
 					new MySqlParameter("DevStoreCode",searchModel.C_DevStoreCode),
 					new MySqlParameter("Start",searchModel.D_Start?.ToString("yyyy-MM-dd")),
-					new MySqlParameter("End",searchModel.D_End?.AddDays(1).ToString("yyyy-MM-dd")),
+					new MySqlParameter("End",searchModel.D_End?.ToString("yyyy-MM-dd")),
 			};
 			var sql = new StringBuilder();
 			sql.Append(@"SELECT

@@ -2,7 +2,6 @@ using Zentato.Inspection.Model;
 using Zentato.Inspection.Model.Entities;
 using Zentato.Inspection.Model.SearchModel.DEV;
 using Zentato.Inspection.Model.ViewModel.DEV;
-using Zentato.Inspection.Model.ViewModel.DpntRecord;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 

@@ -1,8 +1,6 @@
 using Zentato.Inspection.Model.Entities;
-using Zentato.Inspection.Model.SearchModel.BDM;
 using Zentato.Inspection.Model.SearchModel.DEV;
 using Zentato.Inspection.Model.ViewModel;
-using Zentato.Inspection.Model.ViewModel.BDM;
 using Zentato.Inspection.Model.ViewModel.DEV;
 using Zentato.Inspection.Repository.DEV.Interface;
 using System;

@@ -4,10 +4,8 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using Zentato.Inspection.Model.Entities;
-using Zentato.Inspection.Model.SearchModel.DCS;
 using Zentato.Inspection.Model.SearchModel.DEV;
 using Zentato.Inspection.Model.ViewModel;
-using Zentato.Inspection.Model.ViewModel.DCS;
 using Zentato.Inspection.Model.ViewModel.DEV;
 using Zentato.Inspection.Repository.DEV.Interface;
 
