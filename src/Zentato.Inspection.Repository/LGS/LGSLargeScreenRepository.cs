@@ -69,9 +69,9 @@ namespace Zentato.Inspection.Repository.LGS
             paras[0] = new MySqlParameter("devStoreCode", DevStoreCode);
     
             var strSql = @"SELECT date_format(click_date,'%Y%m%d') AS SpecificDay, 
-SUM(if(B.C_Status='4',1,0)) AS DevOpsNormal, SUM(if(B.C_Status='3',1,0)) AS DevOpsAbnormal, count(B.C_ID) as DevOpsTotal, 
-SUM(if(B1.C_Status='4',1,0)) AS RepairOrderNormal, SUM(if(B1.C_Status='3',1,0)) AS RepairOrderAbnormal, count(B1.C_ID) as RepairOrderTotal,
-SUM(if(B2.C_Status='1',1,0)) AS ISPNormal, SUM(if(B2.C_Status='2',1,0)) AS ISPAbnormal, count(B2.C_ID) as ISPTotal 
+count(DISTINCT if(B.C_Status='4',B.C_ID,NULL)) AS DevOpsNormal, count(DISTINCT if(B.C_Status='3',B.C_ID,NULL)) AS DevOpsAbnormal, count(DISTINCT B.C_ID) as DevOpsTotal, 
+count(DISTINCT if(B1.C_Status='4',B1.C_ID,NULL)) AS RepairOrderNormal, count(DISTINCT if(B1.C_Status='3',B1.C_ID,NULL)) AS RepairOrderAbnormal, count(DISTINCT B1.C_ID) as RepairOrderTotal,
+count(DISTINCT if(B2.C_Status='1',B2.C_ID,NULL)) AS ISPNormal, count(DISTINCT if(B2.C_Status='2',B2.C_ID,NULL)) AS ISPAbnormal, count(DISTINCT B2.C_ID) as ISPTotal 
 from(
 SELECT DATE_SUB(CURDATE(), INTERVAL 30 day) AS click_date UNION ALL
 SELECT DATE_SUB(CURDATE(), INTERVAL 29 day) AS click_date UNION ALL
@@ -132,9 +132,9 @@ LEFT JOIN ( select * from TISP_Record WHERE  C_Status!='0' AND  C_SpotCode in (s
             paras[0] = new MySqlParameter("devStoreCode", DevStoreCode);
         
             var strSql = @"SELECT date_format(click_date,'%Y%m%d') AS SpecificDay, 
-SUM(if(B.C_Status='4',1,0)) AS DevOpsNormal, SUM(if(B.C_Status='3',1,0)) AS DevOpsAbnormal, count(B.C_ID) as DevOpsTotal, 
-SUM(if(B1.C_Status='4',1,0)) AS RepairOrderNormal, SUM(if(B1.C_Status='3',1,0)) AS RepairOrderAbnormal, count(B1.C_ID) as RepairOrderTotal,
-SUM(if(B2.C_Status='1',1,0)) AS ISPNormal, SUM(if(B2.C_Status='2',1,0)) AS ISPAbnormal, count(B2.C_ID) as ISPTotal 
+count(DISTINCT if(B.C_Status='4',B.C_ID,NULL)) AS DevOpsNormal, count(DISTINCT if(B.C_Status='3',B.C_ID,NULL)) AS DevOpsAbnormal, count(DISTINCT B.C_ID) as DevOpsTotal, 
+count(DISTINCT if(B1.C_Status='4',B1.C_ID,NULL)) AS RepairOrderNormal, count(DISTINCT if(B1.C_Status='3',B1.C_ID,NULL)) AS RepairOrderAbnormal, count(DISTINCT B1.C_ID) as RepairOrderTotal,
+count(DISTINCT if(B2.C_Status='1',B2.C_ID,NULL)) AS ISPNormal, count(DISTINCT if(B2.C_Status='2',B2.C_ID,NULL)) AS ISPAbnormal, count(DISTINCT B2.C_ID) as ISPTotal 
 from(
 SELECT DATE_SUB(CURDATE(), INTERVAL 6 day) AS click_date UNION ALL
 SELECT DATE_SUB(CURDATE(), INTERVAL 5 day) AS click_date UNION ALL

@@ -1,6 +1,5 @@
 using Microsoft.EntityFrameworkCore;
 using MySqlConnector;
-using Zentato.Inspection.Common.DataBase;
 using Zentato.Inspection.Model.Entities;
 using Zentato.Inspection.Model.SearchModel.LGS;
 using Zentato.Inspection.Model.ViewModel.LGS;

@@ -1,0 +1,18 @@
+namespace Zentato.Inspection.Model.SearchModel.LGS
+{
+    /// <summary>
+    /// 大屏控件查询
+    /// </summary>
+    public class LargeScreenControlSearch
+    {
+        public string C_Status { get; set; }
+        public string C_ControlName { get; set; }
+        public string C_LargeScreenCode { get; set; }
+        public string C_Type { get; set; }
+        public string C_ID { get; set; }
+        public int TotalCount { get; set; }
+        public bool IsPagination { get; set; }
+        public int PageIndex { get; set; }
+        public int PageSize { get; set; }
+    }
+}
