@@ -13,7 +13,5 @@ namespace Zentato.Inspection.Model.Entities
         public string C_Status { get; set; }
         public string C_Remark { get; set; }
         public string C_IsSys { get; set; }
-        public string C_Name { get; set; }
-        public string C_Value { get; set; }
     }
 }

@@ -10,7 +10,5 @@ namespace Zentato.Inspection.Model.Entities
         public string C_DevStoreCode { get; set; }
         public Guid C_SpotCode { get; set; }
         public DateTime D_CreateOn { get; set; }
-        public Guid C_SpotCode { get; set; }
-        public string C_DevStoreCode { get; set; }
     }
 }

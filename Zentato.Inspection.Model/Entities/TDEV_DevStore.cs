@@ -21,8 +21,5 @@ namespace Zentato.Inspection.Model.Entities
         public string C_StoreCode { get; set; }
         public string C_UserConfig { get; set; }
         public int I_Sort { get; set; }
-        public string C_Name { get; set; }
-        public string C_Status { get; set; }
-        public string C_NumberCode { get; set; }
     }
 }
