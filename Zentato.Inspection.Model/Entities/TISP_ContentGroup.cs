@@ -7,5 +7,13 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public Guid G_ID { get; set; }
+        public string C_Name { get; set; }
+        public string C_Remark { get; set; }
+        public string C_PatrolItem { get; set; }
+        public string C_Status { get; set; }
+        public int I_Type { get; set; }
+        public string C_StoreCode { get; set; }
+        public string C_DevStoreCode { get; set; }
+        public int I_Sort { get; set; }
     }
 }

@@ -8,5 +8,13 @@ namespace Zentato.Inspection.Model.Entities
         [Key]
         public Guid C_ID { get; set; }
         public Guid C_SpotCode { get; set; }
+        public Guid C_CreateBy { get; set; }
+        public DateTime D_CreateOn { get; set; }
+        public string C_Code { get; set; }
+        public string C_SpotName { get; set; }
+        public string C_RadioNumber { get; set; }
+        public string C_SpotAreaName { get; set; }
+        public string C_SpotPosition { get; set; }
+        public string C_CreateName { get; set; }
     }
 }

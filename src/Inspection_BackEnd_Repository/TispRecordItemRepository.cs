@@ -1,6 +1,5 @@
 using Zentato.Inspection.Model.Entities;
 using Zentato.Inspection.Model.ViewModel;
-using Zentato.Inspection.Repository.BaseRepository;
 using Zentato.Inspection.Repository.Interface;
 using System;
 using System.Collections.Generic;
@@ -8,7 +7,7 @@ using System.Linq;
 
 namespace Zentato.Inspection.Repository
 {
-    public class TispRecordItemRepository : RepositoryBase<TISP_RecordItem,Guid>,ITispRecordItemRepository
+    public partial class TispRecordItemRepository : RepositoryBase<TISP_RecordItem,Guid>,ITispRecordItemRepository
     {
 
         public List<TispRecordItemDetailViewModel> GetListByC_ID(Guid C_ID)

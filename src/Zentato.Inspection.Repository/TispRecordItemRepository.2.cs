@@ -29,9 +29,10 @@ WHERE E.C_Status = '1' AND E.C_StoreCode =@storeCode
 AND (A.D_CreateOn BETWEEN  @start and @end )) T on (C.C_ID=T.C_ContentCode)
 where C.C_Status='1' and C.C_ID in ('{string.Join("','", ContentId)}')
 order by C.I_Sort asc",
+            new MySqlConnector.MySqlParameter[] {
             new MySqlConnector.MySqlParameter("start", start),
              new MySqlConnector.MySqlParameter("end", end),
-             new MySqlConnector.MySqlParameter("storeCode", storeCode));
+             new MySqlConnector.MySqlParameter("storeCode", storeCode) });
             if (month == null || month.FirstOrDefault() == null)
                 return null;
             var list = month.GroupBy(b => b.ContentName).Select(g => new InspectionWorkOrderContentRecord

@@ -124,7 +124,7 @@ namespace Zentato.Inspection.Repository
             string sqlCommand = "SELECT A.*,B.C_AlarmLevel,B.C_Name,C.C_ID AS C_RecordImageId ,C.C_ImageURL,C.C_Status AS RecordImageStatus,E.C_Name AS SpotName,E.C_Number AS SpotNumber,E.C_AreaCode AS SpotAreaCode,H.C_Name AS SpotAreaName,F.C_Name AS ReportUserName ,G.C_Name AS RecordUserName\r\n" +
                                         "FROM TISP_RecordItem A LEFT JOIN TISP_Content B ON A.C_ContentCode = B.C_ID LEFT JOIN TISP_RecordImage C ON C.C_RecordItemCode = A.C_ID \r\n" +
                                         "LEFT JOIN TISP_Record D ON D.C_ID = A.C_RecordCode LEFT JOIN TISP_Spot E ON E.C_Code = D.C_SpotCode LEFT JOIN TSYS_User F ON F.C_UserID = A.C_CreateBy \r\n" +
-                                        "LEFT JOIN TSYS_User G ON G.C_UserID = A.C_CreateBy \r\n" +
+                                        "LEFT JOIN TSYS_User G ON G.C_UserID = D.C_CreateBy \r\n" +
                                         "LEFT JOIN TPNT_Area H ON H.C_Code = E.C_AreaCode \r\n" +
                                         "WHERE (A.C_Status = '2' || A.C_Status = '3' || A.C_Status = '4') AND E.C_Status = '1'  AND E.C_StoreCode =@StoreCode ";
             //添加查询条件
@@ -145,7 +145,7 @@ namespace Zentato.Inspection.Repository
             //添加查询条件
             if (!string.IsNullOrEmpty(searchModel.UpdateUserId))
             {
-                sqlCommand += " AND A.C_CreateBy =@updateUserId ";
+                sqlCommand += " AND A.C_LastUpdatedBy =@updateUserId ";
             }
             //添加时间范围
             if (searchModel.Start != DateTime.MinValue && searchModel.End != DateTime.MinValue)

@@ -148,7 +148,7 @@ LEFT JOIN TISP_Content C ON C.C_ID = B.G_ContentCode
 LEFT JOIN TISP_SpotContent D ON D.C_ContentCode = C.C_ID 
 LEFT JOIN TISP_Spot E ON E.C_Code = D.C_SpotCode 
 LEFT JOIN TISP_Record F ON F.C_SpotCode = E.C_Code
-LEFT JOIN TISP_RecordItem G ON G.C_RecordCode = F.C_ID 
+LEFT JOIN TISP_RecordItem G ON G.C_RecordCode = F.C_ID AND G.C_ContentCode = C.C_ID 
 LEFT JOIN TSYS_User H ON H.C_UserID = G.C_CreateBy WHERE A.C_Status = '1' AND A.C_StoreCode =@storeCode AND A.I_Type = 4 AND G.D_CreateOn BETWEEN  @start and @end 
 )TableA GROUP BY LOWER(DATE_FORMAT(D_CreateOn,'%Y-%m-%d %p')),C_Name ORDER BY D_CreateOn DESC
 ) TableB GROUP BY sx";

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace Zentato.Inspection.Repository
 {
-    public class TispRecordItemRepository : RepositoryBase<TISP_RecordItem, Guid>, ITispRecordItemRepository
+    public partial class TispRecordItemRepository : RepositoryBase<TISP_RecordItem, Guid>, ITispRecordItemRepository
     {
         public TispRecordItemRepository(InspectionDbContext dbContext) : base(dbContext)
         {

@@ -25,7 +25,7 @@ namespace Zentato.Inspection.Repository
                 new MySqlParameter  ("createUserId ", searchModel.CreateUserId),
                 new MySqlParameter  ("updateUserId  ", searchModel.UpdateUserId)
                 };
-            string sql = @"SELECT COUNT(A.C_ID) 
+            string sql = @"SELECT COUNT(DISTINCT A.C_ID) 
 FROM TISP_RecordItem A LEFT JOIN TISP_Content B ON A.C_ContentCode = B.C_ID LEFT JOIN TISP_RecordImage C ON C.C_RecordItemCode = A.C_ID 
 LEFT JOIN TISP_Record D ON D.C_ID = A.C_RecordCode LEFT JOIN TISP_Spot E ON E.C_Code = D.C_SpotCode LEFT JOIN TSYS_User F ON F.C_UserID = A.C_CreateBy 
 LEFT JOIN TSYS_User G ON G.C_UserID = A.C_CreateBy 
@@ -44,7 +44,7 @@ WHERE (A.C_Status = '2' || A.C_Status = '3' || A.C_Status = '4') AND E.C_Status 
             }
             if (!string.IsNullOrEmpty(searchModel.UpdateUserId))
             {
-                sql += " AND A.C_CreateBy =@updateUserId ";
+                sql += " AND A.C_LastUpdatedBy =@updateUserId ";
             }
             if (searchModel.Start != DateTime.MinValue && searchModel.End != DateTime.MinValue)
             {
