@@ -11,7 +11,6 @@ namespace Zentato.Inspection.Model.Entities
         public string C_Status { get; set; }
         public DateTime D_CreateOn { get; set; }
         public Guid C_CreateBy { get; set; }
-        public DateTime D_CreateOn { get; set; }
         public string C_Code { get; set; }
         public string C_SpotName { get; set; }
         public string C_RadioNumber { get; set; }

@@ -10,10 +10,8 @@ namespace Zentato.Inspection.Model.Entities
         public string C_StoreCode { get; set; }
         public string C_QRCode { get; set; }
         public string C_Name { get; set; }
-        public string C_Name { get; set; }
         public string C_Number { get; set; }
         public string C_Position { get; set; }
-        public string C_QRCode { get; set; }
         public string C_AreaCode { get; set; }
         public string C_Status { get; set; }
     }

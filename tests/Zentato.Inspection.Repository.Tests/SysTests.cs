@@ -148,14 +148,15 @@ namespace Zentato.Inspection.Repository.Tests
             var wechat = await SeedUserAsync(u => u.C_WechatID = "wx" + Guid.NewGuid().ToString("N"));
             var store = "S" + Guid.NewGuid().ToString("N");
             var role = Guid.NewGuid();
-            var item = new TISP_RecordItem { C_ID = Guid.NewGuid(), C_RecordCode = Guid.NewGuid() };
+            var record = Guid.NewGuid();
+            var item = new TISP_RecordItem { C_ID = Guid.NewGuid(), C_RecordCode = record.ToString() };
             var spot = Guid.NewGuid();
             using (var context = _db.NewContext())
             {
                 context.Add(new TPNT_StoreOrg { C_ID = Guid.NewGuid(), C_StoreCode = store, C_OrgCode = user.C_OrgCode });
                 context.Add(new TSYS_UserRole { C_ID = Guid.NewGuid(), C_UserCode = user.C_UserID, C_RoleCode = role });
                 context.Add(new TISP_Spot { C_Code = spot, C_StoreCode = store });
-                context.Add(new TISP_Record { C_ID = item.C_RecordCode, C_SpotCode = spot });
+                context.Add(new TISP_Record { C_ID = record, C_SpotCode = spot });
                 context.Add(item);
                 await context.SaveChangesAsync();
             }
