@@ -7,5 +7,9 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public string C_Code { get; set; }
+        public Guid C_ProductCode { get; set; }
+        public string C_MachineCode { get; set; }
+        public string C_Name { get; set; }
+        public string C_Status { get; set; }
     }
 }

@@ -8,5 +8,9 @@ namespace Zentato.Inspection.Model.Entities
         [Key]
         public Guid C_ID { get; set; }
         public Guid C_RecordCode { get; set; }
+        public string C_InspectionContent { get; set; }
+        public string C_Remark { get; set; }
+        public string C_Status { get; set; }
+        public Guid C_CreateBy { get; set; }
     }
 }

@@ -7,5 +7,8 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public Guid C_ID { get; set; }
+        public Guid C_SecurityRecordCode { get; set; }
+        public string C_ImageURL { get; set; }
+        public string C_Status { get; set; }
     }
 }

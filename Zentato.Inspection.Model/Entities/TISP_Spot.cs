@@ -8,5 +8,9 @@ namespace Zentato.Inspection.Model.Entities
         [Key]
         public Guid C_Code { get; set; }
         public string C_StoreCode { get; set; }
+        public string C_Name { get; set; }
+        public string C_ImageUrl { get; set; }
+        public string C_Number { get; set; }
+        public string C_AreaCode { get; set; }
     }
 }

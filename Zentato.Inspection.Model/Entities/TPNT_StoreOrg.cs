@@ -9,5 +9,6 @@ namespace Zentato.Inspection.Model.Entities
         public Guid C_ID { get; set; }
         public string C_StoreCode { get; set; }
         public Guid C_OrgCode { get; set; }
+        public string C_Type { get; set; }
     }
 }

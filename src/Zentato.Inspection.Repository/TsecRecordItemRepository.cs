@@ -46,7 +46,7 @@ namespace Zentato.Inspection.Repository
 
             if (!string.IsNullOrEmpty(searchModel.SecUserId))
             {
-                sql += " AND E.C_CreateBy =@secUserId ";
+                sql += " AND F.C_CreateBy =@secUserId ";
             }
 
             if (searchModel.Start != Convert.ToDateTime("0001-01-01 00:00:00")  &&  searchModel.End != Convert.ToDateTime("0001-01-01 00:00:00"))

@@ -6,6 +6,7 @@ using Zentato.Inspection.Model;
 using System.Threading.Tasks;
 using System.Linq.Expressions;
 using Microsoft.EntityFrameworkCore;
+using MySqlConnector;
 
 namespace Zentato.Inspection.Repository
 {
@@ -36,13 +37,7 @@ LEFT JOIN TDEV_DevAlert C ON D.C_Code = C.C_ConfigCode AND DATE_FORMAT(C.D_Creat
 )D ON A.C_DeviceCode = D.C_DeviceCode
 LEFT JOIN TPRD_ProdSKU E
 ON E.C_SKUCode = A.C_SKUCode";
-            var viewModel = searchModel.IsPagination
-                            ? (string.IsNullOrEmpty(searchModel.C_AreaCode)
-                            ? DbContext.Database.GetList<TprdProductWithDataViewModel>(sql, null, searchModel.PageSize, searchModel.PageIndex).Where(c => c.C_StoreCode == searchModel.C_StoreCode)
-                            : DbContext.Database.GetList<TprdProductWithDataViewModel>(sql, null, searchModel.PageSize, searchModel.PageIndex).Where(c => c.C_StoreCode == searchModel.C_StoreCode && c.C_AreaCode==searchModel.C_AreaCode))
-                            : (string.IsNullOrEmpty(searchModel.C_AreaCode)
-                            ? DbContext.Database.GetList<TprdProductWithDataViewModel>(sql, null).Where(c => c.C_StoreCode == searchModel.C_StoreCode)
-                            : DbContext.Database.GetList<TprdProductWithDataViewModel>(sql, null).Where(c => c.C_StoreCode == searchModel.C_StoreCode && c.C_AreaCode==searchModel.C_AreaCode));
+            var viewModel = DbContext.Database.SqlQuery<TprdProductWithDataViewModel>(sql, null).Where(c => c.C_StoreCode == searchModel.C_StoreCode && (string.IsNullOrEmpty(searchModel.C_AreaCode) || c.C_AreaCode == searchModel.C_AreaCode));
             if (viewModel == null || !viewModel.Any())
             {
                 return Task.FromResult<IEnumerable<AllProductWithDevViewModel>>(null);
@@ -91,6 +86,8 @@ ON E.C_SKUCode = A.C_SKUCode";
                         DevAlertTime = c.DevAlertTime
                     })
                 });
+                if (searchModel.IsPagination)
+                    result = result.Skip((searchModel.PageIndex - 1) * searchModel.PageSize).Take(searchModel.PageSize);
                 return Task.FromResult<IEnumerable<AllProductWithDevViewModel>>(result);
             }
 
@@ -120,6 +117,58 @@ ON E.C_SKUCode = A.C_SKUCode";
                 DeviceMachineCode = h.First().DeviceMachineCode,
                 DeviceStatus = h.First().DeviceStatus
             }).AsEnumerable<TprdDeviceByAreaViewModel>();
+        }
+
+        private const string ProductSql = "SELECT A.*,E.C_Name,E.C_Spec,E.C_Brand,E.C_Vender,E.C_ProdArea FROM TPRD_Product A LEFT JOIN TPRD_ProdSKU E ON E.C_SKUCode = A.C_SKUCode WHERE ";
+        private const string AlertSql = "A.I_IsAlarm = 1";
+        private const string ValiDateSql = "DATEDIFF(A.D_ValiDate,CURDATE()) <= E.I_AlarmDays";
+
+        /// <summary>
+        /// 按条件获取产品（含SKU信息）
+        /// </summary>
+        private IEnumerable<TprdProductViewModel> GetProducts(string where, params MySqlParameter[] ps)
+        {
+            return DbContext.Database.SqlQuery<TprdProductViewModel>(ProductSql + where, ps);
+        }
+
+        /// <summary>
+        /// 获取报警产品
+        /// </summary>
+        public Task<TprdProductViewModel> GetAlertProductByCodeAsync(Guid code)
+        {
+            return Task.FromResult(GetProducts(AlertSql + " AND A.C_Code = @code", new MySqlParameter("code", code)).FirstOrDefault());
+        }
+
+        /// <summary>
+        /// 获取已过期或临近有效期（SKU报警天数内）的产品
+        /// </summary>
+        public Task<TprdProductViewModel> GetValiDateProductByCodeAsync(Guid code)
+        {
+            return Task.FromResult(GetProducts(ValiDateSql + " AND A.C_Code = @code", new MySqlParameter("code", code)).FirstOrDefault());
+        }
+
+        /// <summary>
+        /// 获取网点的报警产品
+        /// </summary>
+        public Task<IEnumerable<TprdProductViewModel>> GetAlertProductsByAsync(string storeCode)
+        {
+            return Task.FromResult(GetProducts(AlertSql + " AND A.C_StoreCode = @storeCode", new MySqlParameter("storeCode", storeCode)));
+        }
+
+        /// <summary>
+        /// 获取网点已过期或临近有效期的产品
+        /// </summary>
+        public Task<IEnumerable<TprdProductViewModel>> GetValiDateProductsByAsync(string storeCode)
+        {
+            return Task.FromResult(GetProducts(ValiDateSql + " AND A.C_StoreCode = @storeCode", new MySqlParameter("storeCode", storeCode)));
+        }
+
+        /// <summary>
+        /// 根据二维码获取网点的产品
+        /// </summary>
+        public Task<TprdProductViewModel> GetProductByQRCodeAsync(string QRCode, string storeCode)
+        {
+            return Task.FromResult(GetProducts("A.C_QRCode = @QRCode AND A.C_StoreCode = @storeCode", new MySqlParameter("QRCode", QRCode), new MySqlParameter("storeCode", storeCode)).FirstOrDefault());
         }
     }
 }

@@ -286,7 +286,7 @@ namespace Zentato.Inspection.Repository.PRD
             userModel.C_UserID = model.C_UserID;
             userModel.C_UserName = model.C_UserName;
             userModel.I_Render = model.I_Render;
-            userModel.D_Birthday = model.D_Birthday;
+            userModel.D_Birthday = model.D_BirthDay;
             userModel.C_Post = model.C_Post;
             userModel.C_ProgramID = model.C_ProgramID;
             userModel.C_OrgCode = model.C_OrgCode;
