@@ -14,5 +14,6 @@ namespace Zentato.Inspection.Model.Entities
         public string C_Position { get; set; }
         public string C_AreaCode { get; set; }
         public string C_Status { get; set; }
+        public string C_ImageUrl { get; set; }
     }
 }
