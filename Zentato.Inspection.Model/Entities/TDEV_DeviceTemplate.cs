@@ -7,5 +7,9 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public Guid C_ID { get; set; }
+        public string C_ImagePath { get; set; }
+        public string C_Manufacturer { get; set; }
+        public string C_Parameter { get; set; }
+        public string C_Marker { get; set; }
     }
 }

@@ -7,5 +7,8 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public string C_ID { get; set; }
+        public string C_AlarmOrderCode { get; set; }
+        public Guid C_CreateBy { get; set; }
+        public DateTime D_CreateOn { get; set; }
     }
 }

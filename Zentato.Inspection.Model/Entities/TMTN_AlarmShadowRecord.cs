@@ -7,5 +7,10 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public string C_ID { get; set; }
+        public string C_PushMsgResultCode { get; set; }
+        public string C_CameraServiceType { get; set; }
+        public string C_CameraCode { get; set; }
+        public string C_DevStoreCode { get; set; }
+        public string C_Type { get; set; }
     }
 }

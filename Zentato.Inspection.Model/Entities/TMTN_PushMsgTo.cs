@@ -7,5 +7,9 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public string C_ID { get; set; }
+        public string C_DevStoreCode { get; set; }
+        public string C_PushPersonCode { get; set; }
+        public string C_MsgTypeCode { get; set; }
+        public string C_PushTypeCode { get; set; }
     }
 }

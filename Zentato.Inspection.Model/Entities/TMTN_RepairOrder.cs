@@ -7,5 +7,12 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public string C_ID { get; set; }
+        public string C_Name { get; set; }
+        public string C_Status { get; set; }
+        public string C_DevStoreCode { get; set; }
+        public DateTime D_CreateOn { get; set; }
+        public DateTime? D_LastUpdatedOn { get; set; }
+        public Guid C_CreateBy { get; set; }
+        public Guid? C_LastUpdatedBy { get; set; }
     }
 }

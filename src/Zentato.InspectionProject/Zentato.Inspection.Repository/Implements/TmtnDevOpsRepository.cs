@@ -1,5 +1,3 @@
-using Zentato.Inspection.Common.Extensions;
-using Zentato.Inspection.Common.Helpers;
 using Zentato.Inspection.Model;
 using Zentato.Inspection.Model.ViewModel;
 using System;
@@ -180,7 +178,7 @@ INNER JOIN TMTN_DevOps B ON B.C_SpotCode = A.C_Code WHERE A.C_StoreCode = @store
                 sql += $" AND  devSpot.C_DevStoreCode = @devStoreCode";
             }
 
-            sql += $" ORDER BY record.C_CreateBy DESC";
+            sql += $" ORDER BY record.D_CreateOn DESC";
             #endregion
 
             var result = DbContext.Database.GetList<DevOpsFullScreenRecord>(sql, parameters);

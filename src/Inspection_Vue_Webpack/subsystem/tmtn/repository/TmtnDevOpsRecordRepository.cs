@@ -147,7 +147,7 @@ namespace Zentato.Inspection.Repository
             }
             if (!string.IsNullOrEmpty(searchModel.C_SpotID))
             {
-                sql += " AND  B.C_SpotCode = @spotCode";
+                sql += " AND  B.C_Code = @spotCode";
             }
             if (!string.IsNullOrEmpty(searchModel.C_AreaCode))
             {
@@ -193,7 +193,7 @@ namespace Zentato.Inspection.Repository
             {
                 return new TmtnDevOpsRecordDetailWithImageViewModel
                 {
-                    C_ID = g.Key,
+                    C_ID = g.First().C_ID,
                     C_SpotDevOpsContentCode = g.First().C_SpotDevOpsContentCode,
                     C_Record = g.First().C_Record,
                     D_CreateOn = g.First().D_CreateOn,
