@@ -9,5 +9,9 @@ namespace Zentato.Inspection.Model.Entities
         public Guid C_ID { get; set; }
         public string C_Name { get; set; }
         public string C_Category { get; set; }
+        public string C_ImagePath { get; set; }
+        public string C_Manufacturer { get; set; }
+        public string C_Parameter { get; set; }
+        public string C_Marker { get; set; }
     }
 }

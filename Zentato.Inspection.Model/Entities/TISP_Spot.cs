@@ -14,6 +14,8 @@ namespace Zentato.Inspection.Model.Entities
         public string C_Position { get; set; }
         public string C_AreaCode { get; set; }
         public string C_Status { get; set; }
+        public string C_GPS { get; set; }
+        public string C_Remark { get; set; }
         public string C_ImageUrl { get; set; }
     }
 }

@@ -10,5 +10,9 @@ namespace Zentato.Inspection.Model.Entities
         public string C_Status { get; set; }
         public string C_DevStoreCode { get; set; }
         public DateTime D_CreateOn { get; set; }
+        public string C_Name { get; set; }
+        public DateTime? D_LastUpdatedOn { get; set; }
+        public Guid C_CreateBy { get; set; }
+        public Guid? C_LastUpdatedBy { get; set; }
     }
 }
