@@ -7,5 +7,9 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public string C_ID { get; set; }
+        public string C_StoreCode { get; set; }
+        public string C_Name { get; set; }
+        public string C_Url { get; set; }
+        public string C_StaticUrl { get; set; }
     }
 }

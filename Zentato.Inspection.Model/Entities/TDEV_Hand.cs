@@ -7,5 +7,9 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public Guid C_ID { get; set; }
+        public string C_Name { get; set; }
+        public string C_HandNo { get; set; }
+        public string C_MachineCode { get; set; }
+        public string C_Marker { get; set; }
     }
 }

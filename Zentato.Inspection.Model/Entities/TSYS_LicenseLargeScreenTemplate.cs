@@ -7,5 +7,7 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public string C_ID { get; set; }
+        public string C_LicenseCode { get; set; }
+        public string C_LargeScreenTemplateCode { get; set; }
     }
 }

@@ -9,5 +9,6 @@ namespace Zentato.Inspection.Model.Entities
         public string C_Code { get; set; }
         public string C_Name { get; set; }
         public string C_Status { get; set; }
+        public int? I_Sort { get; set; }
     }
 }

@@ -7,5 +7,12 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public string C_ID { get; set; }
+        public string C_Content { get; set; }
+        public DateTime? D_MsgCreateOn { get; set; }
+        public int? I_MsgStatus { get; set; }
+        public int? I_GenerationType { get; set; }
+        public string C_MsgTypeCode { get; set; }
+        public string C_DevStoreCode { get; set; }
+        public string C_Status { get; set; }
     }
 }

@@ -7,5 +7,9 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public string C_ID { get; set; }
+        public string C_MessageCode { get; set; }
+        public string C_Status { get; set; }
+        public string C_Type { get; set; }
+        public DateTime? D_CreateOn { get; set; }
     }
 }

@@ -13,5 +13,17 @@ namespace Zentato.Inspection.Model.Entities
         public string C_Type { get; set; }
         public string C_LicenseCode { get; set; }
         public string C_Status { get; set; }
+        public int K_ID { get; set; }
+        public Guid? C_ParentCode { get; set; }
+        public string C_Level { get; set; }
+        public string C_Phone { get; set; }
+        public string C_Linker { get; set; }
+        public string C_GIS { get; set; }
+        public int? I_Sort { get; set; }
+        public string C_Remark { get; set; }
+        public string C_CreateBy { get; set; }
+        public DateTime? D_CreateOn { get; set; }
+        public string C_LastUpdatedBy { get; set; }
+        public DateTime? D_LastUpdatedOn { get; set; }
     }
 }

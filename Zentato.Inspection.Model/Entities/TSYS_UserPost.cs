@@ -7,5 +7,6 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public Guid C_ID { get; set; }
+        public Guid G_UserCode { get; set; }
     }
 }

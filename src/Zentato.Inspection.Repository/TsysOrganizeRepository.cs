@@ -168,7 +168,7 @@ namespace Zentato.Inspection.Repository
         {
             var list = GetAll().ToList().OrderBy(m => m.I_Sort).ToList();
             List<TsysOrganizeTree> treeList = new List<TsysOrganizeTree>();
-            var item = list.Where(m => (m.C_ParentCode.Equals(id))).FirstOrDefault();
+            var item = list.Where(m => (m.C_Code.Equals(id))).FirstOrDefault();
             if (item != null)
             {
                 var children = RecursionOrganize(list, new List<TsysOrganizeTree>(), item.C_Code);

@@ -5,10 +5,7 @@ using System.Threading.Tasks;
 using MySqlConnector;
 using Microsoft.EntityFrameworkCore;
 using Zentato.Inspection.Model.Entities;
-using Zentato.Inspection.Model.SearchModel.HumanTrafficCount;
-using Zentato.Inspection.Model.ViewModel.THC;
 using Zentato.Inspection.Repository.SYS.Interface;
-using Zentato.Inspection.Model.ViewModel.FSC;
 using Zentato.Inspection.Model.ViewModel.SYS;
 
 namespace Zentato.Inspection.Repository.SYS
