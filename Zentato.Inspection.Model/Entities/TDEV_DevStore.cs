@@ -21,5 +21,6 @@ namespace Zentato.Inspection.Model.Entities
         public string C_StoreCode { get; set; }
         public string C_UserConfig { get; set; }
         public int I_Sort { get; set; }
+        public string C_StaticUrl { get; set; }
     }
 }

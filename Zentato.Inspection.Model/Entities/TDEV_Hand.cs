@@ -11,5 +11,8 @@ namespace Zentato.Inspection.Model.Entities
         public string C_Status { get; set; }
         public Guid C_OrgCode { get; set; }
         public int I_Sort { get; set; }
+        public string C_HandNo { get; set; }
+        public string C_MachineCode { get; set; }
+        public string C_Marker { get; set; }
     }
 }

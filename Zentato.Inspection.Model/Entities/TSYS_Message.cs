@@ -12,5 +12,7 @@ namespace Zentato.Inspection.Model.Entities
         public string C_MsgTypeCode { get; set; }
         public int? I_GenerationType { get; set; }
         public int? I_MsgStatus { get; set; }
+        public DateTime? D_MsgCreateOn { get; set; }
+        public string C_Status { get; set; }
     }
 }
