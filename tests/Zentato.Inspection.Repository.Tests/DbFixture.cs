@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
 using MySqlConnector;
 using Xunit;
@@ -28,6 +29,38 @@ namespace Zentato.Inspection.Repository.Tests
         }
 
         public InspectionDbContext NewContext() => new InspectionDbContext(_options);
+
+        /// <summary>
+        /// Saves the rows in one context.
+        /// </summary>
+        public void Seed(params object[] rows)
+        {
+            using (var context = NewContext())
+            {
+                context.AddRange(rows);
+                context.SaveChanges();
+            }
+        }
+
+        /// <summary>
+        /// Creates the entity through the repository, then reads it by id, deletes it and checks it is gone, each in a new context.
+        /// </summary>
+        public async Task CrudAsync<T, TId>(Func<InspectionDbContext, RepositoryBase<T, TId>> create, T entity, TId id) where T : class, new()
+        {
+            using (var context = NewContext())
+            {
+                var repository = create(context);
+                await repository.CreateOneAsync(entity);
+                Assert.True(await repository.SaveAsync());
+            }
+            using (var context = NewContext())
+            {
+                var repository = create(context);
+                Assert.NotNull(await repository.GetByIdAsync(id));
+                Assert.True(await repository.DeleteAsync(id));
+                Assert.False(await repository.IsExistAsync(id));
+            }
+        }
     }
 
     [CollectionDefinition("Db")]

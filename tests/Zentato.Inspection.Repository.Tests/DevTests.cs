@@ -381,34 +381,22 @@ namespace Zentato.Inspection.Repository.Tests
 
         #region CRUD
 
-        private async Task Crud<T, TId>(Func<InspectionDbContext, RepositoryBase<T, TId>> repository, T entity, TId id) where T : class, new()
-        {
-            using (var context = _db.NewContext())
-            {
-                await repository(context).CreateOneAsync(entity);
-                Assert.True(await repository(context).SaveAsync());
-            }
-            Assert.NotNull(await Run(c => repository(c).GetByIdAsync(id)));
-            Assert.True(await Run(c => repository(c).DeleteAsync(id)));
-            Assert.False(await Run(c => repository(c).IsExistAsync(id)));
-        }
-
         [Fact]
         public async Task D18_CrudOfPlainRepositories()
         {
             var (g, s) = (Guid.NewGuid(), K());
-            await Crud(c => new TdevDevStoreLogRepository(c), new TDEV_DevStoreLog { C_ID = g }, g);
-            await Crud(c => new dev_DevOpeAccountConfigRepository(c), new TDEV_DevOpeAccountConfig { C_ID = g }, g);
-            await Crud(c => new TdevDeviceTempArchivesRepository(c), new TDEV_DeviceTempArchives { C_ID = g }, g);
-            await Crud(c => new TdevDeviceTempOpsContentRepository(c), new TDEV_DeviceTempOpsContent { C_ID = g }, g);
-            await Crud(c => new TdevDevicePartRepository(c), new TDEV_DevicePart { C_ID = g }, g);
-            await Crud(c => new TdevMaintenanceTemplateRepository(c), new TDEV_MaintenanceTemplate { C_ID = g }, g);
-            await Crud(c => new TdevMaintenancePlanRepository(c), new TDEV_MaintenancePlan { C_ID = g }, g);
-            await Crud(c => new TdevMaintenancePlanContentRepository(c), new TDEV_MaintenancePlanContent { C_ID = g }, g);
-            await Crud(c => new TdevMaintenanceKnowledgeRepository(c), new TDEV_MaintenanceKnowledge { C_ID = g }, g);
-            await Crud(c => new TdevWebScadaRepository(c), new TDEV_WebScada { C_ID = s }, s);
-            await Crud(c => new TdevBoxTemplateRepository(c), new TDEV_BoxTemplate { C_ID = s }, s);
-            await Crud(c => new TdevBoxDevSpotRepository(c), new TDEV_BoxDevSpot { C_ID = s }, s);
+            await _db.CrudAsync(c => new TdevDevStoreLogRepository(c), new TDEV_DevStoreLog { C_ID = g }, g);
+            await _db.CrudAsync(c => new dev_DevOpeAccountConfigRepository(c), new TDEV_DevOpeAccountConfig { C_ID = g }, g);
+            await _db.CrudAsync(c => new TdevDeviceTempArchivesRepository(c), new TDEV_DeviceTempArchives { C_ID = g }, g);
+            await _db.CrudAsync(c => new TdevDeviceTempOpsContentRepository(c), new TDEV_DeviceTempOpsContent { C_ID = g }, g);
+            await _db.CrudAsync(c => new TdevDevicePartRepository(c), new TDEV_DevicePart { C_ID = g }, g);
+            await _db.CrudAsync(c => new TdevMaintenanceTemplateRepository(c), new TDEV_MaintenanceTemplate { C_ID = g }, g);
+            await _db.CrudAsync(c => new TdevMaintenancePlanRepository(c), new TDEV_MaintenancePlan { C_ID = g }, g);
+            await _db.CrudAsync(c => new TdevMaintenancePlanContentRepository(c), new TDEV_MaintenancePlanContent { C_ID = g }, g);
+            await _db.CrudAsync(c => new TdevMaintenanceKnowledgeRepository(c), new TDEV_MaintenanceKnowledge { C_ID = g }, g);
+            await _db.CrudAsync(c => new TdevWebScadaRepository(c), new TDEV_WebScada { C_ID = s }, s);
+            await _db.CrudAsync(c => new TdevBoxTemplateRepository(c), new TDEV_BoxTemplate { C_ID = s }, s);
+            await _db.CrudAsync(c => new TdevBoxDevSpotRepository(c), new TDEV_BoxDevSpot { C_ID = s }, s);
         }
 
         #endregion

@@ -369,21 +369,10 @@ namespace Zentato.Inspection.Repository.Tests
         [Fact]
         public async Task L13_CrudOfImageLibraryAiBoxTemplatesAndMigrations()
         {
-            using (var context = _db.NewContext())
-            {
-                await Crud(new ImageLibraryRepository(context), new TLGS_ImageLibrary { C_ID = New() }, e => e.C_ID);
-                await Crud(new TaicAIBoxTemplateRepository(context), new TaicAiboxTemplate { C_ID = New(), C_Name = "t" }, e => e.C_ID);
-                await Crud(new TaicAIBoxMigrateRepository(context), new TaicAiboxMigrate { C_ID = New() }, e => e.C_ID);
-            }
-        }
-
-        private static async Task Crud<T>(RepositoryBase<T, string> repository, T entity, Func<T, string> id) where T : class, new()
-        {
-            await repository.CreateOneAsync(entity);
-            Assert.True(await repository.SaveAsync());
-            Assert.True(await repository.IsExistAsync(id(entity)));
-            Assert.True(await repository.DeleteAsync(id(entity)));
-            Assert.False(await repository.IsExistAsync(id(entity)));
+            var (image, template, migrate) = (New(), New(), New());
+            await _db.CrudAsync(c => new ImageLibraryRepository(c), new TLGS_ImageLibrary { C_ID = image }, image);
+            await _db.CrudAsync(c => new TaicAIBoxTemplateRepository(c), new TaicAiboxTemplate { C_ID = template, C_Name = "t" }, template);
+            await _db.CrudAsync(c => new TaicAIBoxMigrateRepository(c), new TaicAiboxMigrate { C_ID = migrate }, migrate);
         }
     }
 }

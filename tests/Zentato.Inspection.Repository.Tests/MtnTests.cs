@@ -514,37 +514,20 @@ namespace Zentato.Inspection.Repository.Tests
 
         #region CRUD
 
-        private async Task Crud<T, TId>(Func<InspectionDbContext, RepositoryBase<T, TId>> create, T entity, TId id) where T : class, new()
-        {
-            using (var context = _db.NewContext())
-            {
-                var repository = create(context);
-                await repository.CreateOneAsync(entity);
-                Assert.True(await repository.SaveAsync());
-            }
-            using (var context = _db.NewContext())
-            {
-                var repository = create(context);
-                Assert.NotNull(await repository.GetByIdAsync(id));
-                Assert.True(await repository.DeleteAsync(id));
-                Assert.False(await repository.IsExistAsync(id));
-            }
-        }
-
         [Fact]
         public async Task M21_CrudThroughEachRepository()
         {
             var (g, s) = (Guid.NewGuid(), Code());
-            await Crud(c => new TmtnDevOperateRecordRepository(c), new TMTN_DevOperateRecord { C_ID = g }, g);
-            await Crud(c => new TmtnDevOpsContentRepository(c), new TMTN_DevOpsContent { C_ID = g, C_Name = "c" }, g);
-            await Crud(c => new TmtnRepairOrderItemRepository(c), new TMTN_RepairOrderItem { C_ID = g }, g);
-            await Crud(c => new TasksQzRepository(c), new TasksQz { C_ID = g }, g);
-            await Crud(c => new TmtnRepairOrderRepositoryItemApp(c), new TMTN_RepairOrderItemApp { C_ID = s }, s);
-            await Crud(c => new TmtnAlarmOrderRecordAppRepository(c), new TMTN_AlarmHandleRecordApp { C_ID = s }, s);
-            await Crud(c => new DevOpsPlanRepository(c), new TmtnDevOpsPlan { C_ID = s }, s);
-            await Crud(c => new DevOpsPlanDeviceRepository(c), new TmtnDevOpsPlanDevice { C_ID = s }, s);
-            await Crud(c => new DevOpsPlanDeviceContentRepository(c), new TmtnDevOpsPlanContent { C_ID = s }, s);
-            await Crud(c => new DevOpsPlanPersonRepository(c), new TmtnDevOpsPlanPerson { C_ID = s }, s);
+            await _db.CrudAsync(c => new TmtnDevOperateRecordRepository(c), new TMTN_DevOperateRecord { C_ID = g }, g);
+            await _db.CrudAsync(c => new TmtnDevOpsContentRepository(c), new TMTN_DevOpsContent { C_ID = g, C_Name = "c" }, g);
+            await _db.CrudAsync(c => new TmtnRepairOrderItemRepository(c), new TMTN_RepairOrderItem { C_ID = g }, g);
+            await _db.CrudAsync(c => new TasksQzRepository(c), new TasksQz { C_ID = g }, g);
+            await _db.CrudAsync(c => new TmtnRepairOrderRepositoryItemApp(c), new TMTN_RepairOrderItemApp { C_ID = s }, s);
+            await _db.CrudAsync(c => new TmtnAlarmOrderRecordAppRepository(c), new TMTN_AlarmHandleRecordApp { C_ID = s }, s);
+            await _db.CrudAsync(c => new DevOpsPlanRepository(c), new TmtnDevOpsPlan { C_ID = s }, s);
+            await _db.CrudAsync(c => new DevOpsPlanDeviceRepository(c), new TmtnDevOpsPlanDevice { C_ID = s }, s);
+            await _db.CrudAsync(c => new DevOpsPlanDeviceContentRepository(c), new TmtnDevOpsPlanContent { C_ID = s }, s);
+            await _db.CrudAsync(c => new DevOpsPlanPersonRepository(c), new TmtnDevOpsPlanPerson { C_ID = s }, s);
         }
 
         #endregion

@@ -21,13 +21,6 @@ namespace Zentato.Inspection.Repository.Tests
 
         private static string Code(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 12);
 
-        private void Add(params object[] entities)
-        {
-            using var context = _db.NewContext();
-            context.AddRange(entities);
-            context.SaveChanges();
-        }
-
         private DateTime DbToday()
         {
             using var context = _db.NewContext();
@@ -42,7 +35,7 @@ namespace Zentato.Inspection.Repository.Tests
             var area = new TBDM_Area { C_ID = Guid.NewGuid(), C_Code = Code("A"), C_Name = "area", C_CityCode = city.C_Code };
             var type = new TPNT_Type { C_Code = Code("T"), C_Name = "type", C_Status = "1" };
             var store = new TPNT_Store { C_ID = Guid.NewGuid(), C_Code = Code("S"), C_Name = name, C_TypeCode = type.C_Code, C_AreaCode = area.C_Code, C_Status = "1" };
-            Add(prov, city, area, type, store);
+            _db.Seed(prov, city, area, type, store);
             return store;
         }
 
@@ -77,7 +70,7 @@ namespace Zentato.Inspection.Repository.Tests
             var org = new TSYS_Org { C_Code = Guid.NewGuid(), C_Name = "org", C_Type = "OT", C_Status = "1" };
             var a = SeedStore("north shop");
             var b = SeedStore("south shop");
-            Add(org, new TPNT_StoreOrg { C_ID = Guid.NewGuid(), C_OrgCode = org.C_Code, C_StoreCode = a.C_Code, C_Type = "1" },
+            _db.Seed(org, new TPNT_StoreOrg { C_ID = Guid.NewGuid(), C_OrgCode = org.C_Code, C_StoreCode = a.C_Code, C_Type = "1" },
                 new TPNT_StoreOrg { C_ID = Guid.NewGuid(), C_OrgCode = org.C_Code, C_StoreCode = b.C_Code, C_Type = "2" });
             return (org.C_Code, a, b);
         }
@@ -118,8 +111,8 @@ namespace Zentato.Inspection.Repository.Tests
             var config = new TDEV_DevDataConfig { C_Code = Code("G"), C_Name = "temp" };
             var sku = Sku();
             var products = new[] { Product(store, sku.C_SKUCode, deviceCode: device.C_Code), Product(store), Product(store), Product(store, areaCode: "A2") };
-            Add(device, config, sku, new TDEV_DevData { C_ID = Guid.NewGuid(), C_DeviceCode = device.C_Code, C_ConfigCode = config.C_Code, C_Value = "4.5", D_CreateOn = DbToday().AddHours(1) });
-            Add(products);
+            _db.Seed(device, config, sku, new TDEV_DevData { C_ID = Guid.NewGuid(), C_DeviceCode = device.C_Code, C_ConfigCode = config.C_Code, C_Value = "4.5", D_CreateOn = DbToday().AddHours(1) });
+            _db.Seed(products);
             using var context = _db.NewContext();
             var repository = new TprdProductRepository(context);
             var search = new TprdProductWithDataSearchModel { C_StoreCode = store, C_AreaCode = "A1", IsPagination = true, PageSize = 2, PageIndex = 1 };
@@ -140,7 +133,7 @@ namespace Zentato.Inspection.Repository.Tests
             var store = Code("S");
             var d1 = new TDEV_Device { C_Code = Code("D"), C_Name = "d1", C_MachineCode = "m1", C_Status = "1" };
             var d2 = new TDEV_Device { C_Code = Code("D"), C_Name = "d2", C_Status = "1" };
-            Add(d1, d2, Product(store, deviceCode: d1.C_Code, status: 2), Product(store, deviceCode: d1.C_Code, status: 2), Product(store, areaCode: "A2", deviceCode: d2.C_Code));
+            _db.Seed(d1, d2, Product(store, deviceCode: d1.C_Code, status: 2), Product(store, deviceCode: d1.C_Code, status: 2), Product(store, areaCode: "A2", deviceCode: d2.C_Code));
             using var context = _db.NewContext();
             var devices = new TprdProductRepository(context).GetDeviceByAreaCode(new TprdDeviceByAreaSearchModel { C_StoreCode = store, C_AreaCode = "A1" });
             var device = Assert.Single(devices);
@@ -155,7 +148,7 @@ namespace Zentato.Inspection.Repository.Tests
             var alarm = Product(store, sku.C_SKUCode);
             alarm.I_IsAlarm = 1;
             var quiet = Product(store, sku.C_SKUCode);
-            Add(sku, alarm, quiet);
+            _db.Seed(sku, alarm, quiet);
             using var context = _db.NewContext();
             var repository = new TprdProductRepository(context);
             Assert.Equal("milk", (await repository.GetAlertProductByCodeAsync(alarm.C_Code)).C_Name);
@@ -172,8 +165,8 @@ namespace Zentato.Inspection.Repository.Tests
             var sku = Sku(7);
             var today = DbToday();
             var products = new[] { -1, 7, 8 }.Select(days => { var p = Product(store, sku.C_SKUCode); p.D_ValiDate = today.AddDays(days); return p; }).ToArray();
-            Add(sku);
-            Add(products);
+            _db.Seed(sku);
+            _db.Seed(products);
             using var context = _db.NewContext();
             var repository = new TprdProductRepository(context);
             Assert.Equal(products.Take(2).Select(p => p.C_Code).OrderBy(c => c), (await repository.GetValiDateProductsByAsync(store)).Select(p => p.C_Code).OrderBy(c => c));
@@ -200,9 +193,9 @@ namespace Zentato.Inspection.Repository.Tests
             var role = Guid.NewGuid();
             var product = Product(Code("S"));
             var device = new TDEV_Device { C_Code = Code("D"), C_ProductCode = product.C_Code };
-            Add(user, product, device, new TSYS_UserRole { C_ID = Guid.NewGuid(), C_UserCode = user.C_UserID, C_RoleCode = role },
+            _db.Seed(user, product, device, new TSYS_UserRole { C_ID = Guid.NewGuid(), C_UserCode = user.C_UserID, C_RoleCode = role },
                 new TPNT_StoreOrg { C_ID = Guid.NewGuid(), C_OrgCode = user.C_OrgCode, C_StoreCode = linkStore ? product.C_StoreCode : Code("S") });
-            Add(privTypes.Select(t => (object)new TSYS_RolePriv { C_ID = Guid.NewGuid(), C_RoleCode = role, C_PrivilegeCode = "BOX_" + t }).ToArray());
+            _db.Seed(privTypes.Select(t => (object)new TSYS_RolePriv { C_ID = Guid.NewGuid(), C_RoleCode = role, C_PrivilegeCode = "BOX_" + t }).ToArray());
             return (user.C_WechatID, device.C_Code);
         }
 
@@ -247,7 +240,7 @@ namespace Zentato.Inspection.Repository.Tests
             var device = new TDEV_Device { C_Code = Code("D"), C_MachineCode = Code("M") };
             var config = new TDEV_DevAlertConfig { C_Code = Code("G"), C_Name = "too warm" };
             var user = new TSYS_User { C_UserID = Guid.NewGuid(), C_WechatID = Code("W"), C_UserName = "box user", D_BirthDay = new DateTime(1990, 5, 1), C_Status = "1" };
-            Add(device, config, user);
+            _db.Seed(device, config, user);
             using var context = _db.NewContext();
             var repository = new BoxApiRepository(context);
             Assert.Equal(device.C_Code, (await repository.GetDeviceInfo(device.C_MachineCode)).C_Code);
@@ -266,7 +259,7 @@ namespace Zentato.Inspection.Repository.Tests
             var device = Code("D");
             var onShelf = Product(store.C_Code, sku.C_SKUCode, deviceCode: device, status: 2);
             var inStock = Product(store.C_Code, sku.C_SKUCode, deviceCode: device);
-            Add(sku, onShelf, inStock, Product(store.C_Code, Code("K")));
+            _db.Seed(sku, onShelf, inStock, Product(store.C_Code, Code("K")));
             using var context = _db.NewContext();
             var repository = new BoxApiRepository(context);
             var scanned = await repository.GetProductInfo(new List<epcModel> { new epcModel { C_QRCode = onShelf.C_QRCode }, new epcModel { C_QRCode = inStock.C_QRCode } });
@@ -280,7 +273,7 @@ namespace Zentato.Inspection.Repository.Tests
         {
             var product = Product(Code("S"));
             var device = Code("D");
-            Add(product);
+            _db.Seed(product);
             foreach (var status in new[] { 2, 1 })
             {
                 using (var context = _db.NewContext())
@@ -306,8 +299,8 @@ namespace Zentato.Inspection.Repository.Tests
             var item = new TISP_RecordItem { C_ID = Guid.NewGuid(), C_RecordCode = record.C_ID.ToString(), C_CreateBy = inspector.C_UserID, C_InspectionContent = "door" };
             foreach (var securityItem in securityItems)
                 securityItem.C_RecordItemCode = item.C_ID;
-            Add(inspector, spot, record, item);
-            Add(securityItems);
+            _db.Seed(inspector, spot, record, item);
+            _db.Seed(securityItems);
             return (item, inspector);
         }
 
@@ -319,7 +312,7 @@ namespace Zentato.Inspection.Repository.Tests
         {
             var store = Code("S");
             var security = new TSYS_User { C_UserID = Guid.NewGuid(), C_Name = "guard" };
-            Add(security);
+            _db.Seed(security);
             SeedRecordItem(store, SecurityItem(security.C_UserID));
             SeedRecordItem(store, SecurityItem(Guid.NewGuid()));
             using var context = _db.NewContext();
@@ -335,7 +328,7 @@ namespace Zentato.Inspection.Repository.Tests
             var user = Guid.NewGuid();
             var latest = SecurityItem(user, "latest");
             var (item, _) = SeedRecordItem(Code("S"), SecurityItem(user, "older", 60), latest);
-            Add(new TISP_SecurityImage { C_ID = Guid.NewGuid(), C_SecurityRecordCode = latest.C_ID, C_ImageURL = "a.jpg" },
+            _db.Seed(new TISP_SecurityImage { C_ID = Guid.NewGuid(), C_SecurityRecordCode = latest.C_ID, C_ImageURL = "a.jpg" },
                 new TISP_SecurityImage { C_ID = Guid.NewGuid(), C_SecurityRecordCode = latest.C_ID, C_ImageURL = "b.jpg" });
             using var context = _db.NewContext();
             var repository = new TsecRecordItemRepository(context);
@@ -353,7 +346,7 @@ namespace Zentato.Inspection.Repository.Tests
         public async Task P14_CodeTreeAndDeleteByCode()
         {
             var main = new TBDM_CodeMain { C_Code = Code("CM"), C_Name = "colours" };
-            Add(main, new TBDM_CodeDetail { C_Code = Code("CD"), C_MainCode = main.C_Code }, new TBDM_CodeDetail { C_Code = Code("CD"), C_MainCode = main.C_Code });
+            _db.Seed(main, new TBDM_CodeDetail { C_Code = Code("CD"), C_MainCode = main.C_Code }, new TBDM_CodeDetail { C_Code = Code("CD"), C_MainCode = main.C_Code });
             using (var context = _db.NewContext())
             {
                 var repository = new TbdmCodeRepository(context);
@@ -382,40 +375,23 @@ namespace Zentato.Inspection.Repository.Tests
 
         #region CRUD
 
-        private async Task Crud<T, TId>(Func<InspectionDbContext, RepositoryBase<T, TId>> create, T entity, TId id) where T : class, new()
-        {
-            using (var context = _db.NewContext())
-            {
-                var repository = create(context);
-                repository.Create(entity);
-                Assert.True(await repository.SaveAsync());
-            }
-            using (var context = _db.NewContext())
-            {
-                var repository = create(context);
-                Assert.NotNull(await repository.GetByIdAsync(id));
-                Assert.True(await repository.DeleteAsync(id));
-                Assert.False(await repository.IsExistAsync(id));
-            }
-        }
+        [Fact]
+        public Task P16_TpntAreaCrud() { var id = Guid.NewGuid(); return _db.CrudAsync(c => new TpntAreaRepository(c), new TPNT_Area { C_ID = id }, id); }
 
         [Fact]
-        public Task P16_TpntAreaCrud() { var id = Guid.NewGuid(); return Crud(c => new TpntAreaRepository(c), new TPNT_Area { C_ID = id }, id); }
+        public Task P16_TprdTypeCrud() { var id = Guid.NewGuid(); return _db.CrudAsync(c => new TprdTypeRepository(c), new TPRD_Type { C_ID = id }, id); }
 
         [Fact]
-        public Task P16_TprdTypeCrud() { var id = Guid.NewGuid(); return Crud(c => new TprdTypeRepository(c), new TPRD_Type { C_ID = id }, id); }
+        public Task P16_TprdLogCrud() { var id = Guid.NewGuid(); return _db.CrudAsync(c => new TprdLogRepository(c), new TPRD_Log { C_ID = id }, id); }
 
         [Fact]
-        public Task P16_TprdLogCrud() { var id = Guid.NewGuid(); return Crud(c => new TprdLogRepository(c), new TPRD_Log { C_ID = id }, id); }
+        public Task P16_TprdProdSKUCrud() { var sku = Sku(); return _db.CrudAsync(c => new TprdProdSKURepository(c), sku, sku.C_SKUCode); }
 
         [Fact]
-        public Task P16_TprdProdSKUCrud() { var sku = Sku(); return Crud(c => new TprdProdSKURepository(c), sku, sku.C_SKUCode); }
+        public Task P16_TsecRecordCrud() { var id = Guid.NewGuid(); return _db.CrudAsync(c => new TsecRecordRepository(c), new TSEC_Record { C_ID = id }, id); }
 
         [Fact]
-        public Task P16_TsecRecordCrud() { var id = Guid.NewGuid(); return Crud(c => new TsecRecordRepository(c), new TSEC_Record { C_ID = id }, id); }
-
-        [Fact]
-        public Task P16_TsecRecordImageCrud() { var id = Guid.NewGuid(); return Crud(c => new TsecRecordImageRepository(c), new TISP_SecurityImage { C_ID = id }, id); }
+        public Task P16_TsecRecordImageCrud() { var id = Guid.NewGuid(); return _db.CrudAsync(c => new TsecRecordImageRepository(c), new TISP_SecurityImage { C_ID = id }, id); }
 
         #endregion
     }

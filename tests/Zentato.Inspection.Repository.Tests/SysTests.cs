@@ -247,15 +247,6 @@ namespace Zentato.Inspection.Repository.Tests
 
         private static string Code() => Guid.NewGuid().ToString("N").Substring(0, 16);
 
-        private async Task Seed(params object[] rows)
-        {
-            using (var context = _db.NewContext())
-            {
-                context.AddRange(rows);
-                await context.SaveChangesAsync();
-            }
-        }
-
         private static TSYS_Org Org(string licenseCode, Guid? parent, string type, string status = "1") =>
             new TSYS_Org { C_Code = Guid.NewGuid(), C_LicenseCode = licenseCode, C_ParentCode = parent, C_Type = type, C_Status = status, C_Name = "org" };
 
@@ -274,7 +265,7 @@ namespace Zentato.Inspection.Repository.Tests
             var grand = Org(lic, child.C_Code, "PARTY_TYPE_001");
             var off = Org(lic, null, "PARTY_TYPE_003", "0");
             root.K_ID = int.MaxValue;
-            await Seed(root, child, grand, off);
+            _db.Seed(root, child, grand, off);
             using var context = _db.NewContext();
             var repository = new TsysOrganizeRepository(context);
             Assert.Equal(int.MaxValue, repository.GetMaxKid());
@@ -310,7 +301,7 @@ namespace Zentato.Inspection.Repository.Tests
             var lic = Code();
             var type = new TSYS_LicenseType { C_Code = Code(), C_Name = "type", C_Status = "1" };
             var role = new TSYS_Role { C_Code = Guid.NewGuid(), C_Name = "on", C_LicenseCode = lic, C_Status = "1", I_Sort = 1 };
-            await Seed(type, role, Org(lic, null, "PARTY_TYPE_001"),
+            _db.Seed(type, role, Org(lic, null, "PARTY_TYPE_001"),
                 new TSYS_License { C_ID = Guid.NewGuid(), C_Code = lic, C_TypeCode = type.C_Code, C_Name = "licence", C_Status = "1" },
                 new TSYS_Role { C_Code = Guid.NewGuid(), C_Name = "off", C_LicenseCode = lic, C_Status = "0", I_Sort = 2 });
             using var context = _db.NewContext();
@@ -328,7 +319,7 @@ namespace Zentato.Inspection.Repository.Tests
         {
             var user = Guid.NewGuid();
             var roles = new[] { Guid.NewGuid(), Guid.NewGuid() };
-            await Seed(roles.Select(r => new TSYS_UserRole { C_ID = Guid.NewGuid(), C_UserCode = user, C_RoleCode = r }).ToArray());
+            _db.Seed(roles.Select(r => new TSYS_UserRole { C_ID = Guid.NewGuid(), C_UserCode = user, C_RoleCode = r }).ToArray());
             using var context = _db.NewContext();
             var repository = new TsysUserRoleRepository(context);
             var links = await repository.GetUserRolesByUserIdAsync(user);
@@ -360,7 +351,7 @@ namespace Zentato.Inspection.Repository.Tests
             var module = new TBDM_CodeDetail { C_Code = Code(), C_Name = "模块" };
             var rootA = Priv(a, null, 1);
             rootA.C_Module = module.C_Code;
-            await Seed(module, rootA, Priv(a + "1", a, 1), Priv(a + "11", a + "1", 1), Priv(a + "B", null, 2), Priv(a + "C", null, 3, "0"));
+            _db.Seed(module, rootA, Priv(a + "1", a, 1), Priv(a + "11", a + "1", 1), Priv(a + "B", null, 2), Priv(a + "C", null, 3, "0"));
             using var context = _db.NewContext();
             var repository = new TsysPrivRepository(context);
             Assert.Equal("priv" + a, repository.GetPrivEntity(a).C_Name);
@@ -397,7 +388,7 @@ namespace Zentato.Inspection.Repository.Tests
                 await repository.CreateLicenseTypeAsync(new TSYS_LicenseType { C_Code = t2, C_Name = "two", C_Status = "1", I_Sort = 2 });
                 Assert.True(await repository.SaveAsync());
             }
-            await Seed(Priv(p, null, 1), Priv(p + "1", p, 1), Priv(p + "2", p, 2),
+            _db.Seed(Priv(p, null, 1), Priv(p + "1", p, 1), Priv(p + "2", p, 2),
                 new TSYS_LicenseTypePriv { C_ID = Guid.NewGuid(), C_LicenseTypeCode = t2, C_PrivilegeCode = p + "1" });
             using (var context = _db.NewContext())
             {
@@ -427,7 +418,7 @@ namespace Zentato.Inspection.Repository.Tests
         {
             var lic = Code();
             var templates = new[] { Code(), Code() };
-            await Seed(new TSYS_License { C_ID = Guid.NewGuid(), C_Code = lic, C_Name = "licence" },
+            _db.Seed(new TSYS_License { C_ID = Guid.NewGuid(), C_Code = lic, C_Name = "licence" },
                 new TLGS_LargeScreenTemplate { C_ID = templates[0], C_Name = "screen" }, new TLGS_LargeScreenTemplate { C_ID = templates[1], C_Name = "screen" });
             using var context = _db.NewContext();
             var repository = new LicenseLargeScreenTemplateRepository(context);
@@ -448,7 +439,7 @@ namespace Zentato.Inspection.Repository.Tests
         {
             var role = new TSYS_Role { C_Code = Guid.NewGuid(), C_Name = "role" };
             var hands = new[] { Guid.NewGuid(), Guid.NewGuid() };
-            await Seed(role, new TDEV_Hand { C_ID = hands[0], C_Name = "hand", C_HandNo = "no", C_MachineCode = "mc", C_Marker = "mk" },
+            _db.Seed(role, new TDEV_Hand { C_ID = hands[0], C_Name = "hand", C_HandNo = "no", C_MachineCode = "mc", C_Marker = "mk" },
                 new TDEV_Hand { C_ID = hands[1], C_Name = "hand", C_HandNo = "no", C_MachineCode = "mc", C_Marker = "mk" });
             using var context = _db.NewContext();
             var repository = new sysRoleHandRepository(context);
@@ -472,7 +463,7 @@ namespace Zentato.Inspection.Repository.Tests
             var day = new DateTime(2026, 1, 1, 9, 0, 0);
             var m = Enumerable.Range(0, 3).Select(i => Msg(dev.C_ID, type.C_Code, "text" + i, day.AddDays(i))).ToArray();
             var pushTo = Code();
-            await Seed(dev, type, m[0], m[1], m[2], Msg(dev.C_ID, type.C_Code, "gone", day, "0"),
+            _db.Seed(dev, type, m[0], m[1], m[2], Msg(dev.C_ID, type.C_Code, "gone", day, "0"),
                 new TSYS_MessageFile { C_ID = Code(), C_MessageCode = m[2].C_ID, C_Type = "FILE_TYP_004", C_Status = "1" },
                 new TMTN_PushMsgResult { C_ID = Code(), C_MessageCode = m[0].C_ID, C_PushMsgToCode = pushTo, C_Status = "1" });
             using var context = _db.NewContext();
@@ -503,7 +494,7 @@ namespace Zentato.Inspection.Repository.Tests
             var day = new DateTime(2026, 1, 2);
             TSYS_Message Event(string msg, int hour, int minute) =>
                 Msg(dev, "MSG_TYPE_011", "{\"Msg\":\"" + msg + "\",\"CreateOn\":\"" + day.AddHours(hour).AddMinutes(minute).ToString("yyyy-MM-dd HH:mm:ss") + "\"}", day.AddHours(hour).AddMinutes(minute));
-            await Seed(Event("开启", 6, 0), Event("开启", 8, 0), Event("关闭", 10, 30), Event("开启", 12, 0), Event("关闭", 13, 15));
+            _db.Seed(Event("开启", 6, 0), Event("开启", 8, 0), Event("关闭", 10, 30), Event("开启", 12, 0), Event("关闭", 13, 15));
             using var context = _db.NewContext();
             var count = await new TsysMessageRepository(context).GetMsgDevRunTimeAsync(new TsysMessageSearchModel { C_DevCode = dev, BeginTime = day.AddHours(7) });
             Assert.Equal(("2026-01-02 08:00:00", "2026-01-02 13:15:00"), (count.FiratOnDate, count.LastOffDate));
@@ -518,7 +509,7 @@ namespace Zentato.Inspection.Repository.Tests
             var message = Code();
             var day = new DateTime(2026, 1, 1);
             var files = Enumerable.Range(0, 4).Select(i => new TSYS_MessageFile { C_ID = Code(), C_MessageCode = message, C_Status = i < 3 ? "1" : "0", D_CreateOn = day.AddDays(i) }).ToArray();
-            await Seed(files);
+            _db.Seed(files);
             using var context = _db.NewContext();
             var repository = new TsysMessageFileRepository(context);
             var search = new TsysMessageFileSearchModel { C_MessageCode = message, IsPagination = true, PageIndex = 1, PageSize = 2 };
@@ -536,7 +527,7 @@ namespace Zentato.Inspection.Repository.Tests
         public async Task S20_UserPosts()
         {
             var user = Guid.NewGuid();
-            await Seed(new TSYS_UserPost { C_ID = Guid.NewGuid(), G_UserCode = user }, new TSYS_UserPost { C_ID = Guid.NewGuid(), G_UserCode = user });
+            _db.Seed(new TSYS_UserPost { C_ID = Guid.NewGuid(), G_UserCode = user }, new TSYS_UserPost { C_ID = Guid.NewGuid(), G_UserCode = user });
             using var context = _db.NewContext();
             var repository = new TsysUserPostRepository(context);
             Assert.Equal(user, (await repository.GetUserPostsByUserIdAsync(user)).G_UserCode);
@@ -544,32 +535,15 @@ namespace Zentato.Inspection.Repository.Tests
             Assert.Null(await repository.GetUserPostsByUserIdAsync(user));
         }
 
-        private async Task Crud<T, TId>(Func<InspectionDbContext, RepositoryBase<T, TId>> repository, T entity, TId id) where T : class, new()
-        {
-            using (var context = _db.NewContext())
-            {
-                var created = repository(context);
-                created.Create(entity);
-                Assert.True(await created.SaveAsync());
-            }
-            using (var context = _db.NewContext())
-            {
-                var read = repository(context);
-                Assert.NotNull(await read.GetByIdAsync(id));
-                Assert.True(await read.DeleteAsync(id));
-                Assert.False(await read.IsExistAsync(id));
-            }
-        }
-
         [Fact]
         public async Task S21_CrudOfPostsLoginsVersionsLicenceTypePrivs()
         {
             var ids = new[] { Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid() };
             var login = Code();
-            await Crud(c => new TsysPostRepository(c), new TSYS_Post { C_ID = ids[0] }, ids[0]);
-            await Crud(c => new sysLoginRepository(c), new TSYS_Login { C_ID = login }, login);
-            await Crud(c => new TsysVersionRepository(c), new TSYS_Version { C_ID = ids[1] }, ids[1]);
-            await Crud(c => new TsysLicenseTypePrivRepository(c), new TSYS_LicenseTypePriv { C_ID = ids[2], C_LicenseTypeCode = "T", C_PrivilegeCode = "P" }, ids[2]);
+            await _db.CrudAsync(c => new TsysPostRepository(c), new TSYS_Post { C_ID = ids[0] }, ids[0]);
+            await _db.CrudAsync(c => new sysLoginRepository(c), new TSYS_Login { C_ID = login }, login);
+            await _db.CrudAsync(c => new TsysVersionRepository(c), new TSYS_Version { C_ID = ids[1] }, ids[1]);
+            await _db.CrudAsync(c => new TsysLicenseTypePrivRepository(c), new TSYS_LicenseTypePriv { C_ID = ids[2], C_LicenseTypeCode = "T", C_PrivilegeCode = "P" }, ids[2]);
         }
     }
 }
