@@ -7,5 +7,6 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public string C_Code { get; set; }
+        public string C_Name { get; set; }
     }
 }

@@ -7,5 +7,7 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public Guid C_ID { get; set; }
+        public Guid C_SpotCode { get; set; }
+        public string C_DevStoreCode { get; set; }
     }
 }

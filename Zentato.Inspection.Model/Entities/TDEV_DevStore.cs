@@ -7,5 +7,8 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public string C_ID { get; set; }
+        public string C_Name { get; set; }
+        public string C_NumberCode { get; set; }
+        public string C_Status { get; set; }
     }
 }

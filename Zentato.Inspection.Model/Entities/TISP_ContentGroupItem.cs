@@ -7,5 +7,7 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public Guid G_ID { get; set; }
+        public Guid G_ContentGroupCode { get; set; }
+        public Guid G_ContentCode { get; set; }
     }
 }

@@ -8,5 +8,9 @@ namespace Zentato.Inspection.Model.Entities
         [Key]
         public Guid C_ID { get; set; }
         public Guid C_SpotCode { get; set; }
+        public string C_Status { get; set; }
+        public Guid C_CreateBy { get; set; }
+        public DateTime D_CreateOn { get; set; }
+        public Guid? C_LastUpdatedBy { get; set; }
     }
 }

@@ -8,5 +8,7 @@ namespace Zentato.Inspection.Model.Entities
         [Key]
         public Guid C_ID { get; set; }
         public Guid C_RecordCode { get; set; }
+        public string C_Status { get; set; }
+        public DateTime D_CreateOn { get; set; }
     }
 }

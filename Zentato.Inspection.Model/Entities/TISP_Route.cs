@@ -7,5 +7,10 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public Guid C_ID { get; set; }
+        public string C_Name { get; set; }
+        public string C_ImageUrl { get; set; }
+        public string C_Status { get; set; }
+        public string C_Remark { get; set; }
+        public string C_StoreCode { get; set; }
     }
 }

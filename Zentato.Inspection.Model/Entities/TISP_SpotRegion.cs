@@ -7,5 +7,9 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public Guid C_ID { get; set; }
+        public Guid C_SpotCode { get; set; }
+        public Guid C_RegionCode { get; set; }
+        public Guid C_CreateBy { get; set; }
+        public DateTime D_CreateOn { get; set; }
     }
 }

@@ -7,5 +7,8 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public Guid C_ID { get; set; }
+        public Guid C_SpotCode { get; set; }
+        public Guid C_UserCode { get; set; }
+        public string C_Remark { get; set; }
     }
 }

@@ -7,5 +7,8 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public string C_ID { get; set; }
+        public Guid C_SpotCode { get; set; }
+        public string C_Status { get; set; }
+        public DateTime D_CreateOn { get; set; }
     }
 }

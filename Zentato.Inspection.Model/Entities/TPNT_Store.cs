@@ -7,5 +7,7 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public Guid C_ID { get; set; }
+        public string C_Code { get; set; }
+        public string C_Name { get; set; }
     }
 }

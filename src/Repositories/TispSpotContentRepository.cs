@@ -37,7 +37,7 @@ namespace Zentato.Inspection.Repository
         /// <returns></returns>
         public Task DeleteByConditionAsync(Expression<Func<TISP_SpotContent, bool>> expression)
         {
-            return Task.FromResult(DbContext.Set<TISP_SpotContent>().Where(expression).AsEnumerable());
+            return DbContext.Set<TISP_SpotContent>().Where(expression).ExecuteDeleteAsync();
         }
 
         /// <summary>

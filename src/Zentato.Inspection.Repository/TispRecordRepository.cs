@@ -56,7 +56,7 @@ WHERE 1=1";
             }
             if (!string.IsNullOrEmpty(searchModel.C_AreaCode))
             {
-                sql += " AND A.C_AreaCode = @areaCode";
+                sql += " AND B.C_AreaCode = @areaCode";
             };
             if (searchModel.Start != DateTime.MinValue && searchModel.End != DateTime.MinValue)
             {
@@ -71,7 +71,16 @@ WHERE 1=1";
 
         public Task<TispRecordViewModel> GetRecordAsync(Guid id)
         {
-            return null;
+            MySqlParameter[] parameters = {
+                                             new MySqlParameter("id", id)
+                                         };
+            string sql = @"SELECT A.*,B.C_Name,D.C_Name AS C_CreateByName 
+FROM TISP_Record A 
+LEFT JOIN TISP_Spot B ON A.C_SpotCode = B.C_Code 
+LEFT JOIN TSYS_User D ON D.C_UserID = A.C_CreateBy 
+WHERE A.C_ID = @id";
+            var model = DbContext.Database.SqlQuery<TispRecordViewModel>(sql, parameters).FirstOrDefault();
+            return Task.FromResult(model);
         }
 
         public Task<IEnumerable<AllSpotRecordWithDevViewModel>> GetAllSpotRecordAsync(AllSpotRecordSearchModel searchModel)
@@ -85,7 +94,7 @@ WHERE 1=1";
             string sql = @"
 SELECT * from 
 (
-SELECT A.* ,B.C_ID AS RecordCode,B.D_CreateOn AS RecordDateTime,B.C_Status AS RecordStatus,C.C_Name AS RecordUserName,D.C_Status AS DevOspStatus
+SELECT A.* ,B.C_ID AS RecordCode,B.D_CreateOn AS RecordDateTime,B.C_Status AS RecordStatus,C.C_Name AS RecordUserName,D.C_Status AS DevOspStatus,K.ProductMapX,K.ProductMapY,K.DevDataConfigName,K.DevDataValue,K.DevDataTime,K.DevName,K.DevMachineCode
 FROM TISP_Spot A  
 LEFT JOIN (SELECT C_SpotCode, ProductMapX,ProductMapY,DevDataConfigName,DevDataValue,DevDataTime,DevName,DevMachineCode 
 FROM TISP_Spot A
@@ -106,7 +115,7 @@ LEFT JOIN (SELECT A.*
 FROM TMTN_DevOps A, (
 SELECT C_SpotCode, max( D_CreateOn ) max_dateline
 FROM TMTN_DevOps R
-WHERE DATE_FORMAT(R.D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY) || R.C_Status = '1' || R.C_Status = '2'| R.C_Status = '3' || R.C_Status = '4'  GROUP BY R.C_SpotCode
+WHERE DATE_FORMAT(R.D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY) || R.C_Status = '1' || R.C_Status = '2' || R.C_Status = '3' || R.C_Status = '4'  GROUP BY R.C_SpotCode
 )C WHERE A.C_SpotCode = C.C_SpotCode AND A.D_CreateOn = C.max_dateline) D ON A.C_Code = D.C_SpotCode 
 LEFT JOIN TSYS_User C ON C.C_UserID = B.C_CreateBy
 )AA INNER JOIN TDEV_DevSpot P ON P.C_SpotCode = AA.C_Code
@@ -221,13 +230,13 @@ WHERE 1=1";
 
         public Task<int> GetAllTodayNotSpotRecordCountAsync()
         {
-            string sql = @"SELECT count(C_Code) FROM (SELECT * FROM (SELECT A.*,B.C_ID AS RecordCode,B.D_CreateOn AS RecordDateTime,B.C_Status AS RecordStatus,C.C_Name AS RecordUserName FROM (SELECT A1.* FROM TISP_SpotUser A0,TISP_Spot A1 WHERE A0.C_SpotCode = A1.C_Code) A  LEFT JOIN (SELECT B.* from TISP_Record B INNER JOIN TISP_Spot C ON C.C_Code = B.C_SpotCode  WHERE C.C_StoreCode =@storeCode AND C.C_Status = '1' AND DATE_FORMAT(B.D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY)) B ON A.C_Code = B.C_SpotCode LEFT JOIN TSYS_User C ON C.C_UserID = B.C_CreateBy) AA GROUP BY C_Code) BB WHERE RecordCode IS NULL";
+            string sql = @"SELECT count(C_Code) FROM (SELECT * FROM (SELECT A.*,B.C_ID AS RecordCode,B.D_CreateOn AS RecordDateTime,B.C_Status AS RecordStatus,C.C_Name AS RecordUserName FROM (SELECT A1.* FROM TISP_SpotUser A0,TISP_Spot A1 WHERE A0.C_SpotCode = A1.C_Code) A  LEFT JOIN (SELECT B.* from TISP_Record B INNER JOIN TISP_Spot C ON C.C_Code = B.C_SpotCode  WHERE C.C_Status = '1' AND DATE_FORMAT(B.D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY)) B ON A.C_Code = B.C_SpotCode LEFT JOIN TSYS_User C ON C.C_UserID = B.C_CreateBy) AA GROUP BY C_Code) BB WHERE RecordCode IS NULL";
             var count = DbContext.Database.SqlQuery(sql, null).Rows[0][0];
             return Task.FromResult(int.Parse(count.ToString()));
         }
         public Task<IEnumerable<AllSpotRecordViewModel>> GetUsersTodaySpotRecordsAsync()
         {
-            string sql = @"SELECT A.*,B.C_ID AS RecordCode,B.D_CreateOn AS RecordDateTime,B.C_Status AS RecordStatus,C.C_Name AS RecordUserName FROM (SELECT A1.* FROM TISP_SpotUser A0,TISP_Spot A1 WHERE A0.C_SpotCode = A1.C_Code) A  LEFT JOIN (SELECT B.* from TISP_Record B INNER JOIN TISP_Spot C ON C.C_Code = B.C_SpotCode  WHERE C.C_StoreCode =@storeCode AND C.C_Status = '1' AND DATE_FORMAT(B.D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY)) B ON A.C_Code = B.C_SpotCode LEFT JOIN TSYS_User C ON C.C_UserID = B.C_CreateBy WHERE B.C_ID IS NOT NULL  order by A.D_CreateOn desc ";
+            string sql = @"SELECT A.*,B.C_ID AS RecordCode,B.D_CreateOn AS RecordDateTime,B.C_Status AS RecordStatus,C.C_Name AS RecordUserName FROM (SELECT A1.* FROM TISP_SpotUser A0,TISP_Spot A1 WHERE A0.C_SpotCode = A1.C_Code) A  LEFT JOIN (SELECT B.* from TISP_Record B INNER JOIN TISP_Spot C ON C.C_Code = B.C_SpotCode  WHERE C.C_Status = '1' AND DATE_FORMAT(B.D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY)) B ON A.C_Code = B.C_SpotCode LEFT JOIN TSYS_User C ON C.C_UserID = B.C_CreateBy WHERE B.C_ID IS NOT NULL  order by A.D_CreateOn desc ";
             var modelItems = DbContext.Database.GetList<AllSpotRecordViewModel>(sql, null);
 
             return Task.FromResult(modelItems);
@@ -302,7 +311,7 @@ WHERE 1=1";
                 DATE_SUB(CURDATE(), INTERVAL 0 day) AS click_date
             ) A LEFT JOIN (
 SELECT B.* FROM TISP_Spot A
-INNER JOIN TISP_Record B ON B.C_SpotCode = A.C_Code WHERE A.C_StoreCode = '51031240-4c88-43e1-a18b-63bc03e70a8c' AND A.C_Status = '1'
+INNER JOIN TISP_Record B ON B.C_SpotCode = A.C_Code WHERE A.C_Status = '1'
             ) B ON  DATE_FORMAT(A.click_date, '%Y-%m-%d') = DATE_FORMAT(B.D_CreateOn, '%Y-%m-%d') GROUP BY DATE_FORMAT(A.click_date, '%Y-%m-%d')";
             var modelItems = DbContext.Database.GetList<TispRecord30DaysStatistics>(sql, null);
 
@@ -400,7 +409,7 @@ SELECT
                                          };
             string sql = @"SELECT count(C_Code) FROM (SELECT * FROM (SELECT A.*,B.C_ID AS RecordCode,B.D_CreateOn AS RecordDateTime,B.C_Status AS RecordStatus,C.C_Name AS RecordUserName 
 FROM (SELECT A1.* FROM TISP_SpotUser A0,TISP_Spot A1 WHERE A0.C_SpotCode = A1.C_Code) A  
-INNER JOIN (SELECT B.* from TISP_Record B INNER JOIN TISP_Spot C ON C.C_Code = B.C_SpotCode 
+LEFT JOIN (SELECT B.* from TISP_Record B INNER JOIN TISP_Spot C ON C.C_Code = B.C_SpotCode 
 WHERE C.C_StoreCode =@storeCode AND C.C_Status = '1' AND DATE_FORMAT(B.D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY) GROUP BY C.C_Code,B.C_Status) B ON A.C_Code = B.C_SpotCode 
 LEFT JOIN TSYS_User C ON C.C_UserID = B.C_CreateBy) AA GROUP BY C_Code) BB WHERE RecordCode IS NULL";
             var count = DbContext.Database.SqlQuery(sql, parameters).Rows[0][0];

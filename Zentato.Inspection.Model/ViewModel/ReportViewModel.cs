@@ -1,0 +1,23 @@
+using System;
+
+namespace Zentato.Inspection.Model.ViewModel
+{
+    /// <summary>
+    /// 报告
+    /// </summary>
+    public class ReportViewModel
+    {
+        public Guid G_ID { get; set; }
+        public string C_Name { get; set; }
+        public string C_StoreCode { get; set; }
+        public string C_DevName { get; set; }
+        public string C_DevNumber { get; set; }
+        public int I_Type { get; set; }
+        public string C_GroupName { get; set; }
+        public DateTime D_CreateTime { get; set; }
+        public string C_Remark { get; set; }
+        public DateTime D_Start { get; set; }
+        public DateTime D_End { get; set; }
+        public string C_Status { get; set; }
+    }
+}
