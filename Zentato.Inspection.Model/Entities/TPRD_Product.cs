@@ -7,7 +7,7 @@ namespace Zentato.Inspection.Model.Entities
     {
         [Key]
         public Guid C_Code { get; set; }
-        public Guid C_SpotCode { get; set; }
+        public string C_SpotCode { get; set; }
         public decimal? F_Map_X { get; set; }
         public decimal? F_Map_Y { get; set; }
         public string C_DeviceCode { get; set; }

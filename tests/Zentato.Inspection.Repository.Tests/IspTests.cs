@@ -118,7 +118,7 @@ namespace Zentato.Inspection.Repository.Tests
             await Seed(dev, withData, abnormal, DevSpot(withData, dev), DevSpot(abnormal, dev),
                 Rec(withData, "1", today.AddHours(1)), Rec(abnormal, "2", today.AddDays(-5)),
                 new TMTN_DevOps { C_ID = Guid.NewGuid().ToString(), C_SpotCode = withData.C_Code, C_Status = "3", D_CreateOn = today.AddDays(-3) },
-                new TPRD_Product { C_Code = Guid.NewGuid(), C_SpotCode = withData.C_Code, C_DeviceCode = device, F_Map_X = 1.5m, F_Map_Y = 2.5m },
+                new TPRD_Product { C_Code = Guid.NewGuid(), C_SpotCode = withData.C_Code.ToString(), C_DeviceCode = device, F_Map_X = 1.5m, F_Map_Y = 2.5m },
                 new TDEV_Device { C_Code = device, C_Name = "meter", C_MachineCode = "M-1", C_Status = "1" },
                 new TDEV_DevDataConfig { C_Code = config, C_Name = "temperature" },
                 new TDEV_DevData { C_ID = Guid.NewGuid(), C_DeviceCode = device, C_ConfigCode = config, C_Value = "21.5", D_CreateOn = today.AddHours(1) });
