@@ -17,5 +17,12 @@ namespace Zentato.Inspection.Model.Entities
         public string C_GPS { get; set; }
         public string C_Remark { get; set; }
         public string C_ImageUrl { get; set; }
+        public int I_Offset { get; set; }
+        public decimal? F_Map_X { get; set; }
+        public decimal? F_Map_Y { get; set; }
+        public Guid C_CreateBy { get; set; }
+        public DateTime D_CreateOn { get; set; }
+        public Guid? C_LastUpdatedBy { get; set; }
+        public DateTime? D_LastUpdatedOn { get; set; }
     }
 }
