@@ -55,7 +55,7 @@ WHERE 1=1
 
 			sql.Append(@"	
 	GROUP BY t1.C_DevOpeAccountConfigCode
-    order by t1.D_CreateOn desc ");
+    order by MAX(t1.D_CreateOn) desc ");
 			var result = DbContext.Database.SqlQuery<DevOpeAccountConfigSelect>(sql.ToString(), sqlParams).ToList();
 			return Task.FromResult(result);
 		}

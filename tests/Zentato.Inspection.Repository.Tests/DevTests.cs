@@ -77,6 +77,10 @@ namespace Zentato.Inspection.Repository.Tests
             var user = await Run(c => new TdevDevStoreRepository(c).GetUserByDevStoreIdAndRoleNameAsync(dev.C_ID, "设备管理员"));
             Assert.Equal(admin.C_UserID, user.C_UserID);
             Assert.Equal("admin", user.C_Name);
+            // 按所问角色名查找
+            var inspector = new TSYS_Role { C_Code = Guid.NewGuid(), C_Name = "巡检员", C_Status = "1" };
+            Seed(inspector, new TSYS_UserRole { C_ID = Guid.NewGuid(), C_UserCode = other.C_UserID, C_RoleCode = inspector.C_Code });
+            Assert.Equal(other.C_UserID, (await Run(c => new TdevDevStoreRepository(c).GetUserByDevStoreIdAndRoleNameAsync(dev.C_ID, "巡检员"))).C_UserID);
         }
 
         [Fact]
@@ -209,7 +213,13 @@ namespace Zentato.Inspection.Repository.Tests
             var select = await Run(c => new TdevDevOpeAccountRepository(c).GetDevOpeAccountConfigSelectAsync(search));
             Assert.Equal(config, select.Single().code);
             Assert.Equal("2024-01-10 10:00 至 2024-01-12 09:00", select.Single().name);
-            Assert.Equal(3, await Run(c => new TdevDevOpeAccountRepository(c).DeleteByDevIdAsync(dev)));
+            // 时段重叠：按各配置最新一条排序（最早一条的 C_ID 排在最前）
+            var (old, newer) = (Row(config, Day.AddHours(1)), Row(Guid.NewGuid(), Day.AddDays(1)));
+            old.C_ID = Guid.Parse("00000000" + K().Substring(8));
+            Seed(old, newer);
+            select = await Run(c => new TdevDevOpeAccountRepository(c).GetDevOpeAccountConfigSelectAsync(search));
+            Assert.Equal(new[] { config, newer.C_DevOpeAccountConfigCode }, select.Select(s => s.code));
+            Assert.Equal(5, await Run(c => new TdevDevOpeAccountRepository(c).DeleteByDevIdAsync(dev)));
         }
 
         [Fact]
@@ -334,7 +344,7 @@ namespace Zentato.Inspection.Repository.Tests
         [Fact]
         public async Task D15_InstructionsOfCommand()
         {
-            var (cmd, _) = SeedCommand();
+            var (cmd, instructions) = SeedCommand();
             var search = new DevInstructionSearchModel { CmdCode = cmd.C_ID };
 
             var list = (await Run(c => new DevInstructionRepository(c).GetConditionAsync(search))).ToList();
@@ -342,6 +352,12 @@ namespace Zentato.Inspection.Repository.Tests
             Assert.Equal(("box", "modbus", 2, cmd.C_ID), (list[2].C_BoxName, list[2].C_ProtocolName, list[2].I_ExeOrder, list[2].C_CmdCode));
             var active = await Run(c => new DevInstructionRepository(c).GetInstructionByCmdCode(search));
             Assert.Equal(new[] { ("i1", 1), ("i0", 2) }, active.Select(i => (i.C_Name, i.I_ExeOrder)));
+            // 不问指令集时，属于两个指令集的指令只出现一次
+            Seed(new TDEV_CmdInstruction { C_ID = K(), C_CmdCode = K(), C_Instruction = instructions[0].C_ID });
+            var byBox = new DevInstructionSearchModel { C_BoxCode = instructions[0].C_BoxCode };
+            Assert.Equal(3, (await Run(c => new DevInstructionRepository(c).GetConditionAsync(byBox))).Count());
+            Assert.Equal(3, byBox.TotalCount);
+            Assert.Single(await Run(c => new DevInstructionRepository(c).GetConditionAsync(new DevInstructionSearchModel { C_ID = instructions[0].C_ID })));
         }
 
         [Fact]
@@ -366,7 +382,9 @@ namespace Zentato.Inspection.Repository.Tests
             var org = new TSYS_Org { C_Code = Guid.NewGuid(), C_Name = "org" };
             TDEV_Hand Hand(string name, int sort, string status = "1") => new TDEV_Hand { C_ID = Guid.NewGuid(), C_Name = name, C_OrgCode = org.C_Code, C_Status = status, I_Sort = sort };
             var (bound, free) = (Hand("bound", 1), Hand("free", 2));
-            Seed(org, bound, free, Hand("off", 3, "0"),
+            Seed(org, bound, free, Hand("off", 3, "0"), // 机构有两个门店：每台手持机仍只出现一次
+                new TPNT_StoreOrg { C_ID = Guid.NewGuid(), C_StoreCode = K(), C_OrgCode = org.C_Code },
+                new TPNT_StoreOrg { C_ID = Guid.NewGuid(), C_StoreCode = K(), C_OrgCode = org.C_Code },
                 new TSYS_RoleHand { C_ID = Guid.NewGuid(), C_HandCode = bound.C_ID, C_RoleCode = Guid.NewGuid() },
                 new TSYS_RoleHand { C_ID = Guid.NewGuid(), C_HandCode = bound.C_ID, C_RoleCode = Guid.NewGuid() });
             var search = new TdevHandSearchModel { C_OrgCode = org.C_Code.ToString(), IsPagination = true, PageIndex = 1, PageSize = 10 };

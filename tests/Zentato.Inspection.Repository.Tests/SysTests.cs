@@ -129,6 +129,17 @@ namespace Zentato.Inspection.Repository.Tests
                 Assert.Equal("admin", repository.GetUserDetail(login).RoleNames);
                 Assert.Null(await repository.GetUserDetailByAsync(new LoginModel { Mobile = user.C_Mobile, Password = "wrong" }));
             }
+            // 两个角色都授予的五级权限只出现一次
+            var two = await SeedUserAsync();
+            var codes = Enumerable.Range(0, 5).Select(i => "P" + Guid.NewGuid().ToString("N")).ToArray();
+            _db.Seed(codes.Select((c, i) => (object)new TSYS_Priv { C_Code = c, C_ParentCode = i == 0 ? null : codes[i - 1], C_Status = "1", I_Sort = i })
+                .Concat(new[] { Guid.NewGuid(), Guid.NewGuid() }.SelectMany(r => new object[] { new TSYS_Role { C_Code = r, C_Status = "1" },
+                    new TSYS_UserRole { C_ID = Guid.NewGuid(), C_UserCode = two.C_UserID, C_RoleCode = r }, new TSYS_RolePriv { C_ID = Guid.NewGuid(), C_RoleCode = r, C_PrivilegeCode = codes[4] } })).ToArray());
+            using (var context = _db.NewContext())
+            {
+                var tree = (await new TsysUserRepository(context).GetUserDetailByAsync(new LoginModel { Mobile = two.C_Mobile, Password = two.C_Password })).RoleTypePrivS;
+                Assert.Equal(codes[4], Assert.Single(tree.Single(p => p.C_Code == codes[0]).Children[0].Children[0].Children[0].Children).C_Code);
+            }
         }
 
         [Fact]
@@ -151,7 +162,7 @@ namespace Zentato.Inspection.Repository.Tests
             await SeedUserAsync(); // a second user without WeChat id must not match a lookup by id
             var wechat = await SeedUserAsync(u => u.C_WechatID = "wx" + Guid.NewGuid().ToString("N"));
             var store = "S" + Guid.NewGuid().ToString("N");
-            var role = Guid.NewGuid();
+            var (role, role2) = (Guid.NewGuid(), Guid.NewGuid());
             var record = Guid.NewGuid();
             var item = new TISP_RecordItem { C_ID = Guid.NewGuid(), C_RecordCode = record.ToString() };
             var spot = Guid.NewGuid();
@@ -159,6 +170,8 @@ namespace Zentato.Inspection.Repository.Tests
             {
                 context.Add(new TPNT_StoreOrg { C_ID = Guid.NewGuid(), C_StoreCode = store, C_OrgCode = user.C_OrgCode });
                 context.Add(new TSYS_UserRole { C_ID = Guid.NewGuid(), C_UserCode = user.C_UserID, C_RoleCode = role });
+                context.Add(new TSYS_UserRole { C_ID = Guid.NewGuid(), C_UserCode = user.C_UserID, C_RoleCode = role2 });
+                context.Add(new TSYS_UserRole { C_ID = Guid.NewGuid(), C_UserCode = wechat.C_UserID, C_RoleCode = role2 });
                 context.Add(new TISP_Spot { C_Code = spot, C_StoreCode = store });
                 context.Add(new TISP_Record { C_ID = record, C_SpotCode = spot });
                 context.Add(item);
@@ -173,6 +186,9 @@ namespace Zentato.Inspection.Repository.Tests
                 Assert.Equal(user.C_UserID, Assert.Single(await repository.GetByRecordItemCodeAsync(item.C_ID.ToString())).C_UserID);
                 var byRole = await repository.GetUserDetailByRole(new TsysUserByRoleSearchModel { Roles = new List<Guid> { role } });
                 Assert.Equal(user.C_UserID, Assert.Single(byRole).C_UserID);
+                // 同时拥有两个所问角色的用户只列一次
+                byRole = await repository.GetUserDetailByRole(new TsysUserByRoleSearchModel { Roles = new List<Guid> { role, role2 } });
+                Assert.Equal(new[] { user.C_UserID, wechat.C_UserID }.OrderBy(g => g), byRole.Select(u => u.C_UserID).OrderBy(g => g));
             }
         }
 
@@ -501,6 +517,11 @@ namespace Zentato.Inspection.Repository.Tests
             // 运行：最后一次 1:15，合计 2:30 + 1:15；停机：10:30 至 12:00
             Assert.Equal(("0.1.15", "0.3.45"), (count.nowTime, count.TotalTime));
             Assert.Equal(("0.1.30", "0.1.30"), (count.nowSpotTime, count.TotalSpotTime));
+            // 连续两次关闭：同一段开机时间只算一次
+            dev = Code();
+            _db.Seed(Event("开启", 7, 0), Event("关闭", 9, 0), Event("关闭", 10, 0));
+            count = await new TsysMessageRepository(context).GetMsgDevRunTimeAsync(new TsysMessageSearchModel { C_DevCode = dev, BeginTime = day });
+            Assert.Equal(("0.2.0", "0.2.0"), (count.nowTime, count.TotalTime));
         }
 
         [Fact]

@@ -45,7 +45,7 @@ LEFT JOIN TSYS_User B ON A.C_OrgCode = B.C_OrgCode
 LEFT JOIN TSYS_UserRole C ON C.C_UserCode = B.C_UserID
 LEFT JOIN TSYS_Role D ON D.C_Code = C.C_RoleCode
 LEFT JOIN TDEV_DevStore E ON E.C_StoreCode = A.C_StoreCode
-WHERE E.C_ID = @devStoreId AND D.C_Name = '设备管理员' AND B.C_Status = '1'  AND D.C_Status = '1'
+WHERE E.C_ID = @devStoreId AND D.C_Name = @roleName AND B.C_Status = '1'  AND D.C_Status = '1'
 ";
             var result = DbContext.Database.SqlQuery<TsysUserViewModel>(sql, parameters).FirstOrDefault();
             return Task.FromResult(result);

@@ -207,7 +207,7 @@ WHERE A.C_Mobile = @Mobile AND A.C_Password = @Password
             if (user == null)
                 return Task.FromResult(user);
 
-            var sqlpriv = @"SELECT E.*
+            var sqlpriv = @"SELECT DISTINCT E.*
 From TSYS_User A 
 LEFT JOIN TSYS_UserRole B ON A.C_UserID = B.C_UserCode 
 LEFT JOIN TSYS_Role C ON C.C_Code = B.C_RoleCode 
@@ -443,7 +443,7 @@ ORDER BY E.I_Sort ASC
                 .Select((role, index) => new MySqlConnector.MySqlParameter("Role" + index, role))
                 .ToArray();
             var roleNames = parameters.Length == 0 ? "''" : String.Join(",", parameters.Select(p => "@" + p.ParameterName));
-            var sql = "SELECT B.* FROM TSYS_UserRole A LEFT JOIN TSYS_User B ON B.C_UserID = A.C_UserCode WHERE A.C_RoleCode IN (" + roleNames + ") AND B.C_Status = '1'";
+            var sql = "SELECT DISTINCT B.* FROM TSYS_UserRole A LEFT JOIN TSYS_User B ON B.C_UserID = A.C_UserCode WHERE A.C_RoleCode IN (" + roleNames + ") AND B.C_Status = '1'";
             return Task.FromResult(DbContext.Database.GetList<TSYS_User>(sql, parameters));
         }
     }

@@ -272,6 +272,7 @@ from TSYS_MessageFile group by C_MessageCode) f on (m.C_ID=f.C_MessageCode)
                             }
 
                             totalDay = totalDay + nowDay;
+                            firstDate = null;
                         }
                     }
                 }

@@ -35,7 +35,7 @@ namespace Zentato.Inspection.Repository.DEV
 select t.*,d.C_Name as C_ProtocolName,b.C_Name as C_BoxName,cI.C_CmdCode,cI.I_ExeOrder from TDEV_Instruction t
 LEFT JOIN TBDM_CodeDetail d on (t.C_Protocol=d.C_Code)
 LEFT JOIN TDEV_Box b on (t.C_BoxCode=b.C_ID)
-LEFT JOIN TDEV_CmdInstruction cI on (cI.C_Instruction=t.C_ID)
+LEFT JOIN TDEV_CmdInstruction cI on (cI.C_Instruction=t.C_ID AND cI.C_CmdCode = @cmdCode)
 )tab where 1=1");
             if (!string.IsNullOrEmpty(searchModel.C_Status))
             {
