@@ -23,14 +23,14 @@ namespace Zentato.Inspection.Model.Entities
         public Guid SpaceId { get; set; }
         public string C_CreateName { get; set; }
         /// <summary>
-        /// 告警级别（不是本表的列：SQL 由 TISP_Content 取）
+        /// 告警级别（列名另取，因为 SQL 的派生表同时选 A.* 和 B.C_AlarmLevel）
         /// </summary>
-        [NotMapped]
+        [Column("C_ItemAlarmLevel")]
         public string C_AlarmLevel { get; set; }
         /// <summary>
-        /// 巡检内容名称（不是本表的列：SQL 由 TISP_Content 取）
+        /// 巡检内容名称（列名另取，因为 SQL 的派生表同时选 A.* 和 B.C_Name）
         /// </summary>
-        [NotMapped]
+        [Column("C_ItemName")]
         public string C_Name { get; set; }
     }
 }

@@ -144,7 +144,9 @@ namespace Zentato.Inspection.Repository
                             C_AlarmLevel = a.C_AlarmLevel,
                             C_Name = a.C_Name,
                             SpotName=b.C_SpotName,
-                            SpotNumber=b.C_RadioNumber
+                            SpotNumber=b.C_RadioNumber,
+                            ReportUserName=a.C_CreateName,
+                            D_CreateOn=a.D_CreateOn
                         }).ToList();
 
             if (!list.Any())
@@ -210,7 +212,10 @@ namespace Zentato.Inspection.Repository
                             C_AlarmLevel = a.C_AlarmLevel,
                             C_Name = a.C_Name,
                             SpotName = b.C_SpotName,
-                            SpotNumber = b.C_RadioNumber
+                            SpotNumber = b.C_RadioNumber,
+                            ReportUserName = a.C_CreateName,
+                            D_CreateOn = a.D_CreateOn,
+                            SpotAreaName = b.C_SpotAreaName
                         }).ToList();
 
             if (!list.Any())
@@ -275,7 +280,8 @@ namespace Zentato.Inspection.Repository
                             SpotName=b.C_SpotName,
                             SpotNumber=b.C_RadioNumber,
                             ReportUserName = a.C_CreateName,
-                            RecordUserName = b.C_CreateName
+                            RecordUserName = b.C_CreateName,
+                            SpotAreaName = b.C_SpotAreaName
                         }).ToList();
 
             if (!list.Any())
@@ -345,7 +351,8 @@ namespace Zentato.Inspection.Repository
                             SpotNumber = b.C_RadioNumber,
                             SpotAreaName=b.C_SpotAreaName,
                             SpotPosition=b.C_SpotPosition,
-                            ReportUserName = a.C_CreateName
+                            ReportUserName = a.C_CreateName,
+                            D_CreateOn = a.D_CreateOn
                         }).ToList();
 
             if (!list.Any())

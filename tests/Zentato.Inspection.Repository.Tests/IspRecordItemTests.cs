@@ -299,22 +299,28 @@ namespace Zentato.Inspection.Repository.Tests
         {
             using var c = _db.NewContext();
             var code = Code();
-            var record = Add(c, new TISP_Record { C_ID = Guid.NewGuid(), C_Code = code, C_SpotName = "点", C_RadioNumber = "R9", C_SpotPosition = "楼顶", C_CreateName = "记录人", D_CreateOn = T0 });
+            var record = Add(c, new TISP_Record { C_ID = Guid.NewGuid(), C_Code = code, C_SpotName = "点", C_RadioNumber = "R9", C_SpotPosition = "楼顶", C_SpotAreaName = "区", C_CreateName = "记录人", D_CreateOn = T0 });
             var (space, contentCode) = (Guid.NewGuid(), Code());
-            var item = Add(c, new TISP_RecordItem { C_ID = Guid.NewGuid(), C_RecordId = record.C_ID, SpaceId = space, C_SpotContentCode = contentCode, C_Status = "0", C_CreateName = "报告人", D_CreateOn = T0 });
+            var item = Add(c, new TISP_RecordItem { C_ID = Guid.NewGuid(), C_RecordId = record.C_ID, SpaceId = space, C_SpotContentCode = contentCode, C_Status = "0", C_CreateName = "报告人", D_CreateOn = T0.AddHours(1), C_AlarmLevel = "3", C_Name = "项名" });
             Add(c, new TISP_RecordItem { C_ID = Guid.NewGuid(), C_RecordId = record.C_ID, SpaceId = space, Be_Delete = true });
             Add(c, new TISP_RecordImage { C_ID = Guid.NewGuid(), C_RecordItemId = item.C_ID, C_ImageURL = "u", RecordImageStatus = "1" });
+            c.ChangeTracker.Clear();
             var repository = new TispRecordItemRepository(c);
 
-            foreach (var list in new[] { repository.GetListByC_ID(record.C_ID), repository.GetListBySpaceId(space), repository.GetModelByIdOrCode(Guid.Empty, code),
-                                         repository.GetModelByIdOrCodeAndContentCode(Guid.Empty, code, new List<string> { contentCode }) })
+            var lists = new[] { repository.GetListByC_ID(record.C_ID), repository.GetListBySpaceId(space), repository.GetModelByIdOrCode(Guid.Empty, code),
+                                         repository.GetModelByIdOrCodeAndContentCode(Guid.Empty, code, new List<string> { contentCode }) };
+            foreach (var list in lists)
             {
                 var one = Assert.Single(list);
                 Assert.Equal((item.C_ID, code, "u"), (one.C_ID, one.C_RecordCode, Assert.Single(one.RecordImageList).C_ImageURL));
+                Assert.Equal(("3", "项名"), (one.C_AlarmLevel, one.C_Name));
             }
+            Assert.Equal(("报告人", T0.AddHours(1)), (lists[2][0].ReportUserName, lists[2][0].D_CreateOn));
+            Assert.Equal(("报告人", T0.AddHours(1), "区"), (lists[3][0].ReportUserName, lists[3][0].D_CreateOn, lists[3][0].SpotAreaName));
             var model = repository.GetModelById(item.C_ID);
-            Assert.Equal(("点", "R9", "报告人", "记录人", T0), (model.SpotName, model.SpotNumber, model.ReportUserName, model.RecordUserName, model.D_CreateOn));
-            Assert.Equal("楼顶", Assert.Single(repository.GetRecordIdBycIdListAndParams(new List<Guid> { item.C_ID }, 1, code)).SpotPosition);
+            Assert.Equal(("点", "R9", "报告人", "记录人", T0.AddHours(1), "区", "3", "项名"), (model.SpotName, model.SpotNumber, model.ReportUserName, model.RecordUserName, model.D_CreateOn, model.SpotAreaName, model.C_AlarmLevel, model.C_Name));
+            var alarm = Assert.Single(repository.GetRecordIdBycIdListAndParams(new List<Guid> { item.C_ID }, 1, code));
+            Assert.Equal(("楼顶", T0.AddHours(1), "3", "项名"), (alarm.SpotPosition, alarm.D_CreateOn, alarm.C_AlarmLevel, alarm.C_Name));
             Assert.Null(repository.GetModelByIdOrCode(item.C_ID, Code()));
         }
     }
