@@ -161,6 +161,9 @@ namespace Zentato.Inspection.Repository.Tests
                 Assert.Equal(new[] { records[1].C_ID, records[0].C_ID }, rows.Select(r => r.C_ID));
                 Assert.Equal(2, search.TotalCount);
                 Assert.Equal((scene.Dev.C_Name, scene.Spot.C_QRCode, scene.User.C_Name), (rows[0].DevStoreName, rows[0].C_QRCode, rows[0].C_CreateByName));
+                // by store alone, by creator alone: this scene's records only
+                foreach (var only in new[] { new TmtnDevOpsRecordDetailSearchModel { C_StoreCode = scene.Store }, new TmtnDevOpsRecordDetailSearchModel { C_UserID = scene.User.C_UserID.ToString() } })
+                    Assert.Equal(new[] { records[1].C_ID, records[0].C_ID }, (await new TmtnDevOpsRecordRepository(context).GetRecordsConditionAsync(only)).Select(r => r.C_ID));
             }
         }
 
@@ -177,6 +180,7 @@ namespace Zentato.Inspection.Repository.Tests
                 var item = Assert.Single(await repository.GetRecordItemsByRecordIdAsync(order.C_ID));
                 Assert.Equal((records[0].C_ID, content.C_ID, "clean", scene.User.C_Name), (item.C_ID, item.C_SpotDevOpsContentCode, item.C_Name, item.ReportUserName));
                 Assert.Equal(new[] { "a.png", "b.png" }, item.RecordImageList.Select(i => i.C_ImageURL).OrderBy(u => u));
+                Assert.Equal(new[] { "a", "b" }, item.RecordImageList.Select(i => i.RecordImageName).OrderBy(n => n));
 
                 var group = Assert.Single(await repository.GetRecordItemsGroupByRecordIdAsync(order.C_ID));
                 Assert.Equal(new[] { records[0].C_ID, records[1].C_ID }, group.Select(i => i.C_ID));
@@ -360,7 +364,7 @@ namespace Zentato.Inspection.Repository.Tests
             var type = new TBDM_CodeDetail { C_Code = "MSG_" + Code(), C_Name = "报警", C_Status = "1" };
             Seed(mail, noMail, off, type, PushTo(dev, mail, type.C_Code, "PUSH_TYPE_001"), PushTo(dev, mail, "MSG_" + Code(), "PUSH_TYPE_001"),
                 PushTo(dev, mail, type.C_Code, "PUSH_TYPE_002"), PushTo(dev, noMail, type.C_Code, "PUSH_TYPE_001"), PushTo(dev, off, type.C_Code, "PUSH_TYPE_001"));
-            var message = new TpushMsgModel { C_DevStoreCode = dev, Subject = "门禁报警", Msg = "大门打开", DevName = "door" };
+            var message = new TpushMsgModel { C_DevStoreCode = dev, Subject = "门禁报警", Msg = "大门打开", DevName = "door", DevNumber = "D-7", DevAddress = "hall" };
             var saved = new[] { "INSPECTION_SMTP_HOST", "INSPECTION_SMTP_PORT" }.Select(Environment.GetEnvironmentVariable).ToArray();
             using (var server = Configuration.Configure().WithRandomPort().Build())
             {
@@ -370,7 +374,8 @@ namespace Zentato.Inspection.Repository.Tests
                     Environment.SetEnvironmentVariable("INSPECTION_SMTP_PORT", server.Configuration.Port.ToString());
                     using (var context = _db.NewContext())
                     {
-                        Assert.True(await new TmtnPushMsgToRepository(context).PushAlarmMsgAsync(message));
+                        IPushMsgRepository push = new TmtnPushMsgToRepository(context);
+                        Assert.True(await push.PushAlarmMsgAsync(message));
                         Assert.True(await new PushMsgRepository().PushAlarmMsgAsync(message));
                     }
                 }
@@ -385,7 +390,7 @@ namespace Zentato.Inspection.Repository.Tests
                 {
                     Assert.Equal("keeper@example.com", Assert.Single(m.ToAddresses).Address);
                     Assert.Equal("门禁报警", m.Subject);
-                    Assert.Equal("大门打开", m.MessageParts[0].BodyData);
+                    Assert.StartsWith("<p><td>设备编号:</td>D-7</p><p><td>设备名称:</td>door</p><p><td>消息内容:</td>大门打开</p><p><td>设备地址:</td>hall</p>", m.MessageParts[0].BodyData);
                 });
             }
         }
@@ -425,7 +430,8 @@ namespace Zentato.Inspection.Repository.Tests
             var dev = Code();
             var now = DbTime("NOW()");
             var events = new[] { ("开启", "2026-01-01 08:00:00"), ("关闭", "2026-01-01 10:30:00"), ("开启", "2026-01-01 12:00:00"), ("关闭", "2026-01-01 12:45:00") };
-            Seed(events.Select((e, i) => (object)Result(dev, JsonConvert.SerializeObject(new
+            // each push stored once per recipient (two): an "off" counts its on-period once
+            Seed(events.SelectMany(e => new[] { e, e }).Select((e, i) => (object)Result(dev, JsonConvert.SerializeObject(new
             {
                 C_DevStoreCode = dev, C_MsgTypeCode = "MSG_TYPE_011", Subject = "设备开启关闭报警", Msg = e.Item1, CreateOn = e.Item2
             }), now.AddMinutes(i))).Append(Result(dev, "{\"Msg\":\"开启\"}", now)).ToArray());

@@ -240,6 +240,7 @@ namespace Zentato.Inspection.Repository
                             lastOff = jItem.CreateOn;
                             dtCtoff = string.IsNullOrEmpty(jItem.CreateOn) ? (DateTime?)null : Convert.ToDateTime(jItem.CreateOn);
                             var dt = dtCtoff.Value.Subtract(dtCto.Value);
+                            dtCto = null;
                             day = dt.Days;
                             hour = dt.Hours;
                             minute = dt.Minutes;

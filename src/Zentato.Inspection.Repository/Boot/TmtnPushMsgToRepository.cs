@@ -15,7 +15,7 @@ namespace Zentato.Inspection.Repository
     /// <summary>
     /// 推送对象表仓储接口实现
     /// </summary> 
-    public class TmtnPushMsgToRepository : RepositoryBase<TMTN_PushMsgTo, string>, ITmtnPushMsgToRepository
+    public class TmtnPushMsgToRepository : RepositoryBase<TMTN_PushMsgTo, string>, ITmtnPushMsgToRepository, IPushMsgRepository
     {
         public TmtnPushMsgToRepository(InspectionDbContext DbContext)
              : base(DbContext)
@@ -192,7 +192,7 @@ WHERE D.C_DevStoreCode = @devStoreCode And A.C_Status = '1' And C.C_Status = '1'
                         EmailHelper.SendEmail(email,
                             tBDMCodeDetailList.Where(i => i.C_Code == pushMsgToItem.C_MsgTypeCode).Select(x => x.C_Name).FirstOrDefault(),
                             pushModel.Subject,
-                            pushModel.Msg);
+                            cont);
                     }
 
                 }

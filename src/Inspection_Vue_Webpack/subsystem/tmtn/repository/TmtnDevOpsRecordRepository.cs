@@ -153,6 +153,14 @@ namespace Zentato.Inspection.Repository
             {
                 sql += " AND B.C_AreaCode = @areaCode";
             }
+            if (!string.IsNullOrEmpty(searchModel.C_StoreCode))
+            {
+                sql += " AND B.C_StoreCode = @StoreCode";
+            }
+            if (!string.IsNullOrEmpty(searchModel.C_UserID))
+            {
+                sql += " AND A.C_CreateBy = @userCode";
+            }
             if (searchModel.Start != DateTime.MinValue && searchModel.End != DateTime.MinValue)
             {
                 sql += " AND A.D_CreateOn BETWEEN @Start AND @End";
@@ -175,7 +183,7 @@ namespace Zentato.Inspection.Repository
             {
                 new MySqlParameter("recordId",recordId),
             };
-            string sql = "SELECT A.*,E.C_AlarmLevel,E.C_Name,C.C_ID AS C_RecordImageId ,C.C_Url AS C_ImageURL,C.C_Status AS RecordImageStatus,D.C_Name AS ReportUserName " +
+            string sql = "SELECT A.*,E.C_AlarmLevel,E.C_Name,C.C_ID AS C_RecordImageId ,C.C_Url AS C_ImageURL,C.C_Status AS RecordImageStatus,C.C_Name AS RecordImageName,D.C_Name AS ReportUserName " +
                                     "FROM TMTN_DevOpsRecord A " +
                                     "LEFT JOIN TMTN_SpotDevOpsContent F ON F.C_DevOpsContentCode = A.C_SpotDevOpsContentCode " +
                                     "LEFT JOIN TMTN_DevOpsContent E ON E.C_ID = F.C_DevOpsContentCode " +
