@@ -79,7 +79,7 @@ namespace Zentato.Inspection.Repository
         {
             var sqlParameterlist = new MySqlParameter[] { new MySqlParameter("spotId", searchViewModel.SpotId ), new MySqlParameter("RegionId", searchViewModel.RegionId) };
             var selectContent = @"SELECT B.C_Status,B.C_Remark, B.C_ID AS C_RegionID, B.C_Name AS C_RegionName,B.C_ImageUrl AS C_RegionImageUrl,D.C_Code AS C_SpotID,D.C_Name AS C_SpotName,D.C_GPS AS C_SpotGPS, E.C_Status AS C_SpotStatus,  C.C_Name AS C_UserName,A.D_CreateOn From TISP_Region B LEFT JOIN TISP_SpotRegion A  ON A.C_RegionCode = B.C_ID  LEFT JOIN TSYS_User C on  C.C_UserID = A.C_CreateBy
- LEFT JOIN TISP_Spot D ON D.C_Code = A.C_SpotCode LEFT JOIN  (SELECT * FROM TISP_Record WHERE  DATE_FORMAT(D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY) GROUP BY C_SpotCode ORDER BY D_CreateOn desc ) E ON E.C_SpotCode = D.C_Code  WHERE B.C_Status ='1' ";
+ LEFT JOIN TISP_Spot D ON D.C_Code = A.C_SpotCode LEFT JOIN  (SELECT R.* FROM TISP_Record R, (SELECT C_SpotCode, max( D_CreateOn ) max_dateline FROM TISP_Record WHERE  DATE_FORMAT(D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY) GROUP BY C_SpotCode) M WHERE R.C_SpotCode = M.C_SpotCode AND R.D_CreateOn = M.max_dateline) E ON E.C_SpotCode = D.C_Code  WHERE B.C_Status ='1' ";
             if (!string.IsNullOrEmpty(searchViewModel.SpotId))
             {
                 selectContent += "AND A.C_SpotCode =@spotId ";

@@ -58,6 +58,10 @@ WHERE 1=1";
             {
                 sql += " AND B.C_AreaCode = @areaCode";
             };
+            if (!string.IsNullOrEmpty(searchModel.C_UserID))
+            {
+                sql += " AND A.C_CreateBy = @userCode";
+            }
             if (searchModel.Start != DateTime.MinValue && searchModel.End != DateTime.MinValue)
             {
                 sql += " AND A.D_CreateOn BETWEEN @Start AND @End";
@@ -103,8 +107,8 @@ SELECT A.C_SpotCode,A.F_Map_X AS ProductMapX ,A.F_Map_Y AS ProductMapY,D.C_Name 
 LEFT JOIN TDEV_Device B ON B.C_Code = A.C_DeviceCode
 INNER JOIN TDEV_DevData C ON C.C_DeviceCode = B.C_Code
 INNER JOIN TDEV_DevDataConfig D ON D.C_Code = C.C_ConfigCode
-WHERE B.C_Status = '1' AND DATE_FORMAT(C.D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY) ORDER BY C.D_CreateOn desc
-)A GROUP BY A.DevDataConfigCode) K ON K.C_SpotCode = A.C_Code) K ON K.C_SpotCode = A.C_Code
+WHERE B.C_Status = '1' AND DATE_FORMAT(C.D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY) AND C.D_CreateOn = (SELECT MAX(D_CreateOn) FROM TDEV_DevData WHERE C_DeviceCode = C.C_DeviceCode AND C_ConfigCode = C.C_ConfigCode) ORDER BY C.D_CreateOn desc
+)A GROUP BY A.C_SpotCode,A.DevDataConfigCode) K ON K.C_SpotCode = A.C_Code) K ON K.C_SpotCode = A.C_Code
 LEFT JOIN (SELECT A.*
 FROM TISP_Record A, (
 SELECT C_SpotCode, max( D_CreateOn ) max_dateline
@@ -132,16 +136,7 @@ WHERE 1=1";
             {
                 sql += " AND  AA.C_AreaCode = @AreaCode";
             }
-            IEnumerable<AllSpotRecordViewModel> modelItems;
-
-            if (!searchModel.IsPagination)
-            {
-                modelItems = DbContext.Database.GetList<AllSpotRecordViewModel>(sql, parameters);
-            }
-            else
-            {
-                modelItems = DbContext.Database.GetList<AllSpotRecordViewModel>(sql, parameters, searchModel.PageSize, searchModel.PageIndex);
-            }
+            IEnumerable<AllSpotRecordViewModel> modelItems = DbContext.Database.GetList<AllSpotRecordViewModel>(sql, parameters);
             if (modelItems == null || modelItems.First() == null || !modelItems.Any())
             {
                 IEnumerable<AllSpotRecordWithDevViewModel> modelItemsList = null;
@@ -184,7 +179,7 @@ WHERE 1=1";
                 }),
                 DevOspStatus = g.First().DevOspStatus
             });
-            return Task.FromResult(result);
+            return Task.FromResult(searchModel.IsPagination ? result.Skip((searchModel.PageIndex - 1) * searchModel.PageSize).Take(searchModel.PageSize) : result);
         }
         public Task<IEnumerable<AllSpotRecordViewModel>> GetUserSpotRecordAsync(UserSpotRecordSearchModel searchModel)
         {
@@ -192,7 +187,7 @@ WHERE 1=1";
                                              new MySqlParameter("userId",searchModel.userId),
                                              new MySqlParameter("StoreCode",searchModel.C_StoreCode)
                                     };
-            string sql = @"SELECT A.*,B.C_ID AS RecordCode,B.D_CreateOn AS RecordDateTime,B.C_Status AS RecordStatus,C.C_Name AS RecordUserName FROM (SELECT * FROM TISP_Record WHERE  DATE_FORMAT(D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY)  AND C_CreateBy = @userId  order by D_CreateOn desc limit 1) B LEFT JOIN (SELECT A1.* FROM TISP_SpotUser A0,TISP_Spot A1 WHERE A0.C_SpotCode = A1.C_Code AND A0.C_UserCode = @userId AND A1.C_StoreCode =@StoreCode) A  ON A.C_Code = B.C_SpotCode LEFT JOIN TSYS_User C ON C.C_UserID = B.C_CreateBy";
+            string sql = @"SELECT A.*,B.C_ID AS RecordCode,B.D_CreateOn AS RecordDateTime,B.C_Status AS RecordStatus,C.C_Name AS RecordUserName FROM (SELECT * FROM TISP_Record WHERE  DATE_FORMAT(D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY)  AND C_CreateBy = @userId AND C_SpotCode IN (SELECT C_Code FROM TISP_Spot WHERE C_StoreCode = @StoreCode) order by D_CreateOn desc limit 1) B LEFT JOIN (SELECT A1.* FROM TISP_SpotUser A0,TISP_Spot A1 WHERE A0.C_SpotCode = A1.C_Code AND A0.C_UserCode = @userId AND A1.C_StoreCode =@StoreCode) A  ON A.C_Code = B.C_SpotCode LEFT JOIN TSYS_User C ON C.C_UserID = B.C_CreateBy";
             
             IEnumerable<AllSpotRecordViewModel> modelItems;
 
@@ -223,7 +218,7 @@ WHERE 1=1";
                                              new MySqlParameter("userId", id),
                                              new MySqlParameter("storeCode", storeCode)
                                          };
-            string sql = @"SELECT Count(*) - COUNT(RecordCode) FROM (SELECT * FROM (SELECT A.*,B.C_ID AS RecordCode,B.D_CreateOn AS RecordDateTime,B.C_Status AS RecordStatus,C.C_Name AS RecordUserName FROM (SELECT A1.* FROM TISP_SpotUser A0,TISP_Spot A1 WHERE A0.C_SpotCode = A1.C_Code AND A0.C_UserCode = @userId) A  LEFT JOIN (SELECT B.* from TISP_Record B INNER JOIN TISP_Spot C ON C.C_Code = B.C_SpotCode  WHERE C.C_StoreCode =@storeCode AND C.C_Status = '1' AND DATE_FORMAT(B.D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY)) B ON A.C_Code = B.C_SpotCode LEFT JOIN TSYS_User C ON C.C_UserID = B.C_CreateBy) AA GROUP BY C_Code) BB";
+            string sql = @"SELECT Count(*) - COUNT(RecordCode) FROM (SELECT * FROM (SELECT A.*,B.C_ID AS RecordCode,B.D_CreateOn AS RecordDateTime,B.C_Status AS RecordStatus,C.C_Name AS RecordUserName FROM (SELECT A1.* FROM TISP_SpotUser A0,TISP_Spot A1 WHERE A0.C_SpotCode = A1.C_Code AND A0.C_UserCode = @userId AND A1.C_StoreCode = @storeCode) A  LEFT JOIN (SELECT B.* from TISP_Record B INNER JOIN TISP_Spot C ON C.C_Code = B.C_SpotCode  WHERE C.C_StoreCode =@storeCode AND C.C_Status = '1' AND DATE_FORMAT(B.D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY)) B ON A.C_Code = B.C_SpotCode LEFT JOIN TSYS_User C ON C.C_UserID = B.C_CreateBy) AA GROUP BY C_Code) BB";
             var count = DbContext.Database.SqlQuery(sql, parameters).Rows[0][0];
             return Task.FromResult(Convert.ToInt32(count));
         }
@@ -236,7 +231,7 @@ WHERE 1=1";
         }
         public Task<IEnumerable<AllSpotRecordViewModel>> GetUsersTodaySpotRecordsAsync()
         {
-            string sql = @"SELECT A.*,B.C_ID AS RecordCode,B.D_CreateOn AS RecordDateTime,B.C_Status AS RecordStatus,C.C_Name AS RecordUserName FROM (SELECT A1.* FROM TISP_SpotUser A0,TISP_Spot A1 WHERE A0.C_SpotCode = A1.C_Code) A  LEFT JOIN (SELECT B.* from TISP_Record B INNER JOIN TISP_Spot C ON C.C_Code = B.C_SpotCode  WHERE C.C_Status = '1' AND DATE_FORMAT(B.D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY)) B ON A.C_Code = B.C_SpotCode LEFT JOIN TSYS_User C ON C.C_UserID = B.C_CreateBy WHERE B.C_ID IS NOT NULL  order by A.D_CreateOn desc ";
+            string sql = @"SELECT A.*,B.C_ID AS RecordCode,B.D_CreateOn AS RecordDateTime,B.C_Status AS RecordStatus,C.C_Name AS RecordUserName FROM (SELECT DISTINCT A1.* FROM TISP_SpotUser A0,TISP_Spot A1 WHERE A0.C_SpotCode = A1.C_Code) A  LEFT JOIN (SELECT B.* from TISP_Record B INNER JOIN TISP_Spot C ON C.C_Code = B.C_SpotCode  WHERE C.C_Status = '1' AND DATE_FORMAT(B.D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY)) B ON A.C_Code = B.C_SpotCode LEFT JOIN TSYS_User C ON C.C_UserID = B.C_CreateBy WHERE B.C_ID IS NOT NULL  order by A.D_CreateOn desc ";
             var modelItems = DbContext.Database.GetList<AllSpotRecordViewModel>(sql, null);
 
             return Task.FromResult(modelItems);
@@ -408,7 +403,7 @@ SELECT
                                              new MySqlParameter("storeCode", storeCode)
                                          };
             string sql = @"SELECT count(C_Code) FROM (SELECT * FROM (SELECT A.*,B.C_ID AS RecordCode,B.D_CreateOn AS RecordDateTime,B.C_Status AS RecordStatus,C.C_Name AS RecordUserName 
-FROM (SELECT A1.* FROM TISP_SpotUser A0,TISP_Spot A1 WHERE A0.C_SpotCode = A1.C_Code) A  
+FROM (SELECT A1.* FROM TISP_SpotUser A0,TISP_Spot A1 WHERE A0.C_SpotCode = A1.C_Code AND A1.C_StoreCode = @storeCode) A  
 LEFT JOIN (SELECT B.* from TISP_Record B INNER JOIN TISP_Spot C ON C.C_Code = B.C_SpotCode 
 WHERE C.C_StoreCode =@storeCode AND C.C_Status = '1' AND DATE_FORMAT(B.D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY) GROUP BY C.C_Code,B.C_Status) B ON A.C_Code = B.C_SpotCode 
 LEFT JOIN TSYS_User C ON C.C_UserID = B.C_CreateBy) AA GROUP BY C_Code) BB WHERE RecordCode IS NULL";
@@ -427,7 +422,7 @@ LEFT JOIN TSYS_User C ON C.C_UserID = B.C_CreateBy) AA GROUP BY C_Code) BB WHERE
                 sql = @"
 SELECT A.*,B.C_ID AS RecordCode,B.D_CreateOn AS RecordDateTime,B.C_Status AS RecordStatus,C.C_Name AS RecordUserName 
 FROM (SELECT * FROM TISP_Record WHERE  DATE_FORMAT(D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY)) B 
-LEFT JOIN (SELECT * FROM TISP_Spot WHERE C_StoreCode = @storeCode AND C_Status = '1') A
+INNER JOIN (SELECT * FROM TISP_Spot WHERE C_StoreCode = @storeCode AND C_Status = '1') A
 ON A.C_Code = B.C_SpotCode 
 LEFT JOIN TSYS_User C 
 ON C.C_UserID = B.C_CreateBy

@@ -52,8 +52,8 @@ WHERE A.C_UserCode = B.C_UserID AND A.C_SpotCode = C.C_Code AND D.C_Code = C.C_S
         public Task<IEnumerable<TispSpotUsersViewModel>> GetGroupBySpotAsyncByPage(int pageSize, int pageIndex)
         {
             String sql = "SELECT C.C_UserID,C.C_Name AS C_UserName, B.C_Remark,A.C_Code AS C_SpotID,A.C_Name AS C_SpotName,A.C_Number,A.C_GPS,A.C_Position,A.C_QRCode From TISP_Spot A  LEFT JOIN TISP_SpotUser B  ON A.C_Code = B.C_SpotCode LEFT JOIN TSYS_User C on  B.C_UserCode = C.C_UserID";
-            var data = DbContext.Database.GetList<TispSpotsUsersViewModel>(sql, null, pageSize, pageIndex);
-            var result = data.GroupBy(b => b.C_SpotID).Select(g => new TispSpotUsersViewModel { C_SpotID = g.Key, SpotUserList = g.Where(c => c.C_UserID != Guid.Empty).Select(c => new SpotUser { C_UserID = c.C_UserID, C_UserName = c.C_UserName }).ToList(), C_GPS = g.FirstOrDefault().C_GPS, C_SpotName = g.FirstOrDefault().C_SpotName, C_Number = g.FirstOrDefault().C_Number, C_Position = g.FirstOrDefault().C_Position, C_QRCode = g.FirstOrDefault().C_QRCode, C_Remark = g.FirstOrDefault().C_Remark });
+            var data = DbContext.Database.GetList<TispSpotsUsersViewModel>(sql, null);
+            var result = data.GroupBy(b => b.C_SpotID).Select(g => new TispSpotUsersViewModel { C_SpotID = g.Key, SpotUserList = g.Where(c => c.C_UserID != Guid.Empty).Select(c => new SpotUser { C_UserID = c.C_UserID, C_UserName = c.C_UserName }).ToList(), C_GPS = g.FirstOrDefault().C_GPS, C_SpotName = g.FirstOrDefault().C_SpotName, C_Number = g.FirstOrDefault().C_Number, C_Position = g.FirstOrDefault().C_Position, C_QRCode = g.FirstOrDefault().C_QRCode, C_Remark = g.FirstOrDefault().C_Remark }).Skip((pageIndex - 1) * pageSize).Take(pageSize);
 
             return Task.FromResult(result);
         }

@@ -25,6 +25,8 @@ namespace Zentato.Inspection.Repository.Tests
         private static TISP_Record Rec(TISP_Spot spot, string status, DateTime on, Guid by = default) => new TISP_Record
         { C_ID = Guid.NewGuid(), C_SpotCode = spot.C_Code, C_Status = status, D_CreateOn = on, C_CreateBy = by };
 
+        private static Guid Low() => Guid.Parse("00000000" + Guid.NewGuid().ToString().Substring(8));
+
         private static TSYS_User User() => new TSYS_User { C_UserID = Guid.NewGuid(), C_Name = "user" + Code() };
 
         private static TISP_SpotUser Assign(TISP_Spot spot, TSYS_User user) => new TISP_SpotUser { C_ID = Guid.NewGuid(), C_SpotCode = spot.C_Code, C_UserCode = user.C_UserID };
@@ -90,6 +92,7 @@ namespace Zentato.Inspection.Repository.Tests
             Assert.Equal(new[] { second.C_ID }, await Search(m => m.C_SpotID = other.C_Code.ToString(), 1));
             Assert.Equal(new[] { second.C_ID, first.C_ID }, await Search(m => { m.Start = today.AddDays(-1); m.End = today; }, 2));
             Assert.Empty(await Search(m => m.C_StoreCode = Code(), 0));
+            Assert.Equal(new[] { first.C_ID, old.C_ID }, await Search(m => m.C_UserID = user.C_UserID.ToString(), 2));
 
             var detail = (await With(c => new TispRecordRepository(c).GetRecordsConditionAsync(new TispRecordSearchModel { C_SpotID = inArea.C_Code.ToString() }))).First();
             Assert.Equal(inArea.C_Name, detail.C_Name);
@@ -112,7 +115,7 @@ namespace Zentato.Inspection.Repository.Tests
         public async Task I3_StatusBoardWithDeviceData()
         {
             var today = Today();
-            string store = Code(), config = Code(), device = Code();
+            string store = Code(), config = Code(), device = Code(), pressure = Code(), device2 = Code();
             var dev = DevStore();
             TISP_Spot withData = Spot(store), abnormal = Spot(store);
             await Seed(dev, withData, abnormal, DevSpot(withData, dev), DevSpot(abnormal, dev),
@@ -121,7 +124,12 @@ namespace Zentato.Inspection.Repository.Tests
                 new TPRD_Product { C_Code = Guid.NewGuid(), C_SpotCode = withData.C_Code.ToString(), C_DeviceCode = device, F_Map_X = 1.5m, F_Map_Y = 2.5m },
                 new TDEV_Device { C_Code = device, C_Name = "meter", C_MachineCode = "M-1", C_Status = "1" },
                 new TDEV_DevDataConfig { C_Code = config, C_Name = "temperature" },
-                new TDEV_DevData { C_ID = Guid.NewGuid(), C_DeviceCode = device, C_ConfigCode = config, C_Value = "21.5", D_CreateOn = today.AddHours(1) });
+                new TDEV_DevData { C_ID = Guid.NewGuid(), C_DeviceCode = device, C_ConfigCode = config, C_Value = "21.5", D_CreateOn = today.AddHours(1) },
+                new TPRD_Product { C_Code = Guid.NewGuid(), C_SpotCode = abnormal.C_Code.ToString(), C_DeviceCode = device2 },
+                new TDEV_Device { C_Code = device2, C_Name = "gauge", C_Status = "1" }, new TDEV_DevDataConfig { C_Code = pressure, C_Name = "pressure" },
+                new TDEV_DevData { C_ID = Guid.NewGuid(), C_DeviceCode = device2, C_ConfigCode = config, C_Value = "30", D_CreateOn = today.AddHours(1) },
+                new TDEV_DevData { C_ID = Low(), C_DeviceCode = device2, C_ConfigCode = pressure, C_Value = "1.0", D_CreateOn = today.AddHours(1) },
+                new TDEV_DevData { C_ID = Guid.NewGuid(), C_DeviceCode = device2, C_ConfigCode = pressure, C_Value = "1.2", D_CreateOn = today.AddHours(2) });
 
             var board = (await With(c => new TispRecordRepository(c).GetAllSpotRecordAsync(new AllSpotRecordSearchModel { C_StoreCode = store }))).ToList();
             Assert.Equal(2, board.Count);
@@ -129,7 +137,12 @@ namespace Zentato.Inspection.Repository.Tests
             Assert.Equal(("1", "3"), (first.RecordStatus, first.DevOspStatus));
             var data = Assert.Single(first.ProductDevs);
             Assert.Equal(("temperature", "21.5", "meter", "M-1", 1.5m), (data.DevDataConfigName, data.DevDataValue, data.DevName, data.DevMachineCode, data.ProductMapX));
-            Assert.Equal("2", board.Single(b => b.C_Code == abnormal.C_Code).RecordStatus);
+            var second = board.Single(b => b.C_Code == abnormal.C_Code);
+            Assert.Equal("2", second.RecordStatus);
+            Assert.Equal(new[] { "pressure 1.2", "temperature 30" }, second.ProductDevs.Select(d => d.DevDataConfigName + " " + d.DevDataValue).OrderBy(x => x));
+            AllSpotRecordSearchModel Page(int index) => new AllSpotRecordSearchModel { C_StoreCode = store, IsPagination = true, PageSize = 2, PageIndex = index };
+            Assert.Equal(2, (await With(c => new TispRecordRepository(c).GetAllSpotRecordAsync(Page(1)))).Select(b => b.C_Code).Distinct().Count());
+            Assert.Empty(await With(c => new TispRecordRepository(c).GetAllSpotRecordAsync(Page(2))));
             Assert.Null(await With(c => new TispRecordRepository(c).GetAllSpotRecordAsync(new AllSpotRecordSearchModel { C_DevStoreCode = Code() })));
         }
 
@@ -139,19 +152,22 @@ namespace Zentato.Inspection.Repository.Tests
             var today = Today();
             var store = Code();
             var user = User();
-            TISP_Spot done = Spot(store), open = Spot(store);
+            TSYS_User other = User();
+            TISP_Spot done = Spot(store), open = Spot(store), elsewhere = Spot(Code());
             var record = Rec(done, "1", today.AddHours(1), user.C_UserID);
             var content = Content(1);
-            await Seed(user, done, open, Assign(done, user), Assign(open, user), record, content, Link(done, content), Link(open, content));
+            await Seed(user, other, done, open, elsewhere, Assign(done, user), Assign(open, user), Assign(done, other), record, content, Link(done, content), Link(open, content),
+                Rec(elsewhere, "1", today.AddHours(2), user.C_UserID));
             var repo = (Func<InspectionDbContext, TispRecordRepository>)(c => new TispRecordRepository(c));
 
             var latest = Assert.Single(await With(c => repo(c).GetUserSpotRecordAsync(new UserSpotRecordSearchModel { userId = user.C_UserID, C_StoreCode = store })));
             Assert.Equal((done.C_Code, record.C_ID, user.C_Name), (latest.C_Code, latest.RecordCode, latest.RecordUserName));
             Assert.Equal(done.C_Code, Assert.Single(await With(c => repo(c).GetUserTodaySpotRecordsAsync(user.C_UserID, store))).C_Code);
-            Assert.Contains(await With(c => repo(c).GetUserTodaySpotRecordsAsync(Guid.Empty, store)), r => r?.RecordCode == record.C_ID && r.C_Code == done.C_Code);
+            var all = Assert.Single(await With(c => repo(c).GetUserTodaySpotRecordsAsync(Guid.Empty, store)));
+            Assert.Equal((record.C_ID, done.C_Code), (all.RecordCode, all.C_Code));
             Assert.Equal(open.C_Code, Assert.Single(await With(c => repo(c).GetUserTodayNotSpotRecordsAsync(user.C_UserID, store))).C_Code);
             Assert.Equal(open.C_Code, Assert.Single(await With(c => repo(c).GetUserTodayNotSpotRecordsAsync(Guid.Empty, store))).C_Code);
-            Assert.Contains(await With(c => repo(c).GetUsersTodaySpotRecordsAsync()), r => r?.RecordCode == record.C_ID && r.C_Code == done.C_Code);
+            Assert.Equal(done.C_Code, Assert.Single(await With(c => repo(c).GetUsersTodaySpotRecordsAsync()), r => r?.RecordCode == record.C_ID).C_Code);
         }
 
         [Fact]
@@ -160,8 +176,8 @@ namespace Zentato.Inspection.Repository.Tests
             var today = Today();
             var store = Code();
             var user = User();
-            TISP_Spot done = Spot(store), open = Spot(store);
-            await Seed(user, done, open, Assign(done, user), Assign(open, user), Rec(done, "1", today.AddHours(1)), Rec(open, "1", today.AddDays(-1)));
+            TISP_Spot done = Spot(store), open = Spot(store), elsewhere = Spot(Code());
+            await Seed(user, done, open, elsewhere, Assign(done, user), Assign(open, user), Assign(elsewhere, user), Rec(done, "1", today.AddHours(1)), Rec(open, "1", today.AddDays(-1)));
 
             async Task<int[]> Counters() => await With(async c =>
             {
@@ -170,7 +186,7 @@ namespace Zentato.Inspection.Repository.Tests
                     await repo.GetAllTodaySpotRecordCountAsync(store), await repo.GetAllTodayNotSpotRecordCountAsync(store), await repo.GetAllTodayNotSpotRecordCountAsync() };
             });
             var before = await Counters();
-            Assert.Equal(new[] { 1, 1, 1 }, before.Take(3));
+            Assert.Equal(new[] { 1, 1, 1, 1 }, before.Take(4));
             await Seed(Rec(open, "2", today.AddHours(2), user.C_UserID));
             var after = await Counters();
             Assert.Equal(new[] { 2, 0, 2, before[3] - 1, before[4] - 1 }, after);
@@ -286,6 +302,11 @@ namespace Zentato.Inspection.Repository.Tests
             Assert.Equal(3, (await With(c => repository(c).GetAsyncByPage(int.MaxValue, 1))).Count(u => u?.C_SpotCode == spotA.C_Code || u?.C_SpotCode == spotB.C_Code));
             var grouped = (await With(c => repository(c).GetGroupBySpotAsyncByPage(int.MaxValue, 1))).Single(s => s.C_SpotID == spotA.C_Code);
             Assert.Equal(2, grouped.SpotUserList.Count);
+            var all = (await With(c => repository(c).GetGroupBySpotAsyncByPage(int.MaxValue, 1))).Select(s => s.C_SpotID).ToList();
+            var paged = new List<Guid>();
+            for (var page = 1; page <= all.Count + 1; page++) paged.AddRange((await With(c => repository(c).GetGroupBySpotAsyncByPage(1, page))).Select(s => s.C_SpotID));
+            Assert.Equal(all, paged);
+            Assert.Empty(await With(c => repository(c).GetGroupBySpotAsyncByPage(1, int.MaxValue)));
 
             var bySpot = await With(c => repository(c).GetGroupBySpotAsyncByPage(new TispSpotUserSearchModel { SpotId = spotA.C_Code.ToString() }));
             Assert.Equal((1, 2), (bySpot.Totals, bySpot.Rows.Single().SpotUserList.Count));
@@ -313,7 +334,9 @@ namespace Zentato.Inspection.Repository.Tests
                 regions.Create(empty);
                 Assert.True(await regions.SaveAsync());
             }
-            await Seed(user, spotA, spotB, Rec(spotA, "2", Today().AddHours(1)),
+            var stale = Rec(spotA, "1", Today());
+            stale.C_ID = Low();
+            await Seed(user, spotA, spotB, stale, Rec(spotA, "2", Today().AddHours(1)),
                 new TISP_SpotRegion { C_ID = Guid.NewGuid(), C_RegionCode = region.C_ID, C_SpotCode = spotA.C_Code, C_CreateBy = user.C_UserID, D_CreateOn = DateTime.Now },
                 new TISP_SpotRegion { C_ID = Guid.NewGuid(), C_RegionCode = region.C_ID, C_SpotCode = spotB.C_Code, C_CreateBy = user.C_UserID, D_CreateOn = DateTime.Now });
             var repo = (Func<InspectionDbContext, TispSpotRegionRepository>)(c => new TispSpotRegionRepository(c));
