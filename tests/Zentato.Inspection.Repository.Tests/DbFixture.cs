@@ -31,6 +31,11 @@ namespace Zentato.Inspection.Repository.Tests
         public InspectionDbContext NewContext() => new InspectionDbContext(_options);
 
         /// <summary>
+        /// A fresh id that sorts before the others, so MariaDB reads its row first where a query picks any row of a group.
+        /// </summary>
+        public static Guid Low() => Guid.Parse("00000000" + Guid.NewGuid().ToString().Substring(8));
+
+        /// <summary>
         /// Saves the rows in one context.
         /// </summary>
         public void Seed(params object[] rows)

@@ -215,7 +215,7 @@ namespace Zentato.Inspection.Repository.Tests
             Assert.Equal("2024-01-10 10:00 至 2024-01-12 09:00", select.Single().name);
             // 时段重叠：按各配置最新一条排序（最早一条的 C_ID 排在最前）
             var (old, newer) = (Row(config, Day.AddHours(1)), Row(Guid.NewGuid(), Day.AddDays(1)));
-            old.C_ID = Guid.Parse("00000000" + K().Substring(8));
+            old.C_ID = DbFixture.Low();
             Seed(old, newer);
             select = await Run(c => new TdevDevOpeAccountRepository(c).GetDevOpeAccountConfigSelectAsync(search));
             Assert.Equal(new[] { config, newer.C_DevOpeAccountConfigCode }, select.Select(s => s.code));

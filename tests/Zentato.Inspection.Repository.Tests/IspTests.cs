@@ -25,8 +25,6 @@ namespace Zentato.Inspection.Repository.Tests
         private static TISP_Record Rec(TISP_Spot spot, string status, DateTime on, Guid by = default) => new TISP_Record
         { C_ID = Guid.NewGuid(), C_SpotCode = spot.C_Code, C_Status = status, D_CreateOn = on, C_CreateBy = by };
 
-        private static Guid Low() => Guid.Parse("00000000" + Guid.NewGuid().ToString().Substring(8));
-
         private static TSYS_User User() => new TSYS_User { C_UserID = Guid.NewGuid(), C_Name = "user" + Code() };
 
         private static TISP_SpotUser Assign(TISP_Spot spot, TSYS_User user) => new TISP_SpotUser { C_ID = Guid.NewGuid(), C_SpotCode = spot.C_Code, C_UserCode = user.C_UserID };
@@ -128,7 +126,7 @@ namespace Zentato.Inspection.Repository.Tests
                 new TPRD_Product { C_Code = Guid.NewGuid(), C_SpotCode = abnormal.C_Code.ToString(), C_DeviceCode = device2 },
                 new TDEV_Device { C_Code = device2, C_Name = "gauge", C_Status = "1" }, new TDEV_DevDataConfig { C_Code = pressure, C_Name = "pressure" },
                 new TDEV_DevData { C_ID = Guid.NewGuid(), C_DeviceCode = device2, C_ConfigCode = config, C_Value = "30", D_CreateOn = today.AddHours(1) },
-                new TDEV_DevData { C_ID = Low(), C_DeviceCode = device2, C_ConfigCode = pressure, C_Value = "1.0", D_CreateOn = today.AddHours(1) },
+                new TDEV_DevData { C_ID = DbFixture.Low(), C_DeviceCode = device2, C_ConfigCode = pressure, C_Value = "1.0", D_CreateOn = today.AddHours(1) },
                 new TDEV_DevData { C_ID = Guid.NewGuid(), C_DeviceCode = device2, C_ConfigCode = pressure, C_Value = "1.2", D_CreateOn = today.AddHours(2) });
 
             var board = (await With(c => new TispRecordRepository(c).GetAllSpotRecordAsync(new AllSpotRecordSearchModel { C_StoreCode = store }))).ToList();
@@ -300,9 +298,9 @@ namespace Zentato.Inspection.Repository.Tests
             var stores = Assert.Single(await With(c => repository(c).GetByUserIdAsync(one.C_UserID)));
             Assert.Equal((store.C_Code, "store", 2), (stores.StoreCode, stores.StoreName, stores.SpotUserList.Count));
             Assert.Equal(3, (await With(c => repository(c).GetAsyncByPage(int.MaxValue, 1))).Count(u => u?.C_SpotCode == spotA.C_Code || u?.C_SpotCode == spotB.C_Code));
-            var grouped = (await With(c => repository(c).GetGroupBySpotAsyncByPage(int.MaxValue, 1))).Single(s => s.C_SpotID == spotA.C_Code);
-            Assert.Equal(2, grouped.SpotUserList.Count);
-            var all = (await With(c => repository(c).GetGroupBySpotAsyncByPage(int.MaxValue, 1))).Select(s => s.C_SpotID).ToList();
+            var grouped = (await With(c => repository(c).GetGroupBySpotAsyncByPage(int.MaxValue, 1))).ToList();
+            Assert.Equal(2, grouped.Single(s => s.C_SpotID == spotA.C_Code).SpotUserList.Count);
+            var all = grouped.Select(s => s.C_SpotID).ToList();
             var paged = new List<Guid>();
             for (var page = 1; page <= all.Count + 1; page++) paged.AddRange((await With(c => repository(c).GetGroupBySpotAsyncByPage(1, page))).Select(s => s.C_SpotID));
             Assert.Equal(all, paged);
@@ -335,7 +333,7 @@ namespace Zentato.Inspection.Repository.Tests
                 Assert.True(await regions.SaveAsync());
             }
             var stale = Rec(spotA, "1", Today());
-            stale.C_ID = Low();
+            stale.C_ID = DbFixture.Low();
             await Seed(user, spotA, spotB, stale, Rec(spotA, "2", Today().AddHours(1)),
                 new TISP_SpotRegion { C_ID = Guid.NewGuid(), C_RegionCode = region.C_ID, C_SpotCode = spotA.C_Code, C_CreateBy = user.C_UserID, D_CreateOn = DateTime.Now },
                 new TISP_SpotRegion { C_ID = Guid.NewGuid(), C_RegionCode = region.C_ID, C_SpotCode = spotB.C_Code, C_CreateBy = user.C_UserID, D_CreateOn = DateTime.Now });
