@@ -16,7 +16,7 @@ namespace Zentato.Inspection.Repository
 
         public int GetMaxKid()
         {
-            DataTable dt = DbContext.Database.SqlQuery("SELECT MAX(K_ID) From TSYS_Org");
+            DataTable dt = DbContext.Database.SqlQuery("SELECT IFNULL(MAX(K_ID),0) From TSYS_Org");
             int maxKid = Convert.ToInt32(dt.Rows[0][0]);
             return maxKid;
         }

@@ -111,7 +111,11 @@ namespace Zentato.Inspection.Repository.Tests
             var config = new TDEV_DevDataConfig { C_Code = Code("G"), C_Name = "temp" };
             var sku = Sku();
             var products = new[] { Product(store, sku.C_SKUCode, deviceCode: device.C_Code), Product(store), Product(store), Product(store, areaCode: "A2") };
-            _db.Seed(device, config, sku, new TDEV_DevData { C_ID = Guid.NewGuid(), C_DeviceCode = device.C_Code, C_ConfigCode = config.C_Code, C_Value = "4.5", D_CreateOn = DbToday().AddHours(1) });
+            var alert = new TDEV_DevAlertConfig { C_Code = Code("G"), C_Name = "warm" };
+            _db.Seed(device, config, alert, sku, new TDEV_DevData { C_ID = Guid.NewGuid(), C_DeviceCode = device.C_Code, C_ConfigCode = config.C_Code, C_Value = "4.5", D_CreateOn = DbToday().AddHours(1) },
+                new TDEV_DevData { C_ID = DbFixture.Low(), C_DeviceCode = device.C_Code, C_ConfigCode = config.C_Code, C_Value = "9.9", D_CreateOn = DbToday() },
+                new TDEV_DevAlert { C_ID = Guid.NewGuid(), C_DeviceCode = device.C_Code, C_ConfigCode = alert.C_Code, C_Value = "8", D_CreateOn = DbToday().AddHours(1) },
+                new TDEV_DevAlert { C_ID = DbFixture.Low(), C_DeviceCode = device.C_Code, C_ConfigCode = alert.C_Code, C_Value = "7", D_CreateOn = DbToday() });
             _db.Seed(products);
             using var context = _db.NewContext();
             var repository = new TprdProductRepository(context);
@@ -123,7 +127,7 @@ namespace Zentato.Inspection.Repository.Tests
             Assert.Equal(products.Take(3).Select(p => p.C_Code).OrderBy(c => c), first.Concat(second).Select(p => p.C_Code).OrderBy(c => c));
             var withData = first.Concat(second).Single(p => p.C_Code == products[0].C_Code);
             Assert.Equal("milk", withData.C_Name);
-            Assert.Equal(("temp", "4.5", "fridge"), withData.DevDatas.Select(d => (d.DevDataConfigName, d.DevDataValue, d.DevName)).Single());
+            Assert.Equal(("temp", "4.5", "fridge", "warm", "8"), withData.DevDatas.Select(d => (d.DevDataConfigName, d.DevDataValue, d.DevName, d.DevAlertConfigName, d.DevAlertValue)).Single());
             Assert.Null(await repository.GetProductWithDataByAsync(new TprdProductWithDataSearchModel { C_StoreCode = Code("S") }));
         }
 
@@ -249,6 +253,7 @@ namespace Zentato.Inspection.Repository.Tests
             Assert.Contains(await repository.GetAllUser(), u => u.C_UserID == user.C_UserID);
             var info = await repository.GetUserInfo(user.C_WechatID);
             Assert.Equal((user.C_UserID, "box user", user.D_BirthDay), (info.C_UserID, info.C_UserName, info.D_Birthday));
+            Assert.Null(await repository.GetUserInfo(Code("W")));
         }
 
         [Fact]

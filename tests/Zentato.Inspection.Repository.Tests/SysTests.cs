@@ -367,7 +367,7 @@ namespace Zentato.Inspection.Repository.Tests
             var module = new TBDM_CodeDetail { C_Code = Code(), C_Name = "模块" };
             var rootA = Priv(a, null, 1);
             rootA.C_Module = module.C_Code;
-            _db.Seed(module, rootA, Priv(a + "1", a, 1), Priv(a + "11", a + "1", 1), Priv(a + "B", null, 2), Priv(a + "C", null, 3, "0"));
+            _db.Seed(module, rootA, Priv(a + "1", a, 1), Priv(a + "11", a + "1", 1), Priv(a + "B", "", 2), Priv(a + "C", null, 3, "0"));
             using var context = _db.NewContext();
             var repository = new TsysPrivRepository(context);
             Assert.Equal("priv" + a, repository.GetPrivEntity(a).C_Name);

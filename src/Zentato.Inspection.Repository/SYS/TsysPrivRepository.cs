@@ -90,7 +90,7 @@ LEFT JOIN TBDM_CodeDetail T on (P.C_Type=T.C_Code)  WHERE 1=1";
 
             if (treeModels != null && treeModels.Count > 0)
             {
-                foreach (var item in treeModels.Where(m => m.C_ParentCode == null).OrderBy(m => m.I_Sort))
+                foreach (var item in treeModels.Where(m => string.IsNullOrEmpty(m.C_ParentCode)).OrderBy(m => m.I_Sort))
                 {
                     var childdrenList = GetChildLevel(treeModels, new List<TsysPrivTreeModel>(), item.C_Code);
                     if (childdrenList != null && childdrenList.Count > 0)

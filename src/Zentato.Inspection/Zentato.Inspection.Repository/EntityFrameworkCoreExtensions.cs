@@ -89,33 +89,39 @@ namespace Zentato.Inspection.Repository
         }
         public static DataTable SqlQuery2(this DatabaseFacade facade, string sql, params object[] parameters)
         {
-            DbConnection conn;
-            var command = CreateCommand(facade, sql, out conn, parameters);
-           
-           
+            DbConnection conn = null;
+            DbDataReader dr = null;
             DataTable Dt = new DataTable();
-            DbDataReader dr = command.ExecuteReader();
-            Dt.TableName = "Zentato";
-            for (int i = 0; i < dr.FieldCount; i++)
+            try
             {
-                Dt.Columns.Add(dr.GetName(i), dr.GetFieldType(i));
-            }
-            do
-            {
-                while (dr.Read())
-                {
-                    DataRow dataRow = Dt.NewRow();
-                    for (int i = 0; i < dr.FieldCount; i++)
-                    {
-                        object obj = dr[i];
-                        dataRow[i] = obj;
+                var command = CreateCommand(facade, sql, out conn, parameters);
 
-                    }
-                    Dt.Rows.Add(dataRow);
+                dr = command.ExecuteReader();
+                Dt.TableName = "Zentato";
+                for (int i = 0; i < dr.FieldCount; i++)
+                {
+                    Dt.Columns.Add(dr.GetName(i), dr.GetFieldType(i));
                 }
-            } while (dr.NextResult()); //用于处理每次sql中有多少select，外部的while是为了避免有很多select查询
-            dr.Close();
-            conn.Close();
+                do
+                {
+                    while (dr.Read())
+                    {
+                        DataRow dataRow = Dt.NewRow();
+                        for (int i = 0; i < dr.FieldCount; i++)
+                        {
+                            object obj = dr[i];
+                            dataRow[i] = obj;
+
+                        }
+                        Dt.Rows.Add(dataRow);
+                    }
+                } while (dr.NextResult()); //用于处理每次sql中有多少select，外部的while是为了避免有很多select查询
+            }
+            finally
+            {
+                dr?.Close();
+                conn?.Close();
+            }
 
 
 
@@ -198,8 +204,16 @@ namespace Zentato.Inspection.Repository
                 //添加SQL参数
                 command.Parameters.AddRange(sqlParams);
             }
-            int result = command.ExecuteNonQuery();
-            _conn.Close();
+            int result;
+            try
+            {
+                result = command.ExecuteNonQuery();
+            }
+            finally
+            {
+                command.Dispose();
+                _conn.Close();
+            }
 
             return result;
         }

@@ -29,11 +29,11 @@ FROM TPRD_Product A
 LEFT JOIN TDEV_Device B ON B.C_Code = A.C_DeviceCode AND B.C_Status = '1'
 LEFT JOIN (
 SELECT C.*,D.C_Name AS DevDataConfigName ,D.C_Code AS DevDataConfigCode FROM  TDEV_DevDataConfig D 
-LEFT JOIN TDEV_DevData C ON D.C_Code = C.C_ConfigCode AND DATE_FORMAT(C.D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY) GROUP BY C.C_DeviceCode , C.C_ConfigCode ORDER BY C.D_CreateOn desc
+LEFT JOIN TDEV_DevData C ON D.C_Code = C.C_ConfigCode AND DATE_FORMAT(C.D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY) AND C.D_CreateOn = (SELECT MAX(D_CreateOn) FROM TDEV_DevData WHERE C_DeviceCode = C.C_DeviceCode AND C_ConfigCode = C.C_ConfigCode) GROUP BY C.C_DeviceCode , C.C_ConfigCode ORDER BY C.D_CreateOn desc
 )C ON A.C_DeviceCode = C.C_DeviceCode
 LEFT JOIN (
 SELECT C.*,D.C_Name AS DevAlertConfigName ,D.C_Code AS DevAlertConfigCode FROM  TDEV_DevAlertConfig D 
-LEFT JOIN TDEV_DevAlert C ON D.C_Code = C.C_ConfigCode AND DATE_FORMAT(C.D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY) GROUP BY C.C_DeviceCode , C.C_ConfigCode ORDER BY C.D_CreateOn desc
+LEFT JOIN TDEV_DevAlert C ON D.C_Code = C.C_ConfigCode AND DATE_FORMAT(C.D_CreateOn,'%Y-%m-%d') = DATE_SUB(curdate(),INTERVAL 0 DAY) AND C.D_CreateOn = (SELECT MAX(D_CreateOn) FROM TDEV_DevAlert WHERE C_DeviceCode = C.C_DeviceCode AND C_ConfigCode = C.C_ConfigCode) GROUP BY C.C_DeviceCode , C.C_ConfigCode ORDER BY C.D_CreateOn desc
 )D ON A.C_DeviceCode = D.C_DeviceCode
 LEFT JOIN TPRD_ProdSKU E
 ON E.C_SKUCode = A.C_SKUCode";

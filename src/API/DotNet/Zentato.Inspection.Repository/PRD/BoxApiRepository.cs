@@ -282,6 +282,10 @@ namespace Zentato.Inspection.Repository.PRD
         public Task<UserModel> GetUserInfo(string openid)
         {
             var model = DbContext.TSYS_User.Where(u => u.C_WechatID == openid && u.C_Status == "1").FirstOrDefault();
+            if (model == null)
+            {
+                return Task.FromResult<UserModel>(null);
+            }
             var userModel = new UserModel();
             userModel.C_UserID = model.C_UserID;
             userModel.C_UserName = model.C_UserName;
