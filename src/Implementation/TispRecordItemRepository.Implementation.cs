@@ -52,7 +52,7 @@ namespace Zentato.Inspection.Repository
                 SpotPosition = g.First().SpotPosition,
                 ReportUserName = g.First().ReportUserName,
                 ReportUserMobile = g.First().ReportUserMobile,
-                RecordImageList = g.Select(c => new RecordImage()
+                RecordImageList = g.Where(c => c.C_RecordImageId != null).Select(c => new RecordImage()
                 {
                     C_RecordImageId = c.C_RecordImageId,
                     C_ImageURL = c.C_ImageURL,
@@ -105,7 +105,7 @@ namespace Zentato.Inspection.Repository
                 SpotPosition = g.First().SpotPosition,
                 ReportUserName = g.First().ReportUserName,
                 SecurityStatus = g.First().SecurityStatus,
-                RecordImageList = g.Select(c => new RecordImage()
+                RecordImageList = g.Where(c => c.C_RecordImageId != null).Select(c => new RecordImage()
                 {
                     C_RecordImageId = c.C_RecordImageId,
                     C_ImageURL = c.C_ImageURL,

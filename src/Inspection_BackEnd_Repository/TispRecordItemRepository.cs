@@ -52,7 +52,7 @@ namespace Zentato.Inspection.Repository
                             C_Status = g.First().C_Status,
                             C_AlarmLevel=g.First().C_AlarmLevel,
                             C_Name=g.First().C_Name,
-                            RecordImageList = g.Select(c => new RecordImage
+                            RecordImageList = g.Where(c => c.C_RecordImageId != null && c.Be_Delete != true).Select(c => new RecordImage
                             {
                                 C_RecordImageId = c.C_RecordImageId,
                                 C_ImageURL = c.C_ImageURL,
@@ -104,7 +104,7 @@ namespace Zentato.Inspection.Repository
                             C_Status = g.First().C_Status,
                             C_AlarmLevel = g.First().C_AlarmLevel,
                             C_Name = g.First().C_Name,
-                            RecordImageList = g.Select(c => new RecordImage
+                            RecordImageList = g.Where(c => c.C_RecordImageId != null && c.Be_Delete != true).Select(c => new RecordImage
                             {
                                 C_RecordImageId = c.C_RecordImageId,
                                 C_ImageURL = c.C_ImageURL,
@@ -117,11 +117,11 @@ namespace Zentato.Inspection.Repository
         public List<TispRecordItemDetailViewModel> GetModelByIdOrCode(Guid C_ID, string C_RecordCode)
         {
             var tempRecord = DbContext.TISP_Record.FirstOrDefault(r => r.C_Code == C_RecordCode);
-            if (tempRecord == null)
+            if (tempRecord == null && C_ID == Guid.Empty)
                 return null;
 
             var list = (from a in DbContext.TISP_RecordItem
-                        where (a.C_ID == C_ID || a.C_RecordId== tempRecord.C_ID) && a.Be_Delete == false
+                        where (a.C_ID == C_ID || tempRecord != null && a.C_RecordId== tempRecord.C_ID) && a.Be_Delete == false
                         join b in DbContext.TISP_Record
                         on a.C_RecordId equals b.C_ID
                         join c in DbContext.TISP_RecordImage
@@ -168,7 +168,7 @@ namespace Zentato.Inspection.Repository
                             SpotNumber=g.First().SpotNumber,
                             ReportUserName=g.First().ReportUserName,
                             D_CreateOn=g.First().D_CreateOn,
-                            RecordImageList = g.Select(c => new RecordImage
+                            RecordImageList = g.Where(c => c.C_RecordImageId != null && c.Be_Delete != true).Select(c => new RecordImage
                             {
                                 C_RecordImageId = c.C_RecordImageId,
                                 C_ImageURL = c.C_ImageURL,
@@ -181,9 +181,9 @@ namespace Zentato.Inspection.Repository
         public List<TispRecordItemDetailViewModel> GetModelByIdOrCodeAndContentCode(Guid C_ID, string C_RecordCode, List<string> C_SpotContentCode)
         {
             var tempRecord = DbContext.TISP_Record.FirstOrDefault(r => r.C_Code == C_RecordCode);
-            if (tempRecord == null)
+            if (tempRecord == null && C_ID == Guid.Empty)
                 return null;
-            var query = DbContext.TISP_RecordItem.Where(r => (r.C_ID == C_ID || r.C_RecordId == tempRecord.C_ID) && r.Be_Delete == false);
+            var query = DbContext.TISP_RecordItem.Where(r => (r.C_ID == C_ID || tempRecord != null && r.C_RecordId == tempRecord.C_ID) && r.Be_Delete == false);
             if (C_SpotContentCode != null && C_SpotContentCode.Count > 0)
             {
                 query = query.Where(c => C_SpotContentCode.Contains(c.C_SpotContentCode));
@@ -238,7 +238,7 @@ namespace Zentato.Inspection.Repository
                             ReportUserName = g.First().ReportUserName,
                             D_CreateOn = g.First().D_CreateOn,
                             SpotAreaName = g.First().SpotAreaName,
-                            RecordImageList = g.Select(c => new RecordImage
+                            RecordImageList = g.Where(c => c.C_RecordImageId != null && c.Be_Delete != true).Select(c => new RecordImage
                             {
                                 C_RecordImageId = c.C_RecordImageId,
                                 C_ImageURL = c.C_ImageURL,
@@ -303,7 +303,7 @@ namespace Zentato.Inspection.Repository
                             D_LastUpdatedOn = g.First().D_LastUpdatedOn,
                             C_CreateBy = g.First().C_CreateBy,
                             C_LastUpdatedBy = g.First().C_LastUpdatedBy,
-                            RecordImageList = g.Select(c => new RecordImage
+                            RecordImageList = g.Where(c => c.C_RecordImageId != null && c.Be_Delete != true).Select(c => new RecordImage
                             {
                                 C_RecordImageId = c.C_RecordImageId,
                                 C_ImageURL = c.C_ImageURL,
@@ -325,7 +325,7 @@ namespace Zentato.Inspection.Repository
                 return null;
             var list = (from a in DbContext.TISP_RecordItem
                         where (a.C_RecordId == tempRecord.C_ID) && C_Id.Contains(a.C_ID)
-                        && a.Be_Delete == false
+                        && a.C_AlarmLevel == alarmLevel.ToString() && a.Be_Delete == false
                         join b in DbContext.TISP_Record
                         on a.C_RecordId equals b.C_ID
                         join c in DbContext.TISP_RecordImage
@@ -374,7 +374,7 @@ namespace Zentato.Inspection.Repository
                             SpotNumber = g.First().SpotNumber,
                             SpotPosition = g.First().SpotPosition,
                             ReportUserName = g.First().ReportUserName,
-                            RecordImageList = g.Select(c => new RecordImage
+                            RecordImageList = g.Where(c => c.C_RecordImageId != null && c.Be_Delete != true).Select(c => new RecordImage
                             {
                                 C_RecordImageId = c.C_RecordImageId,
                                 C_ImageURL = c.C_ImageURL,

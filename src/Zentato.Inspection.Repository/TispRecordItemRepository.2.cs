@@ -35,7 +35,7 @@ order by C.I_Sort asc",
              new MySqlConnector.MySqlParameter("storeCode", storeCode) });
             if (month == null || month.FirstOrDefault() == null)
                 return null;
-            var list = month.GroupBy(b => b.ContentName).Select(g => new InspectionWorkOrderContentRecord
+            var list = month.GroupBy(b => b.ContentId).Select(g => new InspectionWorkOrderContentRecord
             {
                 Name = g.First().ContentName,
                 Remark = g.First().ContentRemark,

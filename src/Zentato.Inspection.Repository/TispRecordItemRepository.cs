@@ -87,7 +87,7 @@ namespace Zentato.Inspection.Repository
                 ReportUserName = g.First().ReportUserName,
                 D_CreateOn = g.First().D_CreateOn,
                 SpotAreaName = g.First().SpotAreaName,
-                RecordImageList = g.Select(c => new RecordImage()
+                RecordImageList = g.Where(c => c.C_RecordImageId != null).Select(c => new RecordImage()
                 {
                     C_RecordImageId = c.C_RecordImageId,
                     C_ImageURL = c.C_ImageURL,
@@ -182,7 +182,7 @@ namespace Zentato.Inspection.Repository
                 ReportUserName = g.First().ReportUserName,
                 RecordUserName = g.First().RecordUserName,
                 SpotAreaName = g.First().SpotAreaName,
-                RecordImageList = g.Select(c => new RecordImage()
+                RecordImageList = g.Where(c => c.C_RecordImageId != null).Select(c => new RecordImage()
                 {
                     C_RecordImageId = c.C_RecordImageId,
                     C_ImageURL = c.C_ImageURL,

@@ -74,6 +74,7 @@ namespace Zentato.Inspection.Repository.Tests
             Assert.Equal(3, page1.Totals);
             Assert.Equal(new[] { i3.C_ID, i2.C_ID }, page1.Rows.Select(r => r.C_ID));
             Assert.Equal(("东区", "张三", "灭火器", "2"), (page1.Rows[0].SpotAreaName, page1.Rows[0].ReportUserName, page1.Rows[0].C_Name, page1.Rows[0].C_AlarmLevel));
+            Assert.Empty(page1.Rows[0].RecordImageList);
             var page2 = await repository.GetAlarmRecordsAsync(new TispRecordAlarmSearchModel { C_StoreCode = store, IsPagination = true, PageIndex = 2, PageSize = 2 });
             Assert.Equal(3, page2.Totals);
             Assert.Equal(i1.C_ID, Assert.Single(page2.Rows).C_ID);
@@ -276,6 +277,7 @@ namespace Zentato.Inspection.Repository.Tests
             var row = Assert.Single(await repository.GetFireInspectionRecordAsync(T0, T0.AddDays(1), store));
             Assert.Equal(("防火门", "1", "安全出口", "3"), (row.Fhm, row.FhmZt, row.Aqck, row.AqckZt));
             Assert.Equal((T0.ToString("yyyy-MM-dd") + " am", "郑一"), (row.CreateDate, row.UserName));
+            Assert.Empty(await repository.GetFireInspectionRecordAsync(T0, T0.AddDays(1), Code()));
         }
 
         [Fact]
@@ -304,6 +306,8 @@ namespace Zentato.Inspection.Repository.Tests
             var item = Add(c, new TISP_RecordItem { C_ID = Guid.NewGuid(), C_RecordId = record.C_ID, SpaceId = space, C_SpotContentCode = contentCode, C_Status = "0", C_CreateName = "报告人", D_CreateOn = T0.AddHours(1), C_AlarmLevel = "3", C_Name = "项名" });
             Add(c, new TISP_RecordItem { C_ID = Guid.NewGuid(), C_RecordId = record.C_ID, SpaceId = space, Be_Delete = true });
             Add(c, new TISP_RecordImage { C_ID = Guid.NewGuid(), C_RecordItemId = item.C_ID, C_ImageURL = "u", RecordImageStatus = "1" });
+            Add(c, new TISP_RecordImage { C_ID = Guid.NewGuid(), C_RecordItemId = item.C_ID, C_ImageURL = "deleted", Be_Delete = true });
+            var bare = Add(c, new TISP_RecordItem { C_ID = Guid.NewGuid(), C_RecordId = Add(c, new TISP_Record { C_ID = Guid.NewGuid() }).C_ID });
             c.ChangeTracker.Clear();
             var repository = new TispRecordItemRepository(c);
 
@@ -318,10 +322,14 @@ namespace Zentato.Inspection.Repository.Tests
             Assert.Equal(("报告人", T0.AddHours(1)), (lists[2][0].ReportUserName, lists[2][0].D_CreateOn));
             Assert.Equal(("报告人", T0.AddHours(1), "区"), (lists[3][0].ReportUserName, lists[3][0].D_CreateOn, lists[3][0].SpotAreaName));
             var model = repository.GetModelById(item.C_ID);
-            Assert.Equal(("点", "R9", "报告人", "记录人", T0.AddHours(1), "区", "3", "项名"), (model.SpotName, model.SpotNumber, model.ReportUserName, model.RecordUserName, model.D_CreateOn, model.SpotAreaName, model.C_AlarmLevel, model.C_Name));
-            var alarm = Assert.Single(repository.GetRecordIdBycIdListAndParams(new List<Guid> { item.C_ID }, 1, code));
-            Assert.Equal(("楼顶", T0.AddHours(1), "3", "项名"), (alarm.SpotPosition, alarm.D_CreateOn, alarm.C_AlarmLevel, alarm.C_Name));
-            Assert.Null(repository.GetModelByIdOrCode(item.C_ID, Code()));
+            Assert.Equal(("点", "R9", "报告人", "记录人", T0.AddHours(1), "区", "3", "项名", 1), (model.SpotName, model.SpotNumber, model.ReportUserName, model.RecordUserName, model.D_CreateOn, model.SpotAreaName, model.C_AlarmLevel, model.C_Name, model.RecordImageList.Count));
+            Assert.Empty(repository.GetModelById(bare.C_ID).RecordImageList);
+            var alarm = Assert.Single(repository.GetRecordIdBycIdListAndParams(new List<Guid> { item.C_ID }, 3, code));
+            Assert.Equal(("楼顶", T0.AddHours(1), "3", "项名", 1), (alarm.SpotPosition, alarm.D_CreateOn, alarm.C_AlarmLevel, alarm.C_Name, alarm.RecordImageList.Count));
+            Assert.Empty(repository.GetRecordIdBycIdListAndParams(new List<Guid> { item.C_ID }, 1, code));
+            Assert.Equal(item.C_ID, Assert.Single(repository.GetModelByIdOrCode(item.C_ID, Code())).C_ID);
+            Assert.Equal(item.C_ID, Assert.Single(repository.GetModelByIdOrCodeAndContentCode(item.C_ID, Code(), null)).C_ID);
+            Assert.Null(repository.GetModelByIdOrCode(Guid.Empty, Code()));
         }
     }
 }

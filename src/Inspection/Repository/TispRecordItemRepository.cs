@@ -104,7 +104,7 @@ WHERE A.C_Status = '1' AND A.I_Type = 3 AND A.C_StoreCode = @storeCode ";
             };
 
             string sql = @"SELECT 
-C_Name,D_CreateOn,UserName,sx AS CreateDate,group_concat(C_InspectionContent,',') AS GroupInspectionContent,group_concat(C_Remark,',') AS GroupRemark,
+C_Name,D_CreateOn,UserName,sx AS CreateDate,group_concat(C_InspectionContent SEPARATOR ',') AS GroupInspectionContent,group_concat(C_Remark SEPARATOR ',') AS GroupRemark,
 GROUP_CONCAT(fhm)  as 'Fhm',
 GROUP_CONCAT(fhmZt)  as 'FhmZt',
 GROUP_CONCAT(bzbs)  as 'Bzbs',
@@ -153,7 +153,7 @@ LEFT JOIN TSYS_User H ON H.C_UserID = G.C_CreateBy WHERE A.C_Status = '1' AND A.
 )TableA GROUP BY LOWER(DATE_FORMAT(D_CreateOn,'%Y-%m-%d %p')),C_Name ORDER BY D_CreateOn DESC
 ) TableB GROUP BY sx";
 
-            var data =  DbContext.Database.GetList<FireInspectionRecordViewModel>(sql, param);
+            var data =  DbContext.Database.GetList<FireInspectionRecordViewModel>(sql, param).Where(d => d != null);
             return   Task.FromResult(data);
         }
 

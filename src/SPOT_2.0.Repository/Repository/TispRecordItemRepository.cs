@@ -52,7 +52,7 @@ WHERE A.C_RecordCode = @recordId";
             if (records != null && records.First() != null)
             {
                 var res = from a in records group a by new { a.C_ID } into b select (new TispRecordItemDetailViewModel { C_ID = b.Key.C_ID ,C_RecordCode = b.First().C_RecordCode ,C_ContentCode= b.First().C_ContentCode ,C_SpotContentCode = b.First().C_SpotContentCode ,C_InspectionContent = b.First().C_InspectionContent ,D_CreateOn = b.First().D_CreateOn,C_Remark = b.First().C_Remark,C_Status = b.First().C_Status,C_AlarmLevel = b.First().C_AlarmLevel,C_Name = b.First().C_Name, ReportUserName = b.First().ReportUserName,
-                    RecordImageList = b.Select(c => new RecordImage { C_RecordImageId = c.C_RecordImageId, C_ImageURL = c.C_ImageURL,RecordImageStatus = c.RecordImageStatus}).ToList() });
+                    RecordImageList = b.Where(c => c.C_RecordImageId != null).Select(c => new RecordImage { C_RecordImageId = c.C_RecordImageId, C_ImageURL = c.C_ImageURL,RecordImageStatus = c.RecordImageStatus}).ToList() });
                 return Task.FromResult(res as IEnumerable<TispRecordItemDetailViewModel>);
             }
             return Task.FromResult<IEnumerable<TispRecordItemDetailViewModel>>(null);
@@ -76,7 +76,7 @@ WHERE A.C_RecordCode = @recordId " +
                 foreach (var item in res)
                 {
                     var group = from a in item group a by new { a.C_ID } into b select (new TispRecordItemDetailViewModel { C_ID = b.Key.C_ID, C_RecordCode = b.First().C_RecordCode, C_ContentCode = b.First().C_ContentCode, C_SpotContentCode = b.First().C_SpotContentCode, C_InspectionContent = b.First().C_InspectionContent, D_CreateOn = b.First().D_CreateOn, C_Remark = b.First().C_Remark, C_Status = b.First().C_Status, C_AlarmLevel = b.First().C_AlarmLevel, C_Name = b.First().C_Name, ReportUserName = b.First().ReportUserName,
-                        RecordImageList = b.Select(c => new RecordImage { C_RecordImageId = c.C_RecordImageId, C_ImageURL = c.C_ImageURL,RecordImageStatus =c.RecordImageStatus}).ToList() });
+                        RecordImageList = b.Where(c => c.C_RecordImageId != null).Select(c => new RecordImage { C_RecordImageId = c.C_RecordImageId, C_ImageURL = c.C_ImageURL,RecordImageStatus =c.RecordImageStatus}).ToList() });
                     result.Add(group.ToList());
                 }
 
@@ -144,7 +144,7 @@ LEFT JOIN TSYS_User F ON F.C_UserID = A.C_CreateBy   WHERE A.C_Status = '0' " +
                               SpotNumber = b.First().SpotNumber,
                               ReportUserName = b.First().ReportUserName,
                               D_CreateOn = b.First().D_CreateOn,
-                              RecordImageList = b.Select(c => new RecordImage { C_RecordImageId = c.C_RecordImageId, C_ImageURL = c.C_ImageURL,RecordImageStatus =c.RecordImageStatus }).ToList()
+                              RecordImageList = b.Where(c => c.C_RecordImageId != null).Select(c => new RecordImage { C_RecordImageId = c.C_RecordImageId, C_ImageURL = c.C_ImageURL,RecordImageStatus =c.RecordImageStatus }).ToList()
                           });
                 var x = new PageData<TispRecordItemDetailViewModel>()
                 {

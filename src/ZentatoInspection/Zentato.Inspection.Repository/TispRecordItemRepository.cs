@@ -89,7 +89,7 @@ WHERE A.C_ID = @id";
                     C_Name = g.First().C_Name, //巡检内容
                     D_CreateOn = g.First().D_CreateOn,   //创建时间
                     D_LastUpdatedOn = g.First().D_LastUpdatedOn,
-                    RecordImageList = g.Select(c => new RecordImage()
+                    RecordImageList = g.Where(c => c.C_RecordImageId != null).Select(c => new RecordImage()
                     {
                         C_RecordImageId = c.C_RecordImageId,
                         C_ImageURL = c.C_ImageURL,
@@ -140,7 +140,7 @@ WHERE A.C_Status = '3' AND A.C_LastUpdatedBy IS NULL AND E.C_QRCode = @QRCode AN
                     SpotNumber = g.First().SpotNumber,
                     SpotPosition = g.First().SpotPosition,
                     ReportUserName = g.First().ReportUserName,
-                    RecordImageList = g.Select(c => new RecordImage()
+                    RecordImageList = g.Where(c => c.C_RecordImageId != null).Select(c => new RecordImage()
                     {
                         C_RecordImageId = c.C_RecordImageId,
                         C_ImageURL = c.C_ImageURL,
