@@ -241,10 +241,6 @@ WHERE 1=1";
         {
             string sql = @"SELECT date_format(click_date,'%Y%m%d') AS SpecificDay, SUM(if(C_Status='1',1,0)) AS Normal, SUM(if(C_Status='2',1,0)) AS Abnormal, count(C_ID) as Total   from(
             SELECT
-                DATE_SUB(CURDATE(), INTERVAL 31 day) AS click_date UNION ALL
-            SELECT
-                DATE_SUB(CURDATE(), INTERVAL 30 day) AS click_date UNION ALL
-            SELECT
                 DATE_SUB(CURDATE(), INTERVAL 29 day) AS click_date UNION ALL
             SELECT
                 DATE_SUB(CURDATE(), INTERVAL 28 day) AS click_date UNION ALL
@@ -317,8 +313,6 @@ INNER JOIN TISP_Record B ON B.C_SpotCode = A.C_Code WHERE A.C_Status = '1'
         {
             string sql = @"SELECT date_format(click_date,'%Y%m%d') AS SpecificDay, SUM(if(C_Status='0',1,0)) AS Alarm, SUM(if(C_Status='2',1,0)) AS Recovery From(
 SELECT
-    DATE_SUB(CURDATE(), INTERVAL 7 DAY) AS click_date UNION ALL
-SELECT
     DATE_SUB(CURDATE(), INTERVAL 6 DAY) AS click_date UNION ALL
 SELECT
     DATE_SUB(CURDATE(), INTERVAL 5 DAY) AS click_date UNION ALL
@@ -355,8 +349,6 @@ SELECT
         public Task<IEnumerable<Record12MonthStatistics>> GetRecord12MonthStatisticsAsync()
         {
             string sql = @"SELECT date_format(click_date,'%Y%m') AS SpecificMonth, SUM(if(ISNULL(C_Status) ,0,1)) AS RecordCount   from(
-SELECT
-    DATE_SUB(CURDATE(), INTERVAL 12 month) AS click_date UNION ALL
 SELECT
     DATE_SUB(CURDATE(), INTERVAL 11 month) AS click_date UNION ALL
 SELECT
@@ -482,10 +474,6 @@ LEFT JOIN TSYS_User C ON C.C_UserID = B.C_CreateBy) AA GROUP BY C_Code) BB WHERE
                                          };
             string sql = @"SELECT date_format(click_date,'%Y%m%d') AS SpecificDay, SUM(if(C_Status='1',1,0)) AS Normal, SUM(if(C_Status='2',1,0)) AS Abnormal, count(C_ID) as Total   from(
 SELECT
-    DATE_SUB(CURDATE(), INTERVAL 31 day) AS click_date UNION ALL
-SELECT
-    DATE_SUB(CURDATE(), INTERVAL 30 day) AS click_date UNION ALL
-SELECT
     DATE_SUB(CURDATE(), INTERVAL 29 day) AS click_date UNION ALL
 SELECT
     DATE_SUB(CURDATE(), INTERVAL 28 day) AS click_date UNION ALL
@@ -561,8 +549,6 @@ INNER JOIN TISP_Record B ON B.C_SpotCode = A.C_Code WHERE A.C_StoreCode = @store
                                          };
             string sql = @"SELECT date_format(click_date,'%Y%m%d') AS SpecificDay, SUM(if(C_Status='0',1,0)) AS Alarm, SUM(if(C_Status='2',1,0)) AS Recovery From(
 SELECT
-    DATE_SUB(CURDATE(), INTERVAL 7 DAY) AS click_date UNION ALL
-SELECT
     DATE_SUB(CURDATE(), INTERVAL 6 DAY) AS click_date UNION ALL
 SELECT
     DATE_SUB(CURDATE(), INTERVAL 5 DAY) AS click_date UNION ALL
@@ -622,8 +608,6 @@ AND DATE_FORMAT(A.D_CreateOn, '%Y%m%d') = DATE_FORMAT(CURDATE(), '%Y%m%d')
                                              new MySqlParameter("storeCode", storeCode)
                                          };
             string sql = @"SELECT date_format(click_date,'%m') AS SpecificMonth, SUM(if(ISNULL(C_Status) ,0,1)) AS RecordCount   from(
-SELECT
-    DATE_SUB(CURDATE(), INTERVAL 12 month) AS click_date UNION ALL
 SELECT
     DATE_SUB(CURDATE(), INTERVAL 11 month) AS click_date UNION ALL
 SELECT

@@ -62,8 +62,6 @@ WHERE B.C_StoreCode = @storeCode AND B.C_Status != '0' AND A.D_CreateOn >= date_
             string sql = "";
             sql = @"SELECT date_format(click_date,'%m') AS SpecificMonth, SUM(CASE C_Status WHEN 4 THEN 1 ELSE 0 END) AS RecordCount   from(
 SELECT
-    DATE_SUB(CURDATE(), INTERVAL 12 month) AS click_date UNION ALL
-SELECT
     DATE_SUB(CURDATE(), INTERVAL 11 month) AS click_date UNION ALL
 SELECT
     DATE_SUB(CURDATE(), INTERVAL 10 month) AS click_date UNION ALL
@@ -104,10 +102,6 @@ SELECT
             };
             string sql = "";
             sql = @"SELECT date_format(click_date,'%Y%m%d') AS SpecificDay, SUM(if(C_Status='4',1,0)) AS Normal, SUM(if(C_Status='3',1,0)) AS Abnormal, count(C_ID) as Total   from(
-SELECT
-    DATE_SUB(CURDATE(), INTERVAL 31 day) AS click_date UNION ALL
-SELECT
-    DATE_SUB(CURDATE(), INTERVAL 30 day) AS click_date UNION ALL
 SELECT
     DATE_SUB(CURDATE(), INTERVAL 29 day) AS click_date UNION ALL
 SELECT

@@ -215,21 +215,21 @@ namespace Zentato.Inspection.Repository.Tests
             await Seed(new object[] { spot, normal, abnormal, yesterday }.Concat(items).ToArray());
             var after = await Overall();
             Assert.Equal(new decimal[] { 1, 1, 2, 1, 1, 1, 1, 1, 1, 1, 3, 0 }, after.Zip(before, (a, b) => a - b));
-            Assert.Equal(13, after[11]);
+            Assert.Equal(12, after[11]);
 
             var repository = (Func<InspectionDbContext, TispRecordRepository>)(c => new TispRecordRepository(c));
             var thirty = (await With(c => repository(c).GetRecords30DaysStatisticsAsync(store))).ToList();
-            Assert.Equal(32, thirty.Count);
+            Assert.Equal(30, thirty.Count);
             Assert.Equal((1m, 1m, 2L), thirty.Where(d => d.SpecificDay == day).Select(d => (d.Normal, d.Abnormal, d.Total)).Single());
             Assert.Equal(1m, thirty.Single(d => d.SpecificDay == today.AddDays(-1).ToString("yyyyMMdd")).Normal);
             var seven = (await With(c => repository(c).GetAlarmRecovery7DaysStatisticsAsync(store))).ToList();
-            Assert.Equal((8, 1m, 1m), (seven.Count, seven.Single(d => d.SpecificDay == day).Alarm, seven.Single(d => d.SpecificDay == day).Recovery));
+            Assert.Equal((7, 1m, 1m), (seven.Count, seven.Single(d => d.SpecificDay == day).Alarm, seven.Single(d => d.SpecificDay == day).Recovery));
             var spots = await With(c => repository(c).GetTodaySpotStatisticsAsync(store));
             Assert.Equal((1m, 1m), (spots.Normal, spots.Abnormal));
             var contents = await With(c => repository(c).GetTodaySpotContentStatisticsAsync(store));
             Assert.Equal((0m, 1m, 1m, 1m), (contents.Normal, contents.Abnormal, contents.ConfirmAbnormal, contents.Recovery));
             var months = (await With(c => repository(c).GetRecord12MonthStatisticsAsync(store))).ToList();
-            Assert.Equal((13, 3m), (months.Count, months.Sum(m => m.RecordCount)));
+            Assert.Equal((12, 3m), (months.Count, months.Sum(m => m.RecordCount)));
         }
         #endregion
 

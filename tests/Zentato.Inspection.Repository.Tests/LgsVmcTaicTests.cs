@@ -110,7 +110,7 @@ namespace Zentato.Inspection.Repository.Tests
                 var week = (await repository.DevOpsRepairISP7DaysStatistics(dev)).ToList();
                 var month = (await repository.DevOpsRepairISP30DaysStatistics(dev)).ToList();
                 Assert.Equal(7, week.Count);
-                Assert.Equal(31, month.Count);
+                Assert.Equal(30, month.Count);
                 foreach (var days in new[] { week, month })
                 {
                     var today = days.Single(d => d.SpecificDay == now.ToString("yyyyMMdd"));

@@ -223,18 +223,16 @@ namespace Zentato.Inspection.Repository.Tests
             }
         }
 
-        /// <summary>Rows today (status 4 and 3) and one month ago (status 4).</summary>
-        private static void AssertSeries(IEnumerable<TispRecord30DaysStatistics> days, IEnumerable<Record12MonthStatistics> months, DateTime today, DateTime monthAgo)
+        /// <summary>Rows today (status 4 and 3), 29 days ago (status 3) and one month ago (status 4).</summary>
+        private static void AssertSeries(IEnumerable<TispRecord30DaysStatistics> days, IEnumerable<Record12MonthStatistics> months, DateTime today)
         {
             var dayList = days.ToList();
-            Assert.Equal(32, dayList.Count);
+            Assert.Equal((30, today.AddDays(-29).ToString("yyyyMMdd"), 1m), (dayList.Count, dayList[0].SpecificDay, dayList[0].Abnormal));
             var first = dayList.Single(d => d.SpecificDay == today.ToString("yyyyMMdd"));
             Assert.Equal((1m, 1m, 2L), (first.Normal, first.Abnormal, first.Total));
-            var second = dayList.Single(d => d.SpecificDay == monthAgo.ToString("yyyyMMdd"));
-            Assert.Equal((1m, 0m, 1L), (second.Normal, second.Abnormal, second.Total));
             var monthList = months.ToList();
-            Assert.Equal(13, monthList.Count);
-            Assert.Equal((today.ToString("MM"), 1m, 1m, 0m), (monthList[12].SpecificMonth, monthList[12].RecordCount, monthList[11].RecordCount, monthList[0].RecordCount));
+            Assert.Equal((12, 12), (monthList.Count, monthList.Select(m => m.SpecificMonth).Distinct().Count()));
+            Assert.Equal((today.ToString("MM"), 1m, 1m, 0m), (monthList[11].SpecificMonth, monthList[11].RecordCount, monthList[10].RecordCount, monthList[0].RecordCount));
         }
 
         [Fact]
@@ -242,11 +240,11 @@ namespace Zentato.Inspection.Repository.Tests
         {
             var scene = NewScene();
             var (today, monthAgo) = (DbTime("CURDATE()"), DbTime("DATE_SUB(CURDATE(), INTERVAL 1 MONTH)"));
-            Seed(Order(scene, "4", today.AddHours(1)), Order(scene, "3", today.AddHours(2)), Order(scene, "4", monthAgo.AddHours(1)));
+            Seed(Order(scene, "4", today.AddHours(1)), Order(scene, "3", today.AddHours(2)), Order(scene, "3", today.AddDays(-29)), Order(scene, "4", monthAgo.AddHours(1)));
             using (var context = _db.NewContext())
             {
                 var repository = new TmtnDevOpsRepository(context);
-                AssertSeries(await repository.GetRecords30DaysStatisticsAsync(scene.Store), await repository.GetRecord12MonthStatisticsAsync(scene.Store), today, monthAgo);
+                AssertSeries(await repository.GetRecords30DaysStatisticsAsync(scene.Store), await repository.GetRecord12MonthStatisticsAsync(scene.Store), today);
             }
         }
 
@@ -255,11 +253,11 @@ namespace Zentato.Inspection.Repository.Tests
         {
             var scene = NewScene();
             var (today, monthAgo) = (DbTime("CURDATE()"), DbTime("DATE_SUB(CURDATE(), INTERVAL 1 MONTH)"));
-            Seed(Repair(scene, "4", today.AddHours(1)), Repair(scene, "3", today.AddHours(2)), Repair(scene, "4", monthAgo.AddHours(1)));
+            Seed(Repair(scene, "4", today.AddHours(1)), Repair(scene, "3", today.AddHours(2)), Repair(scene, "3", today.AddDays(-29)), Repair(scene, "4", monthAgo.AddHours(1)));
             using (var context = _db.NewContext())
             {
                 var repository = new TmtnRepairOrderRepository(context);
-                AssertSeries(await repository.GetRecords30DaysStatisticsAsync(scene.Store), await repository.GetRecord12MonthStatisticsAsync(scene.Store), today, monthAgo);
+                AssertSeries(await repository.GetRecords30DaysStatisticsAsync(scene.Store), await repository.GetRecord12MonthStatisticsAsync(scene.Store), today);
             }
         }
 

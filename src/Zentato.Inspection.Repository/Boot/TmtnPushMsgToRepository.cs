@@ -209,7 +209,7 @@ WHERE D.C_DevStoreCode = @devStoreCode And A.C_Status = '1' And C.C_Status = '1'
                         },
                         keyword1 = new
                         {
-                            value = DateTime.Now.ToString("yyyy-MM-dd hh:mm"),
+                            value = DateTime.Now.ToString("yyyy-MM-dd HH:mm"),
                         },
                         keyword2 = new
                         {

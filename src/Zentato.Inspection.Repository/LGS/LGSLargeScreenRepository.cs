@@ -73,7 +73,6 @@ count(DISTINCT if(B.C_Status='4',B.C_ID,NULL)) AS DevOpsNormal, count(DISTINCT i
 count(DISTINCT if(B1.C_Status='4',B1.C_ID,NULL)) AS RepairOrderNormal, count(DISTINCT if(B1.C_Status='3',B1.C_ID,NULL)) AS RepairOrderAbnormal, count(DISTINCT B1.C_ID) as RepairOrderTotal,
 count(DISTINCT if(B2.C_Status='1',B2.C_ID,NULL)) AS ISPNormal, count(DISTINCT if(B2.C_Status='2',B2.C_ID,NULL)) AS ISPAbnormal, count(DISTINCT B2.C_ID) as ISPTotal 
 from(
-SELECT DATE_SUB(CURDATE(), INTERVAL 30 day) AS click_date UNION ALL
 SELECT DATE_SUB(CURDATE(), INTERVAL 29 day) AS click_date UNION ALL
 SELECT DATE_SUB(CURDATE(), INTERVAL 28 day) AS click_date UNION ALL
 SELECT DATE_SUB(CURDATE(), INTERVAL 27 day) AS click_date UNION ALL

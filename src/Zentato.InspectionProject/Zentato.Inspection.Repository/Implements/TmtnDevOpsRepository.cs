@@ -23,10 +23,6 @@ namespace Zentato.Inspection.Repository
             var parameters = new MySqlConnector.MySqlParameter[] { new MySqlConnector.MySqlParameter("storeCode", storeCode) };
             var sql = @"SELECT date_format(click_date,'%Y%m%d') AS SpecificDay, SUM(if(C_Status='4',1,0)) AS Normal, SUM(if(C_Status='3',1,0)) AS Abnormal, count(C_ID) as Total   from(
 SELECT
-    DATE_SUB(CURDATE(), INTERVAL 31 day) AS click_date UNION ALL
-SELECT
-    DATE_SUB(CURDATE(), INTERVAL 30 day) AS click_date UNION ALL
-SELECT
     DATE_SUB(CURDATE(), INTERVAL 29 day) AS click_date UNION ALL
 SELECT
     DATE_SUB(CURDATE(), INTERVAL 28 day) AS click_date UNION ALL
@@ -194,8 +190,6 @@ INNER JOIN TMTN_DevOps B ON B.C_SpotCode = A.C_Code WHERE A.C_StoreCode = @store
             var parameters = new MySqlConnector.MySqlParameter[] { new MySqlConnector.MySqlParameter("storeCode", storeCode) };
 
             var sql = @"SELECT date_format(click_date,'%m') AS SpecificMonth, SUM(CASE C_Status WHEN 4 THEN 1 ELSE 0 END) AS RecordCount   from(
-SELECT
-    DATE_SUB(CURDATE(), INTERVAL 12 month) AS click_date UNION ALL
 SELECT
     DATE_SUB(CURDATE(), INTERVAL 11 month) AS click_date UNION ALL
 SELECT

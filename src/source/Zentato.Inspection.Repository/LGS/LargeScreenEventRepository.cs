@@ -85,7 +85,7 @@ LEFT JOIN TBDM_CodeDetail d on (t.C_Type=d.C_Code)
             };
             string sql = "UPDATE TLGS_LargeScreenEvent SET C_Status = @satus WHERE (C_ID =@id); ";
             int m = this.DbContext.Database.ExecuteSqlNoQuery(sql, sqlParameter);
-            return Task.FromResult(true);
+            return Task.FromResult(m > 0);
         }
 
     }
