@@ -111,8 +111,8 @@ WHERE E.C_ID = @devStoreId AND D.C_Name = @roleName AND B.C_Status = '1'  AND D.
                 sb.Append(" and A.C_StoreCode in (select A.C_StoreCode from TPNT_StoreOrg A LEFT JOIN TPNT_Store B on A.C_StoreCode=B.C_Code where A.C_OrgCode=@OrgCode and B.C_Status!=0) ");
             }
             sb.Append(" order by B.I_Sort,A.I_Sort,A.C_Name asc  ");
-            var cdonflist = DbContext.Database.GetList<TdevDevStoreViewModel>(sb.ToString(), parameters);
-            return Task.FromResult(cdonflist);
+            var devStores = DbContext.Database.GetList<TdevDevStoreViewModel>(sb.ToString(), parameters);
+            return Task.FromResult(devStores);
         }
         //  统计各种状态的数量
         public Task<IEnumerable<DevStoreStatusGroup>> GetDevStoreStatusCount(TdevDevStoreSearchModel searchModel, string userLicenseTypeCode, string ApiUserId)
@@ -151,8 +151,8 @@ WHERE E.C_ID = @devStoreId AND D.C_Name = @roleName AND B.C_Status = '1'  AND D.
                 sb.Append(" and A.C_StoreCode in (select A.C_StoreCode from TPNT_StoreOrg A LEFT JOIN TPNT_Store B on A.C_StoreCode=B.C_Code where A.C_OrgCode=@OrgCode and B.C_Status!=0) ");
             }
             sb.Append(" group by A.C_Status  ");
-            var cdonflist = DbContext.Database.GetList<DevStoreStatusGroup>(sb.ToString(), parameters);
-            return Task.FromResult(cdonflist);
+            var statusGroups = DbContext.Database.GetList<DevStoreStatusGroup>(sb.ToString(), parameters);
+            return Task.FromResult(statusGroups);
         }
     }
 }
