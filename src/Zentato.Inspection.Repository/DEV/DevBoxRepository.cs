@@ -26,7 +26,7 @@ namespace Zentato.Inspection.Repository.DEV
             var sqlParams = new[] { new MySqlConnector.MySqlParameter("devStoreCode",devStoreCode) };
 
             string sql = $@"DELETE FROM TDEV_DevBox where C_DevStoreCode=@devStoreCode ";
-            var col = DbContext.Database.ExecuteSqlNoQuery(sql, sqlParams);
+            DbContext.Database.ExecuteSqlNoQuery(sql, sqlParams);
             return Task.FromResult(true);
         }
         //获取设备店列表

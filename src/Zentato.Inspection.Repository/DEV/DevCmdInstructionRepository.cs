@@ -73,7 +73,7 @@ LEFT JOIN TDEV_Instruction i on (t.C_Instruction=i.C_ID)
             var sqlParams = new[] { new MySqlConnector.MySqlParameter("cmdCode",cmdCode) };
 
             string sql = $@"DELETE FROM TDEV_CmdInstruction where C_CmdCode=@cmdCode ";
-            var col = DbContext.Database.ExecuteSqlNoQuery(sql, sqlParams);
+            DbContext.Database.ExecuteSqlNoQuery(sql, sqlParams);
             return Task.FromResult(true);
         }
 
@@ -87,7 +87,7 @@ LEFT JOIN TDEV_Instruction i on (t.C_Instruction=i.C_ID)
             var sqlParams = new[] { new MySqlConnector.MySqlParameter("Instruction",Instruction) };
 
             string sql = $@"DELETE FROM TDEV_CmdInstruction where C_Instruction=@Instruction ";
-            var col = DbContext.Database.ExecuteSqlNoQuery(sql, sqlParams);
+            DbContext.Database.ExecuteSqlNoQuery(sql, sqlParams);
             return Task.FromResult(true);
         }
     }
