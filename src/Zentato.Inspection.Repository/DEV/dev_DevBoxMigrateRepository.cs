@@ -17,9 +17,9 @@ namespace Zentato.Inspection.Repository.DEV
         public Task<IEnumerable<dev_DevBoxMigrateModel>> GetConditionAsync(dev_DevBoxMigrateSearchModel searchModel)
         {
             var sqlParams = new[] { new MySqlConnector.MySqlParameter("devBoxCode", searchModel.C_DevBoxCode) };
-            StringBuilder strWhere = new StringBuilder();
+            StringBuilder sql = new StringBuilder();
 
-            strWhere.Append(@"select d.C_ID,d.C_Name,d.C_DevBoxCode,
+            sql.Append(@"select d.C_ID,d.C_Name,d.C_DevBoxCode,
 b.C_Name as C_DevBoxName,b.C_BoxNo,
 d.C_LastStoreCode,s.C_Name as C_LastStoreName,
 d.C_CurrentStoreCode,store.C_Name as C_CurrentStoreName,
@@ -29,7 +29,7 @@ LEFT JOIN TDEV_Box b on (d.C_DevBoxCode=b.C_ID)
 LEFT JOIN TPNT_Store s on (d.C_LastStoreCode=s.C_Code)
 LEFT JOIN TPNT_Store store on (d.C_CurrentStoreCode=store.C_Code)
 where d.C_DevBoxCode=@devBoxCode order by d.D_CreateOn desc ");
-            var page = DbContext.Database.GetList<dev_DevBoxMigrateModel>(strWhere.ToString(), sqlParams);
+            var page = DbContext.Database.GetList<dev_DevBoxMigrateModel>(sql.ToString(), sqlParams);
 
             searchModel.TotalCount = page?.First() == null ? 0 : page.ToList().Count;
             return Task.FromResult(searchModel.IsPagination ? page?.Skip((searchModel.PageIndex - 1) * searchModel.PageSize).Take(searchModel.PageSize) : page);

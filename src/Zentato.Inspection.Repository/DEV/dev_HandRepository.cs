@@ -19,7 +19,7 @@ namespace Zentato.Inspection.Repository.DEV
         }
         public Task<IEnumerable<devHandViewModel>> GetConditionAsync(TdevHandSearchModel searchModel)
         {
-            MySqlParameter[] parmeters = new MySqlParameter[]{
+            MySqlParameter[] parameters = new MySqlParameter[]{
                 new MySqlParameter("Status", searchModel.C_Status),
                 new MySqlParameter("name",  "%" + searchModel.C_Name + "%"),
                 new MySqlParameter("OrgCode",  searchModel.C_OrgCode),
@@ -56,7 +56,7 @@ namespace Zentato.Inspection.Repository.DEV
             }
             sql.Append(" order by I_Sort ");
 
-            var result = DbContext.Database.GetList<devHandViewModel>(sql.ToString(), parmeters);
+            var result = DbContext.Database.GetList<devHandViewModel>(sql.ToString(), parameters);
             searchModel.TotalCount = result.FirstOrDefault() == null ? 0 : result.ToList().Count;
             return Task.FromResult(searchModel.IsPagination ? (result.Skip((searchModel.PageIndex - 1) * searchModel.PageSize).Take(searchModel.PageSize)) : result);
         }
