@@ -1,16 +1,9 @@
 using Zentato.Inspection.Model.Entities;
-using Zentato.Inspection.Model.SearchModel.DEV;
-using Zentato.Inspection.Model.ViewModel;
-using Zentato.Inspection.Model.ViewModel.DEV;
-using Zentato.Inspection.Repository.DEV.Interface;
 using System;
 
-namespace Zentato.Inspection.Repository.DEV
+namespace Zentato.Inspection.Repository.DEV.Interface
 {
-    public class dev_DevOpeAccountConfigRepository : RepositoryBase<TDEV_DevOpeAccountConfig, Guid>, Idev_DevOpeAccountConfigRepository
+    public interface Idev_DevOpeAccountConfigRepository : IRepositoryBase<TDEV_DevOpeAccountConfig>, IRepositoryBaseById<TDEV_DevOpeAccountConfig, Guid>
     {
-        public dev_DevOpeAccountConfigRepository(InspectionDbContext DbContext) : base(DbContext)
-        {
-        }
     }
 }
