@@ -76,16 +76,16 @@ LEFT JOIN TBDM_CodeDetail d on (t.C_Type=d.C_Code)
             return Task.FromResult(searchModel.IsPagination ? (list?.Skip((searchModel.PageIndex - 1) * searchModel.PageSize).Take(searchModel.PageSize)) : list);
         }
 
-        public Task<bool> UpdateLargeScreenEventStatusBYId(string Id, string satus)
+        public Task<bool> UpdateLargeScreenEventStatusBYId(string Id, string status)
         {
             MySqlParameter[] sqlParameter = new MySqlParameter[]
             {
-                new MySqlParameter("satus",satus ),
+                new MySqlParameter("satus",status ),
                 new MySqlParameter("id",Id)
             };
             string sql = "UPDATE TLGS_LargeScreenEvent SET C_Status = @satus WHERE (C_ID =@id); ";
-            int m = this.DbContext.Database.ExecuteSqlNoQuery(sql, sqlParameter);
-            return Task.FromResult(m > 0);
+            int affectedRows = this.DbContext.Database.ExecuteSqlNoQuery(sql, sqlParameter);
+            return Task.FromResult(affectedRows > 0);
         }
 
     }

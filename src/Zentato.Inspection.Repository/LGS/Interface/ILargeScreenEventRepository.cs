@@ -10,6 +10,6 @@ namespace Zentato.Inspection.Repository.LGS.Interface
     {
         Task<IEnumerable<LargeScreenEventViewModel>> GetConditionAsync(LargeScreenEventSearch searchModel);
 
-        Task<bool> UpdateLargeScreenEventStatusBYId(string Id, string satus);
+        Task<bool> UpdateLargeScreenEventStatusBYId(string Id, string status);
     }
 }
