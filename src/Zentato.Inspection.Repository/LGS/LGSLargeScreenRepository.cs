@@ -47,14 +47,14 @@ namespace Zentato.Inspection.Repository.LGS
                 strSql.Append($" and C_ID=@Id ");
             }
             strSql.Append($" order by D_CreateOn desc ");
-            var entityTotal = DbContext.Database.GetList<LargeScreenViewModel>(strSql.ToString(), paras);
-            searchModel.TotalCount = entityTotal.First()==null?0:entityTotal.ToList().Count;
-            if (entityTotal.Count()==1 && entityTotal.First()==null)
+            var result = DbContext.Database.GetList<LargeScreenViewModel>(strSql.ToString(), paras);
+            searchModel.TotalCount = result.First()==null?0:result.ToList().Count;
+            if (result.Count()==1 && result.First()==null)
             {
-                entityTotal = null;
+                result = null;
             }
 
-            return Task.FromResult(searchModel.IsPagination ? entityTotal?.Skip((searchModel.PageIndex - 1) * searchModel.PageSize).Take(searchModel.PageSize) : entityTotal);
+            return Task.FromResult(searchModel.IsPagination ? result?.Skip((searchModel.PageIndex - 1) * searchModel.PageSize).Take(searchModel.PageSize) : result);
         }
 
         /// <summary>
@@ -113,9 +113,7 @@ LEFT JOIN ( select * from TISP_Record WHERE  C_Status!='0' AND  C_SpotCode in (s
 ) B2 ON  DATE_FORMAT(A.click_date, '%Y-%m-%d') = DATE_FORMAT(B2.D_CreateOn, '%Y-%m-%d')
  GROUP BY DATE_FORMAT(A.click_date, '%Y-%m-%d')";
 
-            var entityTotal = DbContext.Database.GetList<DevOpsRepairISPDaysStatistics>(strSql, paras);
-
-            return Task.FromResult(entityTotal);
+            return Task.FromResult(DbContext.Database.GetList<DevOpsRepairISPDaysStatistics>(strSql, paras));
         }
 
 
@@ -152,9 +150,7 @@ LEFT JOIN ( select * from TISP_Record WHERE  C_Status!='0' AND  C_SpotCode in (s
 ) B2 ON  DATE_FORMAT(A.click_date, '%Y-%m-%d') = DATE_FORMAT(B2.D_CreateOn, '%Y-%m-%d')
  GROUP BY DATE_FORMAT(A.click_date, '%Y-%m-%d')";
 
-            var entityTotal = DbContext.Database.GetList<DevOpsRepairISPDaysStatistics>(strSql, paras);
-
-            return Task.FromResult(entityTotal);
+            return Task.FromResult(DbContext.Database.GetList<DevOpsRepairISPDaysStatistics>(strSql, paras));
         }
 
         /// <summary>
@@ -204,8 +200,7 @@ LEFT JOIN ( SELECT * FROM TMTN_DevOps WHERE C_Status!='0' AND C_SpotCode in (sel
 ) B ON  DATE_FORMAT(A.click_date, '%Y-%m-%d') = DATE_FORMAT(B.D_CreateOn, '%Y-%m-%d')
  GROUP BY DATE_FORMAT(A.click_date, '%Y-%m-%d')");
 
-            var entityTotal = DbContext.Database.GetList<DaysStatusStatistics>(strSql.ToString(), paras);
-            return Task.FromResult(entityTotal);
+            return Task.FromResult(DbContext.Database.GetList<DaysStatusStatistics>(strSql.ToString(), paras));
         }
 
         /// <summary>
@@ -254,8 +249,7 @@ LEFT JOIN ( SELECT * FROM TMTN_RepairOrder WHERE  C_Status!='0' AND C_DevStoreCo
 ) B ON  DATE_FORMAT(A.click_date, '%Y-%m-%d') = DATE_FORMAT(B.D_CreateOn, '%Y-%m-%d')
  GROUP BY DATE_FORMAT(A.click_date, '%Y-%m-%d')");
 
-            var entityTotal = DbContext.Database.GetList<DaysStatusStatistics>(strSql.ToString(), paras);
-            return Task.FromResult(entityTotal);
+            return Task.FromResult(DbContext.Database.GetList<DaysStatusStatistics>(strSql.ToString(), paras));
         }
 
         /// <summary>
@@ -300,8 +294,7 @@ LEFT JOIN ( select * from TISP_Record WHERE  C_Status!='0' AND  C_SpotCode in (s
 ) B ON  DATE_FORMAT(A.click_date, '%Y-%m-%d') = DATE_FORMAT(B.D_CreateOn, '%Y-%m-%d')
  GROUP BY DATE_FORMAT(A.click_date, '%Y-%m-%d')");
 
-            var entityTotal = DbContext.Database.GetList<DaysStatusStatistics>(strSql.ToString(), paras);
-            return Task.FromResult(entityTotal);
+            return Task.FromResult(DbContext.Database.GetList<DaysStatusStatistics>(strSql.ToString(), paras));
         }
 
         /// <summary>
@@ -341,9 +334,7 @@ WHERE ops.C_Status!='0' and store.C_Status != '0'
                 strSql.Append(@" AND ops.D_CreateOn >= date_sub(NOW(),INTERVAL @months MONTH) ");
             }
             strSql.Append(")D");
-            var entityTotal = DbContext.Database.SqlQuery<RepairStatistics>(strSql.ToString(), paras)?.FirstOrDefault();
-
-            return Task.FromResult(entityTotal);
+            return Task.FromResult(DbContext.Database.SqlQuery<RepairStatistics>(strSql.ToString(), paras)?.FirstOrDefault());
         }
 
         /// <summary>
@@ -381,9 +372,7 @@ WHERE A.C_Status!='0' and store.C_Status != '0'
                 strSql.Append(@" AND A.D_CreateOn >= date_sub(NOW(),INTERVAL @months MONTH) ");
             }
             strSql.Append(")D");
-            var entityTotal = DbContext.Database.SqlQuery<RepairStatistics>(strSql.ToString(), paras)?.FirstOrDefault();
-
-            return Task.FromResult(entityTotal);
+            return Task.FromResult(DbContext.Database.SqlQuery<RepairStatistics>(strSql.ToString(), paras)?.FirstOrDefault());
         }
     }
 }

@@ -28,9 +28,7 @@ namespace Zentato.Inspection.Repository.LGS
 				new MySqlParameter {ParameterName = "code", Value = largeScreenCode}
 			};
 			var sql = "DELETE FROM TLGS_LargeScreenControl where C_LargeScreenCode=@code ";
-			var exeResult = DbContext.Database.ExecuteSqlNoQuery(sql, parmList);
-			var result = exeResult > 0;
-			return Task.FromResult(result);
+			return Task.FromResult(DbContext.Database.ExecuteSqlNoQuery(sql, parmList) > 0);
 		}
 
 		public Task<IEnumerable<LargeScreenControlViewModel>> GetConditionAsync(LargeScreenControlSearch searchModel)
