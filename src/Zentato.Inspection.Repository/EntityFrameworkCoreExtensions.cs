@@ -56,7 +56,7 @@ namespace Zentato.Inspection.Repository
             catch(DataException ex)
             {
                 DataRow[] rows;
-                StringBuilder strRr=new StringBuilder();
+                StringBuilder errorText=new StringBuilder();
                 string time;
                 if (dt.HasErrors)
                 {
@@ -65,7 +65,7 @@ namespace Zentato.Inspection.Repository
                     {
                         foreach (DataColumn col in dt.Columns)
                         {
-                            strRr.Append( col.ColumnName + " " + rows[i].GetColumnError(col));
+                            errorText.Append( col.ColumnName + " " + rows[i].GetColumnError(col));
                         }
                         rows[i].ClearErrors();
                     }
@@ -74,7 +74,7 @@ namespace Zentato.Inspection.Repository
                 Console.WriteLine("======================");
                 Console.WriteLine(time);
                 Console.WriteLine("----------------------");
-                Console.WriteLine(strRr.ToString());
+                Console.WriteLine(errorText.ToString());
                 Console.WriteLine("----------------------");
                 Console.WriteLine(ex.ToString());
                 
@@ -109,8 +109,7 @@ namespace Zentato.Inspection.Repository
                         DataRow dataRow = Dt.NewRow();
                         for (int i = 0; i < dr.FieldCount; i++)
                         {
-                            object obj = dr[i];
-                            dataRow[i] = obj;
+                            dataRow[i] = dr[i];
 
                         }
                         Dt.Rows.Add(dataRow);
@@ -242,8 +241,7 @@ namespace Zentato.Inspection.Repository
             List<T> list = facade.SqlQuery<T>(strsql, sqlParams);
             if (list.Count>0)
             {
-                var ListRL = list.Select(u => u).DefaultIfEmpty().ToList();
-                return ListRL;
+                return list.Select(u => u).DefaultIfEmpty().ToList();
             }
             else
             {

@@ -10,15 +10,15 @@ namespace Zentato.Inspection.Repository
     {
         public static Expression<Func<T, bool>> And<T>(this Expression<Func<T, bool>> first,Expression<Func<T,bool>> second)
         {
-            return AndAlso(first, second, Expression.AndAlso);
+            return Combine(first, second, Expression.AndAlso);
         }
 
         public static Expression<Func<T,bool>> Or<T>(this Expression<Func<T, bool>> first, Expression<Func<T, bool>> second)
         {
-            return AndAlso(first, second, Expression.OrElse);
+            return Combine(first, second, Expression.OrElse);
         }
 
-        private static Expression<Func<T,bool>> AndAlso<T>(this Expression<Func<T,bool>> expr1, Expression<Func<T,bool>> expr2,
+        private static Expression<Func<T,bool>> Combine<T>(this Expression<Func<T,bool>> expr1, Expression<Func<T,bool>> expr2,
             Func<Expression,Expression,BinaryExpression> func)
         {
             //创建一个参数

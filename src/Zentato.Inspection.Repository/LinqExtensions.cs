@@ -10,8 +10,7 @@ namespace Zentato.Inspection.Repository
     {
         private static PropertyInfo GetPropertyInfo(Type objType, string name)
         {
-            var pinfoS = objType.GetProperties();
-            var properties = pinfoS;
+            var properties = objType.GetProperties();
             var propertyInfo = properties.FirstOrDefault(p => p.Name == name);
             if (propertyInfo == null)
             {

@@ -163,7 +163,7 @@ namespace Zentato.Inspection.Repository
                 throw new ArgumentNullException(nameof(entities));
             }
             DbContext.RemoveRange(entities);
-            return await SaveAsync() ? await Task.FromResult(entities.Count()) : await Task.FromResult(0);
+            return await SaveAsync() ? entities.Count() : 0;
         }
 
         /// <summary>
@@ -186,7 +186,7 @@ namespace Zentato.Inspection.Repository
                 throw new ArgumentNullException(nameof(entities));
             }
             DbContext.AddRange(entities);
-            return await DbContext.SaveChangesAsync() > 0 ? await Task.FromResult(entities.Count()) : await Task.FromResult(0);
+            return await DbContext.SaveChangesAsync() > 0 ? entities.Count() : 0;
         }
 
 
