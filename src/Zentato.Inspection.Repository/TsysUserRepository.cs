@@ -46,8 +46,7 @@ namespace Zentato.Inspection.Repository
 
         public List<TSYS_User> GetUserList()
         {
-            List<TSYS_User> user = DbContext.Set<TSYS_User>().AsNoTracking().Where(x => x.C_Status == "1").ToList();
-            return user;
+            return DbContext.Set<TSYS_User>().AsNoTracking().Where(x => x.C_Status == "1").ToList();
         }
 
         /// <summary>
@@ -137,8 +136,7 @@ INNER JOIN TSYS_Org D ON D.C_Code = A.C_OrgCode
             var temp = DbContext.Database.GetList<TsysUserDetailWithOrgRoleDto>(sql, parameters);
             if (null == temp || null == temp.First())
             {
-                PageData<TsysUserDetailWithOrgRoleViewModel> nullResult = null;
-                return Task.FromResult(nullResult);
+                return Task.FromResult<PageData<TsysUserDetailWithOrgRoleViewModel>>(null);
             }
 
 
@@ -276,7 +274,7 @@ ORDER BY E.I_Sort ASC
                         }
                         
 
-                        var check = (
+                        var check3 = (
                                         from p in PrivList
                                         join pp in privAll
                                         on p.C_Code equals pp.C_Code
@@ -285,7 +283,7 @@ ORDER BY E.I_Sort ASC
                                         {
                                             C_Code = a.pp.C_Code
                                         });
-                        if (tempt3.Count > 0 || check.Any())
+                        if (tempt3.Count > 0 || check3.Any())
                             tempt2.Add(new RoleTypePrivTree
                             {
                                 C_Code = item3.C_Code,
@@ -427,9 +425,9 @@ ORDER BY E.I_Sort ASC
                 new MySqlConnector.MySqlParameter("Mobile",loginModel.Mobile),
                 new MySqlConnector.MySqlParameter("Password",loginModel.Password)
             };
-            var sql2 = "SELECT A.*,GROUP_CONCAT(C.C_Name SEPARATOR ',') as RoleNames,GROUP_CONCAT(C.C_Code SEPARATOR ',') as RoleIds From TSYS_User A LEFT JOIN TSYS_UserRole B ON A.C_UserID = B.C_UserCode LEFT JOIN TSYS_Role C ON C.C_Code = B.C_RoleCode WHERE A.C_Mobile = @Mobile AND A.C_Password = @Password GROUP BY A.C_UserID";
+            var sql = "SELECT A.*,GROUP_CONCAT(C.C_Name SEPARATOR ',') as RoleNames,GROUP_CONCAT(C.C_Code SEPARATOR ',') as RoleIds From TSYS_User A LEFT JOIN TSYS_UserRole B ON A.C_UserID = B.C_UserCode LEFT JOIN TSYS_Role C ON C.C_Code = B.C_RoleCode WHERE A.C_Mobile = @Mobile AND A.C_Password = @Password GROUP BY A.C_UserID";
 
-            return DbContext.Database.SqlQuery<TsysUserDetailViewModel>(sql2, parameters).FirstOrDefault();
+            return DbContext.Database.SqlQuery<TsysUserDetailViewModel>(sql, parameters).FirstOrDefault();
         }
 
         /// <summary>
@@ -442,8 +440,8 @@ ORDER BY E.I_Sort ASC
             var parameters = roleSearchModel.Roles.ToArray()
                 .Select((role, index) => new MySqlConnector.MySqlParameter("Role" + index, role))
                 .ToArray();
-            var roleNames = parameters.Length == 0 ? "''" : String.Join(",", parameters.Select(p => "@" + p.ParameterName));
-            var sql = "SELECT DISTINCT B.* FROM TSYS_UserRole A LEFT JOIN TSYS_User B ON B.C_UserID = A.C_UserCode WHERE A.C_RoleCode IN (" + roleNames + ") AND B.C_Status = '1'";
+            var roleParameterNames = parameters.Length == 0 ? "''" : String.Join(",", parameters.Select(p => "@" + p.ParameterName));
+            var sql = "SELECT DISTINCT B.* FROM TSYS_UserRole A LEFT JOIN TSYS_User B ON B.C_UserID = A.C_UserCode WHERE A.C_RoleCode IN (" + roleParameterNames + ") AND B.C_Status = '1'";
             return Task.FromResult(DbContext.Database.GetList<TSYS_User>(sql, parameters));
         }
     }
