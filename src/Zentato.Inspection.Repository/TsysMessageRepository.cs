@@ -61,7 +61,6 @@ namespace Zentato.Inspection.Repository
                  new MySqlParameter("endTime ", searchModel.EndTime==null?null: searchModel.EndTime?.ToString("yyyy-MM-dd")),
             };
 
-            var stbWhere = new StringBuilder();
             var stbWherePushMsg = new StringBuilder();
 
             if (!string.IsNullOrEmpty(searchModel.C_PushMsgToCode))

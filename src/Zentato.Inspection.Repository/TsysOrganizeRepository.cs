@@ -17,8 +17,7 @@ namespace Zentato.Inspection.Repository
         public int GetMaxKid()
         {
             DataTable dt = DbContext.Database.SqlQuery("SELECT IFNULL(MAX(K_ID),0) From TSYS_Org");
-            int maxKid = Convert.ToInt32(dt.Rows[0][0]);
-            return maxKid;
+            return Convert.ToInt32(dt.Rows[0][0]);
         }
         public async Task<List<TsysOrganizeTree>> GetListTreeAsync(string licenseTypeCode, string licenseCode, Guid? orgCode, string status)
         {

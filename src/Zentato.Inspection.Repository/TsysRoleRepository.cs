@@ -35,8 +35,7 @@ WHERE B.C_Status = '1' AND C.C_Status = '1' AND D.C_Status = '1' ";
                 strSql += " AND A.C_Status =@status ";
             }
             strSql += " GROUP BY A.C_Code  ORDER BY  A.I_Sort";
-            var obj = DbContext.Database.GetList<TsysRoleOrgLicenseViewModel>(strSql, parameters);
-            return Task.FromResult(obj);
+            return Task.FromResult(DbContext.Database.GetList<TsysRoleOrgLicenseViewModel>(strSql, parameters));
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Zentato.Inspection.Repository
                new MySqlParameter("userId",userId)
                 };
             var sql = @"DELETE FROM TSYS_UserRole where C_UserCode = @userId";
-            var result = DbContext.Database.ExecuteSqlNoQuery(sql, sqlParams);
+            DbContext.Database.ExecuteSqlNoQuery(sql, sqlParams);
             return Task.FromResult(true);
         }
         public Task<IEnumerable<TsysUserRoleViewModel>> GetUserRolesByUserIdAsync(Guid userId)
@@ -40,7 +40,7 @@ namespace Zentato.Inspection.Repository
                new MySqlParameter("roleId",roleId)
                 };
             var sql = @"DELETE FROM TSYS_RolePriv where C_RoleCode = @roleId";
-            var result = DbContext.Database.ExecuteSqlNoQuery(sql, sqlParams);
+            DbContext.Database.ExecuteSqlNoQuery(sql, sqlParams);
             return Task.FromResult(true);
         }
         public async Task CreateRolePrivAsync(TSYS_RolePriv entity)

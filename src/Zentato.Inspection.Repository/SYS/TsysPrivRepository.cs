@@ -18,11 +18,7 @@ namespace Zentato.Inspection.Repository.SYS
 
         public TSYS_Priv GetPrivEntity(string code)
         {
-            TSYS_Priv model = new TSYS_Priv();
-
-            model = this.DbContext.Set<TSYS_Priv>().Where(i => i.C_Code == code).FirstOrDefault();
-
-            return model;
+            return this.DbContext.Set<TSYS_Priv>().Where(i => i.C_Code == code).FirstOrDefault();
         }
 
         /// <summary>
@@ -30,14 +26,13 @@ namespace Zentato.Inspection.Repository.SYS
         /// </summary>
         public List<TsysPrivTreeModel> GetAllPrivList(string ParentCode, string name, string status)
         {
-            string sql = string.Empty;
             MySqlParameter[] parameters = {
                 new MySqlParameter("ParentCode",ParentCode),
                 new MySqlParameter("name","%"+name+"%"),
                 new MySqlParameter("status",status)
             };
 
-            sql = @" select P.*,M.C_Name as C_ModuleName,T.C_Name as C_TypeName from TSYS_Priv P 
+            string sql = @" select P.*,M.C_Name as C_ModuleName,T.C_Name as C_TypeName from TSYS_Priv P 
 LEFT JOIN TBDM_CodeDetail M on (P.C_Module=M.C_Code)
 LEFT JOIN TBDM_CodeDetail T on (P.C_Type=T.C_Code)  WHERE 1=1";
 
@@ -64,9 +59,7 @@ LEFT JOIN TBDM_CodeDetail T on (P.C_Type=T.C_Code)  WHERE 1=1";
             }
 
 
-            var list = this.DbContext.Database.GetList<TsysPrivTreeModel>(sql, parameters).ToList();
-
-            return list;
+            return this.DbContext.Database.GetList<TsysPrivTreeModel>(sql, parameters).ToList();
         }
 
 
@@ -92,11 +85,11 @@ LEFT JOIN TBDM_CodeDetail T on (P.C_Type=T.C_Code)  WHERE 1=1";
             {
                 foreach (var item in treeModels.Where(m => string.IsNullOrEmpty(m.C_ParentCode)).OrderBy(m => m.I_Sort))
                 {
-                    var childdrenList = GetChildLevel(treeModels, new List<TsysPrivTreeModel>(), item.C_Code);
-                    if (childdrenList != null && childdrenList.Count > 0)
+                    var childrenList = GetChildLevel(treeModels, new List<TsysPrivTreeModel>(), item.C_Code);
+                    if (childrenList != null && childrenList.Count > 0)
                     {
                         item.Open = true;
-                        item.Children = childdrenList;
+                        item.Children = childrenList;
                     }
                     else
                     {

@@ -28,8 +28,8 @@ namespace Zentato.Inspection.Repository.SYS
                 new MySqlParameter("roleId",roleId)
             };
             string sql = @"DELETE FROM TSYS_RoleHand where C_RoleCode = @roleId";
-            var result = (int)this.DbContext.Database.ExecuteSqlNoQuery(sql, mySqlParameter);
-            bool success = result > 0 ? true : false;
+            var result = this.DbContext.Database.ExecuteSqlNoQuery(sql, mySqlParameter);
+            bool success = result > 0;
             return Task.FromResult(success);
         }
 
@@ -42,8 +42,8 @@ namespace Zentato.Inspection.Repository.SYS
 
             };
             string sql = @"DELETE FROM TSYS_RoleHand where C_RoleCode = @roleId and C_HandCode=@handId";
-            var result = (int)this.DbContext.Database.ExecuteSqlNoQuery(sql, mySqlParameter);
-            bool success = result > 0 ? true : false;
+            var result = this.DbContext.Database.ExecuteSqlNoQuery(sql, mySqlParameter);
+            bool success = result > 0;
             return Task.FromResult(success);
         }
 
@@ -57,7 +57,7 @@ namespace Zentato.Inspection.Repository.SYS
 from TSYS_RoleHand rh 
 LEFT JOIN TDEV_Hand dh on (rh.C_HandCode=dh.C_ID)
 LEFT JOIN TSYS_Role r on (rh.C_RoleCode=r.C_Code) where rh.C_RoleCode=@roleId ";
-            IEnumerable<TSYSRoleHandModel> result = this.DbContext.Database.GetList<TSYSRoleHandModel>(sql.ToString(), mySqlParameter);
+            IEnumerable<TSYSRoleHandModel> result = this.DbContext.Database.GetList<TSYSRoleHandModel>(sql, mySqlParameter);
             return await Task.FromResult(result);
         }
     }
