@@ -113,8 +113,7 @@ namespace Zentato.Inspection.Repository.PRD
         /// <returns></returns>
         public Task<List<TDEV_Device>> GetAllDeviceInfo()
         {
-            var model = DbContext.TDEV_Device;
-            return Task.FromResult(model.ToList());
+            return Task.FromResult(DbContext.TDEV_Device.ToList());
         }
 
         /// <summary>
@@ -123,8 +122,7 @@ namespace Zentato.Inspection.Repository.PRD
         /// <returns></returns>
         public  Task<List<TSYS_User>> GetAllUser()
         {
-            var user =  DbContext.TSYS_User.ToList();
-            return Task.FromResult(user);
+            return Task.FromResult(DbContext.TSYS_User.ToList());
         }
 
         /// <summary>
@@ -147,11 +145,11 @@ namespace Zentato.Inspection.Repository.PRD
         {
             var proList = new List<ProductModel>();
             var lstepc = models.Select(u => u.C_QRCode).ToList();
-            var product = DbContext.TPRD_Product.Where(u => lstepc.Contains(u.C_QRCode)).ToList();
-            if(product.Count > 0)
+            var products = DbContext.TPRD_Product.Where(u => lstepc.Contains(u.C_QRCode)).ToList();
+            if(products.Count > 0)
             {
                 
-                foreach (var item in product)
+                foreach (var item in products)
                 {
                     var productSku = DbContext.TPRD_ProdSKU.Where(u => u.C_SKUCode == item.C_SKUCode).FirstOrDefault();
                     var store = DbContext.TPNT_Store.Where(u => u.C_Code == item.C_StoreCode).FirstOrDefault();
@@ -189,8 +187,7 @@ namespace Zentato.Inspection.Repository.PRD
                     }
                 }
             }
-            var proModel = Task.FromResult(proList);
-            return proModel;
+            return Task.FromResult(proList);
         }
 
         /// <summary>
@@ -201,11 +198,11 @@ namespace Zentato.Inspection.Repository.PRD
         public Task<List<ProductModel>> GetDevProductInfo(string c_DeviceCode)
         {
             var proList = new List<ProductModel>();
-            var product = DbContext.TPRD_Product.Where(u => u.C_DeviceCode == c_DeviceCode && u.I_Status == 2).ToList();
-            if (product.Count > 0)
+            var products = DbContext.TPRD_Product.Where(u => u.C_DeviceCode == c_DeviceCode && u.I_Status == 2).ToList();
+            if (products.Count > 0)
             {
 
-                foreach (var item in product)
+                foreach (var item in products)
                 {
                     var productSku = DbContext.TPRD_ProdSKU.Where(u => u.C_SKUCode == item.C_SKUCode).FirstOrDefault();
                     var store = DbContext.TPNT_Store.Where(u => u.C_Code == item.C_StoreCode).FirstOrDefault();
@@ -243,8 +240,7 @@ namespace Zentato.Inspection.Repository.PRD
                     }
                 }
             }
-            var proModel = Task.FromResult(proList);
-            return proModel;
+            return Task.FromResult(proList);
         }
 
         /// <summary>
@@ -255,8 +251,8 @@ namespace Zentato.Inspection.Repository.PRD
         public Task<bool> UpOffRackProduct(ProductInfoModel model)
         {
             var lstepc = model.goods.Select(u => u.C_QRCode).ToList();
-            var productModel = DbContext.TPRD_Product.Where(u => lstepc.Contains(u.C_QRCode)).ToList();
-            foreach (var item in productModel)
+            var products = DbContext.TPRD_Product.Where(u => lstepc.Contains(u.C_QRCode)).ToList();
+            foreach (var item in products)
             {
                 item.C_DeviceCode = model.C_DeviceCode;
                 item.I_Status = model.goods.Where(u => u.C_QRCode == item.C_QRCode).FirstOrDefault().I_Status;
