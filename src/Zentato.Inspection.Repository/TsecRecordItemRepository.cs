@@ -24,7 +24,7 @@ namespace Zentato.Inspection.Repository
                 new MySqlParameter("start",searchModel.Start),
                 new MySqlParameter("end",searchModel.End),
                 new MySqlParameter("ispUserId",searchModel.IspUserId),
-                new MySqlParameter("secUserId ",searchModel.SecUserId),
+                new MySqlParameter("secUserId",searchModel.SecUserId),
                 new MySqlParameter("StoreCode",searchModel.C_StoreCode),
                  new MySqlParameter("AreaCode",searchModel.C_AreaCode)
              };
@@ -49,7 +49,7 @@ namespace Zentato.Inspection.Repository
                 sql += " AND F.C_CreateBy =@secUserId ";
             }
 
-            if (searchModel.Start != Convert.ToDateTime("0001-01-01 00:00:00")  &&  searchModel.End != Convert.ToDateTime("0001-01-01 00:00:00"))
+            if (searchModel.Start != DateTime.MinValue  &&  searchModel.End != DateTime.MinValue)
             {
                 sql += " AND A.D_CreateOn BETWEEN @start and @end";
             }
