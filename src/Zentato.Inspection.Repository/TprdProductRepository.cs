@@ -96,10 +96,10 @@ ON E.C_SKUCode = A.C_SKUCode";
         public IEnumerable<TprdDeviceByAreaViewModel> GetDeviceByAreaCode(TprdDeviceByAreaSearchModel searchModel)
         {
             var devices = DbContext.TDEV_Device;
-            var product = DbContext.TPRD_Product;
-            Expression<Func<TDEV_Device, string>> devicesCondition = b => b.C_Code;
-            Expression<Func<TPRD_Product, string>> productCondition = a => a.C_DeviceCode;
-            var obj = devices.Join(product, devicesCondition, productCondition, (b, a) => new { b, a })
+            var products = DbContext.TPRD_Product;
+            Expression<Func<TDEV_Device, string>> deviceKey = b => b.C_Code;
+            Expression<Func<TPRD_Product, string>> productKey = a => a.C_DeviceCode;
+            var rows = devices.Join(products, deviceKey, productKey, (b, a) => new { b, a })
                 .Where(h => h.a.C_StoreCode == searchModel.C_StoreCode && (string.IsNullOrEmpty(searchModel.C_AreaCode)? true : h.a.C_AreaCode == searchModel.C_AreaCode))
                 .Select(h => new TprdDeviceByAreaViewModel
                 {
@@ -108,15 +108,15 @@ ON E.C_SKUCode = A.C_SKUCode";
                     DeviceName = h.b.C_Name,
                     DeviceMachineCode = h.b.C_MachineCode,
                     DeviceStatus = h.b.C_Status
-                }); var objs = obj.ToList().GroupBy(c => c.DeviceCode);
-            return objs.Select(h => new TprdDeviceByAreaViewModel
+                }); var groups = rows.ToList().GroupBy(c => c.DeviceCode);
+            return groups.Select(h => new TprdDeviceByAreaViewModel
             {
                 DeviceCode = h.First().DeviceCode,
                 I_Status = h.First().I_Status,
                 DeviceName = h.First().DeviceName,
                 DeviceMachineCode = h.First().DeviceMachineCode,
                 DeviceStatus = h.First().DeviceStatus
-            }).AsEnumerable<TprdDeviceByAreaViewModel>();
+            });
         }
 
         private const string ProductSql = "SELECT A.*,E.C_Name,E.C_Spec,E.C_Brand,E.C_Vender,E.C_ProdArea FROM TPRD_Product A LEFT JOIN TPRD_ProdSKU E ON E.C_SKUCode = A.C_SKUCode WHERE ";
