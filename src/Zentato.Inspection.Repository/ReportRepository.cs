@@ -33,9 +33,9 @@ namespace Zentato.Inspection.Repository
                 new MySqlParameter("StoreCode", searchModel.StoreCode),
                 new MySqlParameter("start", searchModel.Start),
                 new MySqlParameter("end", searchModel.End),
-                new MySqlParameter("name ",searchModel.C_Name),
+                new MySqlParameter("name",searchModel.C_Name),
                 new MySqlParameter("type",searchModel.I_Type),
-                new MySqlParameter("groupName ",searchModel.C_GroupName),
+                new MySqlParameter("groupName",searchModel.C_GroupName),
 
 
             };

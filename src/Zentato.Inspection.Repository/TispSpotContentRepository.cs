@@ -26,7 +26,7 @@ namespace Zentato.Inspection.Repository
         /// <returns></returns>
         public IEnumerable<TISP_Content> GetBySpotCodeAsync(Guid id)
         {
-            var parms = new[] { new MySqlParameter("Id", id), new MySqlParameter("Name", "zhansan") };
+            var parms = new[] { new MySqlParameter("Id", id) };
             return this.DbContext.Database.SqlQuery<TISP_Content>("select A.* from TISP_Content A, TISP_Spot B ,TISP_SpotContent C WHERE A.C_ID = C.C_ContentCode AND B.C_Code = C.C_SpotCode AND C.C_SpotCode = @Id order by A.I_Sort asc", parms);
         }
 
