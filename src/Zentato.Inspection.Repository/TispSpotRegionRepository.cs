@@ -63,12 +63,12 @@ namespace Zentato.Inspection.Repository
                 D_CreateOn = g.FirstOrDefault().D_CreateOn,
                 C_UserName = g.FirstOrDefault().C_UserName
             });
-            var rsultPageData = new PageData<TispSpotsRegionViewModel>()
+            var resultPageData = new PageData<TispSpotsRegionViewModel>()
             {
                 Totals = result.ToList().Count,
                 Rows = searchViewModel.IsPagination ? result.Skip((searchViewModel.PageIndex - 1) * searchViewModel.PageSize).Take(searchViewModel.PageSize).ToList() : result.ToList()
             };
-            return Task.FromResult(rsultPageData);
+            return Task.FromResult(resultPageData);
         }
 
         /// <summary>
@@ -112,12 +112,12 @@ namespace Zentato.Inspection.Repository
                 C_Remark = g.FirstOrDefault().C_Remark,
                 C_Status = g.FirstOrDefault().C_Status
             });
-            var rsultPageData = new PageData<TispSpotsRegionViewModel>()
+            var resultPageData = new PageData<TispSpotsRegionViewModel>()
             {
                 Totals = result.ToList().Count,
                 Rows = searchViewModel.IsPagination ? result.Skip((searchViewModel.PageIndex - 1) * searchViewModel.PageSize).Take(searchViewModel.PageSize).ToList() : result.ToList()
             };
-            return Task.FromResult(rsultPageData);
+            return Task.FromResult(resultPageData);
         }
 
     }

@@ -69,8 +69,7 @@ WHERE A.C_UserCode = B.C_UserID AND A.C_SpotCode = C.C_Code AND D.C_Code = C.C_S
             var data = DbContext.Database.GetList<TispSpotsUsersViewModel>(sql, null);
             if (data == null || data.FirstOrDefault() == null)
             {
-                PageData<TispSpotUsersViewModel> result11 = null;
-                return Task.FromResult(result11);
+                return Task.FromResult<PageData<TispSpotUsersViewModel>>(null);
             }
             if (!string.IsNullOrEmpty(searchViewModel.SpotId))
             {
@@ -83,12 +82,12 @@ WHERE A.C_UserCode = B.C_UserID AND A.C_SpotCode = C.C_Code AND D.C_Code = C.C_S
             }
             var result = data.GroupBy(b => b.C_SpotID).Select(g => new TispSpotUsersViewModel { C_SpotID = g.Key, SpotUserList = g.Where(c => c.C_UserID != Guid.Empty).Select(c => new SpotUser { C_UserID = c.C_UserID, C_UserName = c.C_UserName }).ToList(), C_GPS = g.FirstOrDefault().C_GPS, C_SpotName = g.FirstOrDefault().C_SpotName, C_Number = g.FirstOrDefault().C_Number, C_Position = g.FirstOrDefault().C_Position, C_QRCode = g.FirstOrDefault().C_QRCode, C_Remark = g.FirstOrDefault().C_Remark });
 
-            PageData<TispSpotUsersViewModel> result1 = new PageData<TispSpotUsersViewModel>
+            PageData<TispSpotUsersViewModel> pageData = new PageData<TispSpotUsersViewModel>
             {
                 Totals = result.ToList().Count(),
                 Rows = (searchViewModel.IsPagination ? result.ToList().Skip((searchViewModel.PageIndex - 1) * searchViewModel.PageSize).Take(searchViewModel.PageSize) : result.ToList()).ToList()
             };
-            return Task.FromResult(result1);
+            return Task.FromResult(pageData);
         }
         /// <summary>
         /// 根据点位id删除
