@@ -57,7 +57,7 @@ WHERE 1=1";
             if (!string.IsNullOrEmpty(searchModel.C_AreaCode))
             {
                 sql += " AND B.C_AreaCode = @areaCode";
-            };
+            }
             if (!string.IsNullOrEmpty(searchModel.C_UserID))
             {
                 sql += " AND A.C_CreateBy = @userCode";
@@ -139,8 +139,7 @@ WHERE 1=1";
             IEnumerable<AllSpotRecordViewModel> modelItems = DbContext.Database.GetList<AllSpotRecordViewModel>(sql, parameters);
             if (modelItems == null || modelItems.First() == null || !modelItems.Any())
             {
-                IEnumerable<AllSpotRecordWithDevViewModel> modelItemsList = null;
-                return Task.FromResult(modelItemsList);
+                return Task.FromResult<IEnumerable<AllSpotRecordWithDevViewModel>>(null);
             }
 
             IEnumerable<AllSpotRecordWithDevViewModel> result = modelItems.GroupBy(b => b.C_Code).Select(g => new AllSpotRecordWithDevViewModel()

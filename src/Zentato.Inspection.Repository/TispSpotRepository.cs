@@ -62,7 +62,7 @@ WHERE (A.C_QRCode =@qRCode OR C.C_NumberCode = @qRCode) And A.C_StoreCode = @sto
 
 
             TispSpotViewModel tispSpot = DbContext.Database
-                            .SqlQuery<TispSpotViewModel>("SELECT C_Code,C_Number,C_Name,C_Position,C_QRCode,C_GPS,C_Remark,I_Offset From TISP_Spot WHERE C_Status = '1' ORDER BY D_CreateOn ASC", (object[])null).FirstOrDefault<TispSpotViewModel>();
+                            .SqlQuery<TispSpotViewModel>("SELECT C_Code,C_Number,C_Name,C_Position,C_QRCode,C_GPS,C_Remark,I_Offset From TISP_Spot WHERE C_Status = '1' ORDER BY D_CreateOn ASC", null).FirstOrDefault<TispSpotViewModel>();
 
             return Task.FromResult(tispSpot);
         }
@@ -74,7 +74,7 @@ WHERE (A.C_QRCode =@qRCode OR C.C_NumberCode = @qRCode) And A.C_StoreCode = @sto
             };
             var sql = "SELECT A.*,B.C_ContentCode AS C_ContentId,C.C_AlarmLevel AS C_ContentAlarmLevel,C.C_Name AS C_ContentName From TISP_Content C LEFT JOIN TISP_SpotContent B ON C.C_ID = B.C_ContentCode  LEFT OUTER  JOIN  TISP_Spot A ON A.C_Code = B.C_SpotCode WHERE A.C_QRCode =@qRCode";
 
-            var result = DbContext.Database.GetList<TispSpotsContentsViewModel>(sql, parameterList.ToArray());
+            var result = DbContext.Database.GetList<TispSpotsContentsViewModel>(sql, parameterList);
             if (result == null || result.First() == null) { throw new Exception("没有数据记录"); }
             IEnumerable<TispSpotContentsViewModel> tispContents = result.GroupBy(b => b.C_Code).Select(g => new TispSpotContentsViewModel()
             {

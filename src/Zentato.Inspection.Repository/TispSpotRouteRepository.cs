@@ -24,9 +24,7 @@ namespace Zentato.Inspection.Repository
             MySqlParameter[] myParameter = {
              new MySqlParameter("Id", routeId)
             };
-            var result = 0;
-
-            result = DbContext.Database.ExecuteSqlNoQuery("DELETE from TISP_SpotRoute WHERE C_RouteCode = @Id", myParameter);
+            var result = DbContext.Database.ExecuteSqlNoQuery("DELETE from TISP_SpotRoute WHERE C_RouteCode = @Id", myParameter);
             return Task.FromResult(result);
         }
 
@@ -49,8 +47,7 @@ namespace Zentato.Inspection.Repository
             var list = DbContext.Database.GetList<TispSpotsRoutesViewModel>(sqlstring, myParameter);
             if (list == null || list.FirstOrDefault() == null)
             {
-                PageData<TispSpotsRouteViewModel> listTmp = null;
-                return Task.FromResult(listTmp);
+                return Task.FromResult<PageData<TispSpotsRouteViewModel>>(null);
             }
             if (!string.IsNullOrEmpty(searchViewModel.SpotId))
             {
@@ -76,14 +73,14 @@ namespace Zentato.Inspection.Repository
                 D_CreateOn = g.FirstOrDefault().D_CreateOn,
                 C_UserName = g.FirstOrDefault().C_UserName
             });
-            var p = new PageData<TispSpotsRouteViewModel>()
+            var pageData = new PageData<TispSpotsRouteViewModel>()
             {
                 Totals = result.ToList().Count(),
                 Rows = searchViewModel.IsPagination ? result.Skip((searchViewModel.PageIndex - 1) * searchViewModel.PageSize)
                             .Take(searchViewModel.PageSize).ToList()
                             : result.ToList()
             };
-            return Task.FromResult(p);
+            return Task.FromResult(pageData);
         }
         public Task<PageData<TispSpotsRouteViewModel>> GetSpotsRouteAsyncByPage(TispSpotRouteSearchModel searchViewModel)
         {
@@ -110,8 +107,7 @@ WHERE B.C_StoreCode =@StoreCode ";
             var list = DbContext.Database.GetList<TispSpotsRoutesViewModel>(sqlstring, myParameter);
             if (list == null || list.FirstOrDefault() == null)
             {
-                PageData<TispSpotsRouteViewModel> listTmp = null;
-                return Task.FromResult(listTmp);
+                return Task.FromResult<PageData<TispSpotsRouteViewModel>>(null);
             }
             if (!string.IsNullOrEmpty(searchViewModel.SpotId))
             {
@@ -144,14 +140,14 @@ WHERE B.C_StoreCode =@StoreCode ";
                  C_Status = g.FirstOrDefault().C_Status
                 
             });
-            var p = new PageData<TispSpotsRouteViewModel>()
+            var pageData = new PageData<TispSpotsRouteViewModel>()
             {
                 Totals = result.ToList().Count(),
                 Rows = searchViewModel.IsPagination ? result.Skip((searchViewModel.PageIndex - 1) * searchViewModel.PageSize)
                             .Take(searchViewModel.PageSize).ToList()
                             : result.ToList()
             };
-            return Task.FromResult(p);
+            return Task.FromResult(pageData);
         }
     }
 }
