@@ -526,7 +526,7 @@ namespace Zentato.Inspection.Repository.Tests
             await _db.CrudAsync(c => new TmtnDevOpsContentRepository(c), new TMTN_DevOpsContent { C_ID = g, C_Name = "c" }, g);
             await _db.CrudAsync(c => new TmtnRepairOrderItemRepository(c), new TMTN_RepairOrderItem { C_ID = g }, g);
             await _db.CrudAsync(c => new TasksQzRepository(c), new TasksQz { C_ID = g }, g);
-            await _db.CrudAsync(c => new TmtnRepairOrderRepositoryItemApp(c), new TMTN_RepairOrderItemApp { C_ID = s }, s);
+            await _db.CrudAsync(c => new TmtnRepairOrderItemAppRepository(c), new TMTN_RepairOrderItemApp { C_ID = s }, s);
             await _db.CrudAsync(c => new TmtnAlarmOrderRecordAppRepository(c), new TMTN_AlarmHandleRecordApp { C_ID = s }, s);
             await _db.CrudAsync(c => new DevOpsPlanRepository(c), new TmtnDevOpsPlan { C_ID = s }, s);
             await _db.CrudAsync(c => new DevOpsPlanDeviceRepository(c), new TmtnDevOpsPlanDevice { C_ID = s }, s);
