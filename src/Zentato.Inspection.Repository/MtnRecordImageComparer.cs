@@ -1,18 +1,14 @@
-using System.Collections;
 using System.Collections.Generic;
-using System.Runtime.ConstrainedExecution;
 
 namespace Zentato.Inspection.Repository
 {
     using Zentato.Inspection.Model;
-    using System.Collections;
-    using System.Collections.Generic;
 
 
     /// <summary>     
-    ///  自定义二个类的比较类     
+    ///  按记录图片ID比较两张记录图片的比较类     
     /// </summary>    
-    public class Compare : IEqualityComparer<MtnRecordImage>
+    public class MtnRecordImageComparer : IEqualityComparer<MtnRecordImage>
     {
         public bool Equals(MtnRecordImage x, MtnRecordImage y)
         {

@@ -216,7 +216,7 @@ namespace Zentato.Inspection.Repository
                         C_ImageURL = c.C_ImageURL,
                         RecordImageStatus = c.RecordImageStatus,
                         RecordImageName = c.RecordImageName
-                    })?.ToList()?.Distinct(new Compare())?.ToList()
+                    }).Distinct(new MtnRecordImageComparer()).ToList()
                 };
             });
 
@@ -278,7 +278,7 @@ namespace Zentato.Inspection.Repository
                             C_ImageURL = c.C_ImageURL,
                             RecordImageStatus = c.RecordImageStatus,
                             RecordImageName = c.RecordImageName
-                        })?.ToList()?.Distinct(new Compare())?.ToList()
+                        }).Distinct(new MtnRecordImageComparer()).ToList()
                     };
                 });
                 result.Add(resultTemp.ToList());
