@@ -4,7 +4,7 @@ using Zentato.Inspection.Repository.MTN.Interface;
 namespace Zentato.Inspection.Repository.MTN
 {
     /// <summary>
-    /// 运维部报修记录
+    /// 报警处理记录附件仓储实现
     /// </summary>
     public class TmtnAlarmOrderRecordAppRepository : RepositoryBase<TMTN_AlarmHandleRecordApp, string>, ITmtnAlarmOrderRecordAppRepository
     {

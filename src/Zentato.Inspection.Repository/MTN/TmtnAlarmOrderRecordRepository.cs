@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 namespace Zentato.Inspection.Repository.MTN
 {
     /// <summary>
-    /// 运维部报修记录
+    /// 报警处理记录仓储实现
     /// </summary>
     public class TmtnAlarmOrderRecordRepository : RepositoryBase<TMTN_AlarmHandleRecord, string>, ITmtnAlarmOrderRecordRepository
     {

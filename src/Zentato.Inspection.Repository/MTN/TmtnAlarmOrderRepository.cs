@@ -13,7 +13,7 @@ using System.Threading.Tasks;
 namespace Zentato.Inspection.Repository.MTN
 {
     /// <summary>
-    /// 运维部报修记录
+    /// 报警工单仓储实现
     /// </summary>
     public class TmtnAlarmOrderRepository : RepositoryBase<TMTN_AlarmOrder, string>, ITmtnAlarmOrderRepository
     {

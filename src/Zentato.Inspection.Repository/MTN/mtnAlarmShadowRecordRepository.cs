@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 namespace Zentato.Inspection.Repository.MTN
 {
     /// <summary>
-    /// 报警操作记录
+    /// 报警录像记录仓储实现
     /// </summary>
     public class mtnAlarmShadowRecordRepository : RepositoryBase<TMTN_AlarmShadowRecord, string>, ImtnAlarmShadowRecordRepository
     {
