@@ -190,7 +190,7 @@ namespace Zentato.Inspection.Repository
             int dayLT = 0;
             int hourLT = 0;
             int minuteLT = 0;
-            string firtOn = null;
+            string firstOn = null;
             string lastOff = null;
 
             foreach (var item in list)
@@ -229,9 +229,9 @@ namespace Zentato.Inspection.Repository
                             }
                             //开启
                             dtCtoff = null;
-                            if (firtOn == null)
+                            if (firstOn == null)
                             {
-                                firtOn = jItem.CreateOn;
+                                firstOn = jItem.CreateOn;
                             }
                             continue;
                         }
@@ -264,7 +264,7 @@ namespace Zentato.Inspection.Repository
                 }
             }
             DevAlarmCount alarm = new DevAlarmCount();
-            alarm.FiratOnDate = firtOn;
+            alarm.FiratOnDate = firstOn;
             alarm.LastOffDate = lastOff;
             alarm.nowTime = day + "." + hour + "." + minute;
             alarm.TotalTime = dayT + "." + hourT + "." + minuteT;
