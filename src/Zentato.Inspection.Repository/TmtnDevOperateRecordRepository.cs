@@ -21,9 +21,7 @@ namespace Zentato.Inspection.Repository
             MySqlParameter[] parameters = new[] {
                new MySqlParameter("storeCode",storeCode),
             };
-            var sb = "";
-            {
-                 sb = @"SELECT CASE WHEN ISNULL(SUM(if(C_Status='1',1,0))) THEN 0 ELSE SUM(if(C_Status='1',1,0)) END AS Approval,
+            var sql = @"SELECT CASE WHEN ISNULL(SUM(if(C_Status='1',1,0))) THEN 0 ELSE SUM(if(C_Status='1',1,0)) END AS Approval,
 CASE WHEN ISNULL(SUM(if(C_Status='2',1,0))) THEN 0 ELSE SUM(if(C_Status='2',1,0)) END AS Confirm ,
 CASE WHEN ISNULL(SUM(if(C_Status='3',1,0))) THEN 0 ELSE SUM(if(C_Status='3',1,0)) END AS RepairOn ,
 CASE WHEN ISNULL(SUM(if(C_Status='4',1,0))) THEN 0 ELSE SUM(if(C_Status='4',1,0)) END AS Complete,
@@ -35,10 +33,9 @@ SELECT A.D_CreateOn,A.C_Status FROM TMTN_DevOps A
 INNER JOIN TISP_Spot C ON C.C_Code = A.C_SpotCode  WHERE C.C_StoreCode =@storeCode AND C.C_Status = '1' AND A.D_CreateOn >= date_sub(NOW(),INTERVAL 6 MONTH)
 )D
 ";
-            };
-            var list = DbContext.Database.SqlQuery<RepairStatistics>(sb, parameters).FirstOrDefault();
+            var statistics = DbContext.Database.SqlQuery<RepairStatistics>(sql, parameters).FirstOrDefault();
 
-            return Task.FromResult(list);
+            return Task.FromResult(statistics);
         }
     }
 }

@@ -249,7 +249,7 @@ namespace Zentato.Inspection.Repository
                 List<List<TmtnDevOpsRecordDetailWithImageViewModel>> nullresult = null;
                 return Task.FromResult(nullresult);
             }
-            var queryResults = query.GroupBy(s => s.C_SpotDevOpsContentCode).Select(g => g) ;
+            var queryResults = query.GroupBy(s => s.C_SpotDevOpsContentCode);
             List<List<TmtnDevOpsRecordDetailWithImageViewModel>> result = new List<List<TmtnDevOpsRecordDetailWithImageViewModel>>();
             foreach (var queryResult in queryResults)
             {

@@ -133,11 +133,9 @@ WHERE D.C_DevStoreCode = @devStoreCode And A.C_Status = '1' And C.C_Status = '1'
         /// <returns>TmtnUserPushMsgToViewModel</returns>
         public Task<TmtnUserPushMsgToViewModel> GetPushMsgTosByAsync(string devStoreCode, string userCode)
         {
-            var t = DbContext.TMTN_PushMsgTo.Where(x => x.C_DevStoreCode == devStoreCode && x.C_PushPersonCode == userCode).ToList();
-            List<TMTN_PushMsgTo> liPus = new List<TMTN_PushMsgTo>(t);
-            List<TMTN_PushMsgTo> liPus1 = new List<TMTN_PushMsgTo>(t);
-            List<string> MsgTypes = liPus.Select(y => y.C_MsgTypeCode).ToList();
-            List<string> pushTypes = liPus1.Select(y => y.C_PushTypeCode).ToList();
+            var pushMsgTos = DbContext.TMTN_PushMsgTo.Where(x => x.C_DevStoreCode == devStoreCode && x.C_PushPersonCode == userCode).ToList();
+            List<string> MsgTypes = pushMsgTos.Select(y => y.C_MsgTypeCode).ToList();
+            List<string> pushTypes = pushMsgTos.Select(y => y.C_PushTypeCode).ToList();
             TmtnUserPushMsgToViewModel pushModel = new TmtnUserPushMsgToViewModel()
             {
                 DevStoreCode = devStoreCode,

@@ -31,8 +31,7 @@ namespace Zentato.Inspection.Repository
             {
                 new MySqlParameter("storeCode",storeCode)
             };
-            string sql = "";
-            sql = @"SELECT CASE WHEN ISNULL(SUM(if(C_Status='1',1,0))) THEN 0 ELSE SUM(if(C_Status='1',1,0)) END AS Approval,
+            string sql = @"SELECT CASE WHEN ISNULL(SUM(if(C_Status='1',1,0))) THEN 0 ELSE SUM(if(C_Status='1',1,0)) END AS Approval,
 CASE WHEN ISNULL(SUM(if(C_Status='2',1,0))) THEN 0 ELSE SUM(if(C_Status='2',1,0)) END AS Confirm ,
 CASE WHEN ISNULL(SUM(if(C_Status='3',1,0))) THEN 0 ELSE SUM(if(C_Status='3',1,0)) END AS RepairOn ,
 CASE WHEN ISNULL(SUM(if(C_Status='4',1,0))) THEN 0 ELSE SUM(if(C_Status='4',1,0)) END AS Complete,
@@ -59,8 +58,7 @@ WHERE B.C_StoreCode = @storeCode AND B.C_Status != '0' AND A.D_CreateOn >= date_
             {
                 new MySqlParameter("storeCode",storeCode)
             };
-            string sql = "";
-            sql = @"SELECT date_format(click_date,'%m') AS SpecificMonth, SUM(CASE C_Status WHEN 4 THEN 1 ELSE 0 END) AS RecordCount   from(
+            string sql = @"SELECT date_format(click_date,'%m') AS SpecificMonth, SUM(CASE C_Status WHEN 4 THEN 1 ELSE 0 END) AS RecordCount   from(
 SELECT
     DATE_SUB(CURDATE(), INTERVAL 11 month) AS click_date UNION ALL
 SELECT
@@ -100,8 +98,7 @@ SELECT
             {
                 new MySqlParameter("storeCode",storeCode)
             };
-            string sql = "";
-            sql = @"SELECT date_format(click_date,'%Y%m%d') AS SpecificDay, SUM(if(C_Status='4',1,0)) AS Normal, SUM(if(C_Status='3',1,0)) AS Abnormal, count(C_ID) as Total   from(
+            string sql = @"SELECT date_format(click_date,'%Y%m%d') AS SpecificDay, SUM(if(C_Status='4',1,0)) AS Normal, SUM(if(C_Status='3',1,0)) AS Abnormal, count(C_ID) as Total   from(
 SELECT
     DATE_SUB(CURDATE(), INTERVAL 29 day) AS click_date UNION ALL
 SELECT
@@ -176,12 +173,6 @@ INNER JOIN TMTN_RepairOrder B ON B.C_DevStoreCode = A.C_ID WHERE A.C_StoreCode =
         /// <returns></returns>
         public Task<IEnumerable<TmtnRepairOrderRecordDetailViewMode>> GetRecordsConditionAsync(TmtnRepairOrderRecordSearchModel searchModel, string licenseCode)
         {
-            var userDbSet = DbContext.Set<TSYS_User>()
-                .AsNoTracking()
-                .Where(x => x.C_Status == "1");
-
-
-            var OrderDbSet = DbContext.Set<TMTN_RepairOrderItem>();
             var param = new[]
             {
                 new MySqlParameter("spotCode", searchModel.C_SpotID),
