@@ -42,8 +42,8 @@ namespace Zentato.Inspection.Repository
             #region sql脚本
             string sql = @" UPDATE  TMTN_PushMsgResult  SET C_Status = @status  WHERE (C_MessageCode =@msgCode) AND (C_PushMsgToCode=@userId); ";
             #endregion
-            int execScalar = DbContext.Database.ExecuteSqlNoQuery(sql, mySqlParameter);
-            bool result = execScalar > 0;
+            int count = DbContext.Database.ExecuteSqlNoQuery(sql, mySqlParameter);
+            bool result = count > 0;
             return Task.FromResult(result);
         }
         /// <summary>

@@ -42,8 +42,8 @@ namespace Zentato.Inspection.Repository
             #region sql脚本
             string sql = @"DELETE from TMTN_PushMsgTo WHERE C_DevStoreCode = @devId AND C_PushPersonCode =@personId";
             #endregion
-            int execScalar = DbContext.Database.ExecuteSqlNoQuery(sql, mySqlParameter);
-            return Task.FromResult(execScalar);
+            int count = DbContext.Database.ExecuteSqlNoQuery(sql, mySqlParameter);
+            return Task.FromResult(count);
         }
 
         /// <summary>
@@ -71,8 +71,8 @@ namespace Zentato.Inspection.Repository
             #region sql脚本
             string sql = $@"DELETE from TMTN_PushMsgTo WHERE C_DevStoreCode = @devId AND C_PushPersonCode  in ({string.Join(",", personNames)})";
             #endregion
-            int execScalar = DbContext.Database.ExecuteSqlNoQuery(sql, parameters.ToArray());
-            return Task.FromResult(execScalar);
+            int count = DbContext.Database.ExecuteSqlNoQuery(sql, parameters.ToArray());
+            return Task.FromResult(count);
         }
 
         /// <summary>
