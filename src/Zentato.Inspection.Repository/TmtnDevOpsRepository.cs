@@ -1,4 +1,6 @@
+using MySqlConnector;
 using Zentato.Inspection.Model;
+using Zentato.Inspection.Model.Entities;
 using Zentato.Inspection.Model.ViewModel;
 using System;
 using System.Collections.Generic;
@@ -7,9 +9,9 @@ using System.Threading.Tasks;
 
 namespace Zentato.Inspection.Repository
 {
-    public class TmtnDevOpsRepository : RepositoryBase<Model.Entities.TMTN_DevOps, string>, ITmtnDevOpsRepository
+    public class TmtnDevOpsRepository : RepositoryBase<TMTN_DevOps, string>, ITmtnDevOpsRepository
     {
-        public TmtnDevOpsRepository(Model.Entities.InspectionDbContext DbContext) : base(DbContext)
+        public TmtnDevOpsRepository(InspectionDbContext DbContext) : base(DbContext)
         {
         }
 
@@ -20,7 +22,7 @@ namespace Zentato.Inspection.Repository
         /// <returns></returns>
         public Task<IEnumerable<TispRecord30DaysStatistics>> GetRecords30DaysStatisticsAsync(string storeCode)
         {
-            var parameters = new MySqlConnector.MySqlParameter[] { new MySqlConnector.MySqlParameter("storeCode", storeCode) };
+            var parameters = new MySqlParameter[] { new MySqlParameter("storeCode", storeCode) };
             var sql = @"SELECT date_format(click_date,'%Y%m%d') AS SpecificDay, SUM(if(C_Status='4',1,0)) AS Normal, SUM(if(C_Status='3',1,0)) AS Abnormal, count(C_ID) as Total   from(
 SELECT
     DATE_SUB(CURDATE(), INTERVAL 29 day) AS click_date UNION ALL
@@ -98,7 +100,7 @@ INNER JOIN TMTN_DevOps B ON B.C_SpotCode = A.C_Code WHERE A.C_StoreCode = @store
         /// <returns></returns>
         public Task<IEnumerable<DevOpsFullScreenRecord>> GetDevOpsFullScreenByDevIdAsync(DevOpsItemSearchModel searchModel)
         {
-            var parameters = new MySqlConnector.MySqlParameter[] { new MySqlConnector.MySqlParameter("devStoreCode", searchModel.C_DevStoreCode)};
+            var parameters = new MySqlParameter[] { new MySqlParameter("devStoreCode", searchModel.C_DevStoreCode)};
             #region Sql
             // 维保工单
             var sql =
@@ -129,7 +131,7 @@ INNER JOIN TMTN_DevOps B ON B.C_SpotCode = A.C_Code WHERE A.C_StoreCode = @store
         /// <returns></returns>
         public Task<IEnumerable<DevOpsFullScreenRecord>> GetDevRepairFullScreenByDevIdAsync(DevOpsItemSearchModel searchModel)
         {
-            var parameters = new MySqlConnector.MySqlParameter[] { new MySqlConnector.MySqlParameter("devStoreCode", searchModel.C_DevStoreCode) };
+            var parameters = new MySqlParameter[] { new MySqlParameter("devStoreCode", searchModel.C_DevStoreCode) };
             #region Sql
             //设备报修
             var sql =
@@ -157,7 +159,7 @@ INNER JOIN TMTN_DevOps B ON B.C_SpotCode = A.C_Code WHERE A.C_StoreCode = @store
         /// <returns></returns>
         public Task<IEnumerable<DevOpsFullScreenRecord>> GetISPRecordAsync(DevOpsItemSearchModel searchModel)
         {
-            var parameters = new MySqlConnector.MySqlParameter[] { new MySqlConnector.MySqlParameter("devStoreCode", searchModel.C_DevStoreCode) };
+            var parameters = new MySqlParameter[] { new MySqlParameter("devStoreCode", searchModel.C_DevStoreCode) };
             #region Sql
             //巡检记录表
             var sql =
@@ -187,7 +189,7 @@ INNER JOIN TMTN_DevOps B ON B.C_SpotCode = A.C_Code WHERE A.C_StoreCode = @store
         /// <returns></returns>
         public Task<IEnumerable<Record12MonthStatistics>> GetRecord12MonthStatisticsAsync(string storeCode)
         {
-            var parameters = new MySqlConnector.MySqlParameter[] { new MySqlConnector.MySqlParameter("storeCode", storeCode) };
+            var parameters = new MySqlParameter[] { new MySqlParameter("storeCode", storeCode) };
 
             var sql = @"SELECT date_format(click_date,'%m') AS SpecificMonth, SUM(CASE C_Status WHEN 4 THEN 1 ELSE 0 END) AS RecordCount   from(
 SELECT
@@ -227,9 +229,9 @@ SELECT
         /// <returns></returns>
         public Task<IEnumerable<TmtnDevOpsWithImageViewModel>> GetDevOpsWithImageAsync(TmtnDevOpsOrderSearchModel searchModel)
         {
-            var parameters = new MySqlConnector.MySqlParameter[] { new MySqlConnector.MySqlParameter("DevStoreCode", searchModel.C_DevStoreCode),
-            new MySqlConnector.MySqlParameter("StoreCode",searchModel.C_StoreCode),
-            new MySqlConnector.MySqlParameter("Status",searchModel.C_Status)};
+            var parameters = new MySqlParameter[] { new MySqlParameter("DevStoreCode", searchModel.C_DevStoreCode),
+            new MySqlParameter("StoreCode",searchModel.C_StoreCode),
+            new MySqlParameter("Status",searchModel.C_Status)};
 
             var sql = @"SELECT A.*,H.C_ID AS DevStoreCode,H.C_Name AS DevStoreName,H.C_NumberCode AS DevStoreNumberCode,C.C_Name AS SpotName,G.C_Name AS UserName,H.C_Url AS DevUrl
 FROM TMTN_DevOps A
