@@ -42,8 +42,8 @@ namespace Zentato.Inspection.Repository
             #region sql脚本
             string sql = @"DELETE from TMTN_PushMsgTo WHERE C_DevStoreCode = @devId AND C_PushPersonCode =@personId";
             #endregion
-            int execScalar = DbContext.Database.ExecuteSqlNoQuery(sql, mySqlParameter);
-            return Task.FromResult(execScalar);
+            int count = DbContext.Database.ExecuteSqlNoQuery(sql, mySqlParameter);
+            return Task.FromResult(count);
         }
 
         /// <summary>
@@ -71,8 +71,8 @@ namespace Zentato.Inspection.Repository
             #region sql脚本
             string sql = $@"DELETE from TMTN_PushMsgTo WHERE C_DevStoreCode = @devId AND C_PushPersonCode  in ({string.Join(",", personNames)})";
             #endregion
-            int execScalar = DbContext.Database.ExecuteSqlNoQuery(sql, parameters.ToArray());
-            return Task.FromResult(execScalar);
+            int count = DbContext.Database.ExecuteSqlNoQuery(sql, parameters.ToArray());
+            return Task.FromResult(count);
         }
 
         /// <summary>
@@ -133,11 +133,9 @@ WHERE D.C_DevStoreCode = @devStoreCode And A.C_Status = '1' And C.C_Status = '1'
         /// <returns>TmtnUserPushMsgToViewModel</returns>
         public Task<TmtnUserPushMsgToViewModel> GetPushMsgTosByAsync(string devStoreCode, string userCode)
         {
-            var t = DbContext.TMTN_PushMsgTo.Where(x => x.C_DevStoreCode == devStoreCode && x.C_PushPersonCode == userCode).ToList();
-            List<TMTN_PushMsgTo> liPus = new List<TMTN_PushMsgTo>(t);
-            List<TMTN_PushMsgTo> liPus1 = new List<TMTN_PushMsgTo>(t);
-            List<string> MsgTypes = liPus.Select(y => y.C_MsgTypeCode).ToList();
-            List<string> pushTypes = liPus1.Select(y => y.C_PushTypeCode).ToList();
+            var pushMsgTos = DbContext.TMTN_PushMsgTo.Where(x => x.C_DevStoreCode == devStoreCode && x.C_PushPersonCode == userCode).ToList();
+            List<string> MsgTypes = pushMsgTos.Select(y => y.C_MsgTypeCode).ToList();
+            List<string> pushTypes = pushMsgTos.Select(y => y.C_PushTypeCode).ToList();
             TmtnUserPushMsgToViewModel pushModel = new TmtnUserPushMsgToViewModel()
             {
                 DevStoreCode = devStoreCode,

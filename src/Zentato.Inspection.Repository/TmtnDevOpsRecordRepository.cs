@@ -216,7 +216,7 @@ namespace Zentato.Inspection.Repository
                         C_ImageURL = c.C_ImageURL,
                         RecordImageStatus = c.RecordImageStatus,
                         RecordImageName = c.RecordImageName
-                    })?.ToList()?.Distinct(new Compare())?.ToList()
+                    }).Distinct(new MtnRecordImageComparer()).ToList()
                 };
             });
 
@@ -249,7 +249,7 @@ namespace Zentato.Inspection.Repository
                 List<List<TmtnDevOpsRecordDetailWithImageViewModel>> nullresult = null;
                 return Task.FromResult(nullresult);
             }
-            var queryResults = query.GroupBy(s => s.C_SpotDevOpsContentCode).Select(g => g) ;
+            var queryResults = query.GroupBy(s => s.C_SpotDevOpsContentCode);
             List<List<TmtnDevOpsRecordDetailWithImageViewModel>> result = new List<List<TmtnDevOpsRecordDetailWithImageViewModel>>();
             foreach (var queryResult in queryResults)
             {
@@ -278,7 +278,7 @@ namespace Zentato.Inspection.Repository
                             C_ImageURL = c.C_ImageURL,
                             RecordImageStatus = c.RecordImageStatus,
                             RecordImageName = c.RecordImageName
-                        })?.ToList()?.Distinct(new Compare())?.ToList()
+                        }).Distinct(new MtnRecordImageComparer()).ToList()
                     };
                 });
                 result.Add(resultTemp.ToList());
