@@ -44,26 +44,5 @@ order by C.I_Sort asc",
             });
             return list.ToList();
         }
-
-        private FirePreventionWeekRecordViewModel ToFirePreventionWeekRecord(global::System.Linq.IGrouping<global::System.Guid, FirePreventionWeekRecordDto> g) => new FirePreventionWeekRecordViewModel
-        {
-            G_ID = g.First().G_ID,
-            CheckSituation = g.Any(i => i.C_Status == "3" || i.C_Status == "2") ? "异常" : "正常",
-            C_Name = g.First().C_Name,
-            Result = MergeExcResult(g.Where(c => c.C_Status == "3" || c.C_Status == "2"))
-        };
-
-        private FireFightingFacilitiesWeekRecordViewModel ToFireFightingFacilitiesWeekRecord(global::System.Linq.IGrouping<string, FireFightingFacilitiesWeekRecordDto> g) => new FireFightingFacilitiesWeekRecordViewModel
-        {
-            C_PatrolItem = g.First().C_PatrolItem,
-            FireFightingFacilitiesItem = g.GroupBy(d => d.G_ID).Select(f => new FireFightingFacilitiesItem
-            {
-                G_ID = f.First().G_ID,
-                CheckSituation = f.Any(i => i.C_Status == "3") ? "异常" : "正常",
-                C_Name = f.First().C_Name,
-                C_PatrolItem = f.First().C_PatrolItem,
-                Result = MergeExcResult(f.Where(c => c.C_Status == "3" || c.C_Status == "2"))
-            })
-        };
     }
 }
