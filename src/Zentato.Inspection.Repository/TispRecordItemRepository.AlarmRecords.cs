@@ -58,7 +58,7 @@ namespace Zentato.Inspection.Repository
                 sqlCommand += " AND D.C_CreateBy =@createUserId ";
             }
             //添加时间范围
-            if (searchModel.Start != Convert.ToDateTime("0001-01-01 00:00:00") && searchModel.End != Convert.ToDateTime("0001-01-01 00:00:00"))
+            if (searchModel.Start != DateTime.MinValue && searchModel.End != DateTime.MinValue)
             {
                 sqlCommand += " AND D.D_CreateOn between @start and @end";
             }
@@ -241,7 +241,7 @@ namespace Zentato.Inspection.Repository
                 sqlCommand += " AND D.C_CreateBy =@createUserId ";
             }
             //添加时间范围
-            if (searchModel.Start != Convert.ToDateTime("0001-01-01 00:00:00") && searchModel.End != Convert.ToDateTime("0001-01-01 00:00:00"))
+            if (searchModel.Start != DateTime.MinValue && searchModel.End != DateTime.MinValue)
             {
                 sqlCommand += " AND D.D_CreateOn between @start and @end";
             }

@@ -119,7 +119,7 @@ LEFT JOIN TSYS_User F ON F.C_UserID = A.C_CreateBy   WHERE A.C_Status = '0' " +
             {
                 sql += " AND D.C_CreateBy =@createUserId ";
             }
-            if (searchModel.Start != Convert.ToDateTime("0001-01-01 00:00:00") && searchModel.End != Convert.ToDateTime("0001-01-01 00:00:00"))
+            if (searchModel.Start != DateTime.MinValue && searchModel.End != DateTime.MinValue)
             {
                 sql += " AND D.D_CreateOn between @start and @end";
             }
