@@ -52,7 +52,7 @@ WHERE A.C_RecordCode = @recordId";
             {
                 var res = from a in records group a by new { a.C_ID } into b select (new TispRecordItemDetailViewModel { C_ID = b.Key.C_ID ,C_RecordCode = b.First().C_RecordCode ,C_ContentCode= b.First().C_ContentCode ,C_SpotContentCode = b.First().C_SpotContentCode ,C_InspectionContent = b.First().C_InspectionContent ,D_CreateOn = b.First().D_CreateOn,C_Remark = b.First().C_Remark,C_Status = b.First().C_Status,C_AlarmLevel = b.First().C_AlarmLevel,C_Name = b.First().C_Name, ReportUserName = b.First().ReportUserName,
                     RecordImageList = b.Where(c => c.C_RecordImageId != null).Select(c => new RecordImage { C_RecordImageId = c.C_RecordImageId, C_ImageURL = c.C_ImageURL,RecordImageStatus = c.RecordImageStatus}).ToList() });
-                return Task.FromResult(res as IEnumerable<TispRecordItemDetailViewModel>);
+                return Task.FromResult(res);
             }
             return Task.FromResult<IEnumerable<TispRecordItemDetailViewModel>>(null);
         }
@@ -70,7 +70,7 @@ WHERE A.C_RecordCode = @recordId " +
             var records = DbContext.Database.GetList<TispRecordItemWithImageViewModel>(sql, sqlParameter);
             if (records != null && records.First() != null)
             {
-                var res = records.GroupBy(s => s.C_ContentCode).Select(g => g);
+                var res = records.GroupBy(s => s.C_ContentCode);
                 List<List<TispRecordItemDetailViewModel>> result = new List<List<TispRecordItemDetailViewModel>>();
                 foreach (var item in res)
                 {
@@ -144,12 +144,12 @@ LEFT JOIN TSYS_User F ON F.C_UserID = A.C_CreateBy   WHERE A.C_Status = '0' " +
                               D_CreateOn = b.First().D_CreateOn,
                               RecordImageList = b.Where(c => c.C_RecordImageId != null).Select(c => new RecordImage { C_RecordImageId = c.C_RecordImageId, C_ImageURL = c.C_ImageURL,RecordImageStatus =c.RecordImageStatus }).ToList()
                           });
-                var x = new PageData<TispRecordItemDetailViewModel>()
+                var page = new PageData<TispRecordItemDetailViewModel>()
                 {
                     Totals = res.ToList().Count,
                     Rows = searchModel.IsPagination ? res.ToList().Skip((searchModel.PageIndex - 1) * searchModel.PageSize).Take(searchModel.PageSize).ToList() : res.ToList()
                 };
-                return Task.FromResult(x);
+                return Task.FromResult(page);
             }
             return Task.FromResult<PageData<TispRecordItemDetailViewModel>>(null);
         }
