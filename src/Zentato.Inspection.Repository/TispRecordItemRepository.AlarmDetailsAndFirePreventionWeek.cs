@@ -29,8 +29,7 @@ namespace Zentato.Inspection.Repository
             var models = base.DbContext.Database.GetList<TispRecordItemWithImageViewModel>(sql, parameters);
             if (models == null || models.FirstOrDefault() == null)
             {
-                IEnumerable<TispRecordItemAlarmDetailViewModel> result = null;
-                return Task.FromResult(result);
+                return Task.FromResult<IEnumerable<TispRecordItemAlarmDetailViewModel>>(null);
             }
 
             IEnumerable<TispRecordItemAlarmDetailViewModel> data = (models.GroupBy(b => b.C_ID).Select(g => new TispRecordItemAlarmDetailViewModel()
@@ -81,8 +80,7 @@ namespace Zentato.Inspection.Repository
             var models = base.DbContext.Database.GetList<TispRecordItemWithImageViewModel>(sql, parameters);
             if (models == null || models.FirstOrDefault() == null)
             {
-                IEnumerable<TispRecordItemAlarmDetailViewModel> result = new List<TispRecordItemAlarmDetailViewModel>();
-                return Task.FromResult(result);
+                return Task.FromResult<IEnumerable<TispRecordItemAlarmDetailViewModel>>(new List<TispRecordItemAlarmDetailViewModel>());
             }
 
             IEnumerable<TispRecordItemAlarmDetailViewModel> data = (models.GroupBy(b => b.C_ID).Select(g => new TispRecordItemAlarmDetailViewModel()
@@ -151,8 +149,7 @@ WHERE A.C_Status = '1' AND A.I_Type = 1 AND A.C_StoreCode =@storeCode ";
             var models = base.DbContext.Database.GetList2<FirePreventionWeekRecordDto>(sql, parameters);
             if (models == null || models.FirstOrDefault() == null)
             {
-                IEnumerable<FirePreventionWeekRecordViewModel> result = new List<FirePreventionWeekRecordViewModel>();
-                return Task.FromResult(result);
+                return Task.FromResult<IEnumerable<FirePreventionWeekRecordViewModel>>(new List<FirePreventionWeekRecordViewModel>());
             }
 
             IEnumerable<FirePreventionWeekRecordViewModel> data = (models.GroupBy(b => b.G_ID).Select(g => new FirePreventionWeekRecordViewModel()

@@ -43,8 +43,7 @@ WHERE A.C_Status = '1' AND A.I_Type = 3 AND A.C_StoreCode = @storeCode ";
             var data = DbContext.Database.GetList2<FireFightingFacilitiesWeekRecordDto>(sql, param);
             if (data==null || data.FirstOrDefault() == null)
             {
-                IEnumerable<FireFightingFacilitiesWeekRecordViewModel> li = new List<FireFightingFacilitiesWeekRecordViewModel>();
-                return Task.FromResult(li);
+                return Task.FromResult<IEnumerable<FireFightingFacilitiesWeekRecordViewModel>>(new List<FireFightingFacilitiesWeekRecordViewModel>());
             }
             else
             {
@@ -231,11 +230,9 @@ where G.I_Type=5 and G.C_Status='1' and G.C_StoreCode=@storeCode";
 
 
             var dataList = DbContext.Database.GetList2<ReportContentGroupModel>(sql, param);
-            IEnumerable<InspectionWorkOrderModel> li;
             if (dataList == null||dataList.FirstOrDefault() == null)
             {
-                li = new List<InspectionWorkOrderModel>();
-                return Task.FromResult(li);
+                return Task.FromResult<IEnumerable<InspectionWorkOrderModel>>(new List<InspectionWorkOrderModel>());
             }
             else
             {
