@@ -222,9 +222,7 @@ where G.I_Type=5 and G.C_Status='1' and G.C_StoreCode=@storeCode";
 
             if (!string.IsNullOrEmpty(devCode))
             {
-                sql += "" +
-                    "" +
-                    " and G.C_DevStoreCode=@devCode  ";
+                sql += " and G.C_DevStoreCode=@devCode  ";
             }
             sql += "  order by G.I_Sort asc";
 
