@@ -166,12 +166,12 @@ WHERE A.C_Status = '1' AND A.I_Type = 1 AND A.C_StoreCode =@storeCode ";
         /// <summary>
         /// 计算处理结果
         /// </summary>
-        /// <param name="iArray">异常记录列表</param>
+        /// <param name="abnormalRecords">异常记录列表</param>
         /// <returns>处理结果</returns>
-        private string MergeExcResult(IEnumerable<FirePreventionWeekRecordDto> iArray)
+        private string MergeExcResult(IEnumerable<FirePreventionWeekRecordDto> abnormalRecords)
         {
             string result = string.Empty;
-            foreach (FirePreventionWeekRecordDto info in iArray)
+            foreach (FirePreventionWeekRecordDto info in abnormalRecords)
             {
                 if (info.C_Status == "3")
                 {

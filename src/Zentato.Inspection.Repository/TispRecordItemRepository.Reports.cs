@@ -64,10 +64,10 @@ WHERE A.C_Status = '1' AND A.I_Type = 3 AND A.C_StoreCode = @storeCode ";
         }
 
 
-        private string MergeExcResult(IEnumerable<FireFightingFacilitiesWeekRecordDto> iArray)
+        private string MergeExcResult(IEnumerable<FireFightingFacilitiesWeekRecordDto> abnormalRecords)
         {
             StringBuilder strBuilder = new StringBuilder();
-            foreach (var i in iArray)
+            foreach (var i in abnormalRecords)
             {
                 if (i.C_Status=="3")
                 {
