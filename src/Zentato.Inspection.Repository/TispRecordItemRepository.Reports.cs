@@ -181,28 +181,28 @@ WHERE (A.C_Status = '2' OR A.C_Status = '3') AND (A.D_CreateOn BETWEEN  @start a
 ON M.C_ID = H.C_ID
 WHERE A.C_Status = '1' AND A.I_Type = 2 AND A.C_StoreCode =@storeCode";
 
-            var li= DbContext.Database.GetList2<HiddenDangerRectificationAcceptanceFormDto>(sql, param);
-            var responData = new HiddenDangerRectificationAcceptanceFormViewModel();
-            if (li==null || li.FirstOrDefault() == null)
+            var rows= DbContext.Database.GetList2<HiddenDangerRectificationAcceptanceFormDto>(sql, param);
+            var form = new HiddenDangerRectificationAcceptanceFormViewModel();
+            if (rows==null || rows.FirstOrDefault() == null)
             {
-                return Task.FromResult(responData);
+                return Task.FromResult(form);
             }
             else
             {
                 //隐患内容描述，隐患落实情况
-                responData.RectificationContent = new List<string>();
-                responData.Implementation = new List<string>();
-                foreach (var item in li)
+                form.RectificationContent = new List<string>();
+                form.Implementation = new List<string>();
+                foreach (var item in rows)
                 {
                     if (item.C_Status == "3"|| item.C_Status=="2")
                     {
                         var rectificationContent = item.C_Number + " " + item.SpotName + " " + item.C_InspectionContent + " " + item.AbnormalContent;
-                        responData.RectificationContent.Add(rectificationContent);
+                        form.RectificationContent.Add(rectificationContent);
                         var implementation = rectificationContent + " " + (item.C_Status == "2" ? "已整改" : "未整改");
-                        responData.Implementation.Add(implementation);
+                        form.Implementation.Add(implementation);
                     }
                 }
-                return Task.FromResult(responData);
+                return Task.FromResult(form);
             }
         }
 
