@@ -157,7 +157,7 @@ WHERE A.C_Status = '1' AND A.I_Type = 1 AND A.C_StoreCode =@storeCode ";
                 G_ID = g.First().G_ID,
                 CheckSituation = g.Any(i => i.C_Status == "3" || i.C_Status == "2") ? "异常" : "正常",
                 C_Name = g.First().C_Name,
-                Result = MergeExcResult(g.Where(c => c.C_Status == "3" || c.C_Status == "2").ToList())
+                Result = MergeExcResult(g.Where(c => c.C_Status == "3" || c.C_Status == "2"))
             }));
 
             return Task.FromResult(data);
