@@ -29,7 +29,7 @@ namespace Zentato.Inspection.Repository
                                             new MySqlParameter("start",searchModel.Start),
                                             new MySqlParameter("end", searchModel.End),
                                             new MySqlParameter("spotId", searchModel.SpotId),
-                                            new MySqlParameter("createUserId ",searchModel.CreateUserId) ,
+                                            new MySqlParameter("createUserId",searchModel.CreateUserId) ,
                                         };
 
             string sqlCommand = "SELECT A.*,B.C_AlarmLevel,B.C_Name,C.C_ID AS C_RecordImageId ,C.C_ImageURL,C.C_Status AS RecordImageStatus,E.C_Name AS SpotName,E.C_Number AS SpotNumber,G.C_Name AS SpotAreaName,F.C_Name AS ReportUserName \r\n" +
@@ -117,8 +117,8 @@ namespace Zentato.Inspection.Repository
                                             new MySqlParameter("start",searchModel.Start),
                                             new MySqlParameter("end", searchModel.End),
                                             new MySqlParameter("spotId", searchModel.SpotId),
-                                            new MySqlParameter("createUserId ",searchModel.CreateUserId) ,
-                                             new MySqlParameter("updateUserId  ",searchModel.UpdateUserId)
+                                            new MySqlParameter("createUserId",searchModel.CreateUserId) ,
+                                             new MySqlParameter("updateUserId",searchModel.UpdateUserId)
                                         };
 
             string sqlCommand = "SELECT A.*,B.C_AlarmLevel,B.C_Name,C.C_ID AS C_RecordImageId ,C.C_ImageURL,C.C_Status AS RecordImageStatus,E.C_Name AS SpotName,E.C_Number AS SpotNumber,E.C_AreaCode AS SpotAreaCode,H.C_Name AS SpotAreaName,F.C_Name AS ReportUserName ,G.C_Name AS RecordUserName\r\n" +
@@ -211,7 +211,7 @@ namespace Zentato.Inspection.Repository
                                             new MySqlParameter("start",searchModel.Start),
                                             new MySqlParameter("end", searchModel.End),
                                             new MySqlParameter("spotId", searchModel.SpotId),
-                                            new MySqlParameter("createUserId ",searchModel.CreateUserId) ,
+                                            new MySqlParameter("createUserId",searchModel.CreateUserId) ,
                                         };
 
             string sqlCommand = "SELECT count(A.C_ID) \r\n" +

@@ -22,8 +22,8 @@ namespace Zentato.Inspection.Repository
                 new MySqlParameter ("start", searchModel.Start),
                 new MySqlParameter  ("end", searchModel.End),
                 new MySqlParameter  ("spotId", searchModel.SpotId),
-                new MySqlParameter  ("createUserId ", searchModel.CreateUserId),
-                new MySqlParameter  ("updateUserId  ", searchModel.UpdateUserId)
+                new MySqlParameter  ("createUserId", searchModel.CreateUserId),
+                new MySqlParameter  ("updateUserId", searchModel.UpdateUserId)
                 };
             string sql = @"SELECT COUNT(DISTINCT A.C_ID) 
 FROM TISP_RecordItem A LEFT JOIN TISP_Content B ON A.C_ContentCode = B.C_ID LEFT JOIN TISP_RecordImage C ON C.C_RecordItemCode = A.C_ID 

@@ -93,7 +93,7 @@ WHERE A.C_RecordCode = @recordId " +
                     new MySqlParameter("start", searchModel.Start),
                     new MySqlParameter("end", searchModel.End),
                     new MySqlParameter("spotId", searchModel.SpotId),
-                    new MySqlParameter("createUserId ", searchModel.CreateUserId)
+                    new MySqlParameter("createUserId", searchModel.CreateUserId)
                 };
             string sql = @"SELECT A.*,B.C_AlarmLevel,B.C_Name,C.C_ID AS C_RecordImageId ,C.C_ImageURL,C.C_Status AS RecordImageStatus,E.C_Name AS SpotName,E.C_Number AS SpotNumber,F.C_Name AS ReportUserName 
 FROM TISP_RecordItem A 
