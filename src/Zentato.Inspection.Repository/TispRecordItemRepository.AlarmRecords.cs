@@ -96,12 +96,12 @@ namespace Zentato.Inspection.Repository
                 }).ToList()
 
             });
-            var list = new PageData<TispRecordItemDetailViewModel>()
+            var page = new PageData<TispRecordItemDetailViewModel>()
             {
                 Totals = result.ToList().Count,
                 Rows = searchModel.IsPagination ? result.Skip((searchModel.PageIndex - 1) * searchModel.PageSize).Take(searchModel.PageSize).ToList() : result.ToList()
             };
-            return Task.FromResult(list);
+            return Task.FromResult(page);
         }
 
         /// <summary>
@@ -191,12 +191,12 @@ namespace Zentato.Inspection.Repository
                 }).ToList()
 
             });
-            var list = new PageData<TispRecordItemDetailViewModel>()
+            var page = new PageData<TispRecordItemDetailViewModel>()
             {
                 Totals = result.ToList().Count,
                 Rows = searchModel.IsPagination ? result.Skip((searchModel.PageIndex - 1) * searchModel.PageSize).Take(searchModel.PageSize).ToList() : result.ToList()
             };
-            return Task.FromResult(list);
+            return Task.FromResult(page);
         }
         /// <summary>
         /// 报警记录条数
