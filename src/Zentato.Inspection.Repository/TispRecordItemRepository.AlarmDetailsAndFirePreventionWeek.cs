@@ -29,8 +29,7 @@ namespace Zentato.Inspection.Repository
             var models = base.DbContext.Database.GetList<TispRecordItemWithImageViewModel>(sql, parameters);
             if (models == null || models.FirstOrDefault() == null)
             {
-                IEnumerable<TispRecordItemAlarmDetailViewModel> result = null;
-                return Task.FromResult(result);
+                return Task.FromResult<IEnumerable<TispRecordItemAlarmDetailViewModel>>(null);
             }
 
             IEnumerable<TispRecordItemAlarmDetailViewModel> data = (models.GroupBy(b => b.C_ID).Select(g => new TispRecordItemAlarmDetailViewModel()
@@ -81,8 +80,7 @@ namespace Zentato.Inspection.Repository
             var models = base.DbContext.Database.GetList<TispRecordItemWithImageViewModel>(sql, parameters);
             if (models == null || models.FirstOrDefault() == null)
             {
-                IEnumerable<TispRecordItemAlarmDetailViewModel> result = new List<TispRecordItemAlarmDetailViewModel>();
-                return Task.FromResult(result);
+                return Task.FromResult<IEnumerable<TispRecordItemAlarmDetailViewModel>>(new List<TispRecordItemAlarmDetailViewModel>());
             }
 
             IEnumerable<TispRecordItemAlarmDetailViewModel> data = (models.GroupBy(b => b.C_ID).Select(g => new TispRecordItemAlarmDetailViewModel()
@@ -151,8 +149,7 @@ WHERE A.C_Status = '1' AND A.I_Type = 1 AND A.C_StoreCode =@storeCode ";
             var models = base.DbContext.Database.GetList2<FirePreventionWeekRecordDto>(sql, parameters);
             if (models == null || models.FirstOrDefault() == null)
             {
-                IEnumerable<FirePreventionWeekRecordViewModel> result = new List<FirePreventionWeekRecordViewModel>();
-                return Task.FromResult(result);
+                return Task.FromResult<IEnumerable<FirePreventionWeekRecordViewModel>>(new List<FirePreventionWeekRecordViewModel>());
             }
 
             IEnumerable<FirePreventionWeekRecordViewModel> data = (models.GroupBy(b => b.G_ID).Select(g => new FirePreventionWeekRecordViewModel()
@@ -160,7 +157,7 @@ WHERE A.C_Status = '1' AND A.I_Type = 1 AND A.C_StoreCode =@storeCode ";
                 G_ID = g.First().G_ID,
                 CheckSituation = g.Any(i => i.C_Status == "3" || i.C_Status == "2") ? "异常" : "正常",
                 C_Name = g.First().C_Name,
-                Result = MergeExcResult(g.Where(c => c.C_Status == "3" || c.C_Status == "2").ToList())
+                Result = MergeExcResult(g.Where(c => c.C_Status == "3" || c.C_Status == "2"))
             }));
 
             return Task.FromResult(data);
@@ -169,12 +166,12 @@ WHERE A.C_Status = '1' AND A.I_Type = 1 AND A.C_StoreCode =@storeCode ";
         /// <summary>
         /// 计算处理结果
         /// </summary>
-        /// <param name="iArray">异常记录列表</param>
+        /// <param name="abnormalRecords">异常记录列表</param>
         /// <returns>处理结果</returns>
-        private string MergeExcResult(IEnumerable<FirePreventionWeekRecordDto> iArray)
+        private string MergeExcResult(IEnumerable<FirePreventionWeekRecordDto> abnormalRecords)
         {
             string result = string.Empty;
-            foreach (FirePreventionWeekRecordDto info in iArray)
+            foreach (FirePreventionWeekRecordDto info in abnormalRecords)
             {
                 if (info.C_Status == "3")
                 {
